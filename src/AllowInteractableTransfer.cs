@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AllowInteractableTransfer : MonoBehaviour {
+
+    public CharacterCaptor characterCaptor;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class OnEnable_test : MonoBehaviour {
+	void OnEnable()
+	{
+
+		
+	}
+}
