@@ -42,4 +42,12 @@ public class HallwaySwitcher : MonoBehaviour
 		switchTransform.DOLocalMoveX(0.18f, 0.3f);
 	}
 
+	void Start()
+	{
+		wcCaptor.onCharacterCaptured += OnCharacterCaptured;
+		wcCaptor.onCharacterReleased += OnCharacterReleased;
+		standingCaptor.onCharacterCaptured += OnCharacterCaptured;
+		standingCaptor.onCharacterReleased += OnCharacterReleased;
+	}
+
 }

@@ -75,11 +75,11 @@ public class ParentalGate: PopupUIManagerWindowBase {
         int selectIndex = 0;
         int ColorIndex = 0;
         var language = ZenraNia.Singleton<GameManager>.instance.languageKit.GetLanguage();
-        // English maps to row 0, Spanish to row 1 and Portuguese to row 2; any other language
-        // falls back to row 0.
+        // English and Spanish map to row 1 (English) and Portuguese to row 2; any other language
+        // falls back to row 0 (Chinese).
         if (language == SupportedLanguage.English)
         {
-            ColorIndex = 0;
+            ColorIndex = 1;
         }
         else if (language == SupportedLanguage.Spanish)
         {

@@ -79,8 +79,6 @@ namespace ZenraNia
                     this.languageNum = i;
                     this.actualLanguage = this.supportedLanguages[i];
                     PlayerPrefs.SetString("LanguagePreference", actualLanguage.ToString());
-                    // This overwrites the line above, so Chinese is always saved here.
-                    PlayerPrefs.SetString("LanguagePreference", SupportedLanguage.Chinese.ToString());
                     return;
                 }
             }

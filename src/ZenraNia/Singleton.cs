@@ -27,5 +27,6 @@ namespace ZenraNia
                 return m_instance;
             }
         }
+        public static T I { get { return instance; } }
     }
 }

@@ -1,0 +1,7 @@
+public enum CharacterAge {
+	None,
+	Baby,
+	Kid,
+	Teen,
+	Adult
+}

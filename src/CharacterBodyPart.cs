@@ -1,0 +1,6 @@
+public enum CharacterBodyPart {
+	None,
+	Head,
+	Face,
+	WholeBody
+}

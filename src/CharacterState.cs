@@ -1,0 +1,6 @@
+public enum CharacterState {
+	Idle,
+	Looking,
+	OpeningMouth,
+	Eating
+}

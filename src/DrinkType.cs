@@ -1,0 +1,6 @@
+public enum DrinkType {
+	// No drink shown
+	None,
+	Water,
+	Juice
+}

@@ -1,0 +1,7 @@
+public enum GameState {
+	AppStart,
+	Intro,
+	GameTitle,
+	Playing,
+	Paused
+}

@@ -1,0 +1,4 @@
+public interface IDisposableEvent {
+	void OnDisposeStart();
+	void OnDisposeEnd();
+}

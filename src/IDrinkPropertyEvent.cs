@@ -1,0 +1,4 @@
+public interface IDrinkPropertyEvent {
+	void OnDrinkRefill();
+	void OnDrinkDepleted();
+}

@@ -1,0 +1,5 @@
+using UnityEngine.EventSystems;
+
+public interface IFeedbackAction {
+	void PlayFeedbackAction(PointerEventData eventData);
+}

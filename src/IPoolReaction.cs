@@ -1,0 +1,4 @@
+public interface IPoolReaction {
+	void OnInteractableAddedToPool(Interactable interactable);
+	void OnInteractableRemovedFromPool(Interactable interactable);
+}

@@ -1,0 +1,4 @@
+public interface IStorableEvent {
+	void OnStored(ReceiverStorage storage);
+	void OnReleased(ReceiverStorage storage);
+}

@@ -1,0 +1,4 @@
+public interface IWearableEvents {
+	void OnWearing(CharacterProperty character);
+	void OnReleaseFromWearing(CharacterProperty character);
+}

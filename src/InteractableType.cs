@@ -1,0 +1,6 @@
+public enum InteractableType {
+	None,
+	LabColoredFlasket,
+	RestaurantTray,
+	UltrasoundTransducer
+}

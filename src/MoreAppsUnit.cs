@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class MoreAppsUnit {
+	public string id;
+	public FullScreenAd[] fullScreenAds;
+}

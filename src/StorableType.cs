@@ -1,0 +1,10 @@
+public enum StorableType {
+	None,
+	LabBeaker,
+	Stretcher,
+	Wheelchair,
+	LabTube,
+	MicroscopePlate,
+	Food,
+	Newborn
+}

@@ -1,0 +1,10 @@
+namespace ZenraNia
+{
+	public enum SupportedLanguage
+	{
+		English,
+		Chinese,
+		Spanish,
+		Portuguese
+	}
+}

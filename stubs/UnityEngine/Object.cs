@@ -1,0 +1,68 @@
+// Stand-in for the Unity engine's UnityEngine.Object, written for this project.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        internal bool destroyed;
+        internal string objName = "";
+
+        public string name { get => GetName(); set => SetName(value); }
+        internal virtual string GetName() => objName;
+        internal virtual void SetName(string value) { objName = value; }
+
+        public int GetInstanceID() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
+
+        static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
+        public static implicit operator bool(Object o) => !IsNull(o);
+        public static bool operator ==(Object a, Object b)
+        {
+            bool an = IsNull(a), bn = IsNull(b);
+            if (an || bn) return an && bn;
+            return ReferenceEquals(a, b);
+        }
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        public override bool Equals(object o) => o is Object other ? this == other : (o == null && IsNull(this));
+        public override int GetHashCode() => GetInstanceID();
+        public override string ToString() => IsNull(this) ? "null" : name + " (" + GetType().FullName + ")";
+
+        // Destroyed at once (the object compares == null right after); a delay runs on the frame clock.
+        public static void Destroy(Object obj) => Destroy(obj, 0f);
+        public static void Destroy(Object obj, float t)
+        {
+            if (IsNull(obj)) return;
+            if (t > 0) { Engine.Schedule(t, null, () => Destroy(obj)); return; }
+            Engine.DestroyNow(obj);
+        }
+        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+            if (IsNull(go)) return;
+            UnityEngine.SceneManagement.SceneManager.MarkDontDestroy(go.transform.root.gameObject);
+        }
+
+        public static Object FindObjectOfType(Type type)
+        {
+            foreach (var go in Engine.objects.ToArray())
+                if (!go.destroyed && go.activeInHierarchy)
+                    foreach (var c in go.comps)
+                        if (!c.destroyed && type.IsInstanceOfType(c)) return c;
+            return null;
+        }
+        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            var list = new List<Object>();
+            foreach (var go in Engine.objects.ToArray())
+                if (!go.destroyed && go.activeInHierarchy)
+                    foreach (var c in go.comps)
+                        if (!c.destroyed && type.IsInstanceOfType(c)) list.Add(c);
+            return list.ToArray();
+        }
+        public static T[] FindObjectsOfType<T>() where T : Object => Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
+    }
+}
