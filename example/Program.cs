@@ -273,19 +273,18 @@ public class Host
 			return;
 		}
 		string s = PlayerPrefs.GetString(key, null);
-		if (!string.IsNullOrEmpty(s))
+		if (s != null)
 		{
 			Console.WriteLine(key + ": \"" + s + "\"");
 			return;
 		}
 		int i = PlayerPrefs.GetInt(key, int.MinValue);
-		if (i != int.MinValue && i != 0)
+		if (i != int.MinValue)
 		{
 			Console.WriteLine(key + ": " + i);
 			return;
 		}
-		float f = PlayerPrefs.GetFloat(key, float.NaN);
-		Console.WriteLine(key + ": " + (float.IsNaN(f) ? (i == 0 ? "0" : "\"\"") : F(f)));
+		Console.WriteLine(key + ": " + F(PlayerPrefs.GetFloat(key)));
 	}
 
 	/// <summary>

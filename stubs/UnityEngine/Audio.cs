@@ -30,6 +30,7 @@ namespace UnityEngine
         public bool loop;
         public bool mute;
         public bool playOnAwake = true;
+        public bool bypassEffects, bypassListenerEffects, bypassReverbZones;
 
         bool playing;
         bool paused;

@@ -7,15 +7,7 @@ namespace UnityEngine
     {
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public float depth { get; set; }
-        public bool orthographic { get; set; }
-        public float orthographicSize { get; set; } = 5f;
-        public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
-        public int cullingMask { get; set; } = -1;
         public float aspect => Screen.height == 0 ? 1f : (float)Screen.width / Screen.height;
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
 
         // The first enabled camera tagged MainCamera on an active object, else the first enabled camera.
         public static Camera main
@@ -44,50 +36,17 @@ namespace UnityEngine
         public Ray ScreenPointToRay(Vector3 pos)
         {
             var t = transform;
-            if (orthographic)
-            {
-                float nx = pos.x / Screen.width * 2f - 1f, ny = pos.y / Screen.height * 2f - 1f;
-                var local = new Vector3(nx * orthographicSize * aspect, ny * orthographicSize, nearClipPlane);
-                return new Ray(t.position + t.rotation * local, t.forward);
-            }
             Vector3 v = ViewDirection(pos);
             return new Ray(t.position + t.rotation * (v * nearClipPlane), t.rotation * v);
-        }
-
-        public Vector3 ScreenToWorldPoint(Vector3 pos)
-        {
-            var t = transform;
-            if (orthographic)
-            {
-                float nx = pos.x / Screen.width * 2f - 1f, ny = pos.y / Screen.height * 2f - 1f;
-                return t.position + t.rotation * new Vector3(nx * orthographicSize * aspect, ny * orthographicSize, pos.z);
-            }
-            return t.position + t.rotation * (ViewDirection(pos) * pos.z);
         }
 
         public Vector3 WorldToScreenPoint(Vector3 world)
         {
             var t = transform;
             Vector3 local = Quaternion.Inverse(t.rotation) * (world - t.position);
-            float sx, sy;
-            if (orthographic)
-            {
-                sx = local.x / (orthographicSize * aspect);
-                sy = local.y / orthographicSize;
-            }
-            else
-            {
-                float z = Math.Abs(local.z) < 1e-6f ? 1e-6f : local.z;
-                sx = local.x / (z * TanHalf * aspect);
-                sy = local.y / (z * TanHalf);
-            }
+            float z = Math.Abs(local.z) < 1e-6f ? 1e-6f : local.z;
+            float sx = local.x / (z * TanHalf * aspect), sy = local.y / (z * TanHalf);
             return new Vector3((sx + 1f) * 0.5f * Screen.width, (sy + 1f) * 0.5f * Screen.height, local.z);
-        }
-
-        public Vector3 WorldToViewportPoint(Vector3 world)
-        {
-            var s = WorldToScreenPoint(world);
-            return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
         }
     }
 }

@@ -14,24 +14,19 @@ namespace UnityEngine
 
         public GameObject gameObject => go;
         public Transform transform => go?.tr;
-        public string tag { get => go.tag; set => go.tag = value; }
-        public bool CompareTag(string t) => go.tag == t;
         internal override string GetName() => go != null ? go.name : objName;
         internal override void SetName(string value) { if (go != null) go.name = value; else objName = value; }
         internal virtual bool LifeEnabled => true;
 
         public Component GetComponent(Type type) => go.GetComponent(type);
         public T GetComponent<T>() => go.GetComponent<T>();
-        public bool TryGetComponent<T>(out T component) => go.TryGetComponent(out component);
         public Component[] GetComponents(Type type) => go.GetComponents(type);
         public T[] GetComponents<T>() => go.GetComponents<T>();
-        public void GetComponents<T>(List<T> results) => go.GetComponents(results);
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
         public Component GetComponentInChildren(Type type) => go.GetComponentInChildren(type);
         public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) => go.GetComponentsInChildren(includeInactive, results);
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => go.GetComponentsInChildren(type, includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
         public T GetComponentInParent<T>(bool includeInactive) => go.GetComponentInParent<T>(includeInactive);
@@ -53,24 +48,14 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout { get; set; } = true;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine);
-        public Coroutine StartCoroutine(string methodName)
-        {
-            var m = Engine.FindMethod(GetType(), methodName);
-            return m == null ? null : Coroutines.Start(this, m.Invoke(this, null) as IEnumerator);
-        }
         public void StopCoroutine(Coroutine routine) => Coroutines.Stop(this, routine);
         public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, routine);
         public void StopAllCoroutines() => Coroutines.StopAll(this);
 
         public void Invoke(string methodName, float time) => Engine.Schedule(time, this, methodName);
-        public void CancelInvoke() => Engine.CancelInvoke(this, null);
-        public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
 
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class ScriptableObject : Object

@@ -23,45 +23,12 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly double until;
-        public WaitForSecondsRealtime(float time) { until = Time.timeD + time; }
-        public override bool keepWaiting => Time.timeD < until - 1e-6;
-    }
-
     public class AsyncOperation : YieldInstruction
     {
-        Action<AsyncOperation> onCompleted;
         public bool isDone { get; private set; }
         public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed
-        {
-            add { if (isDone) value(this); else onCompleted += value; }
-            remove { onCompleted -= value; }
-        }
-        internal void Complete()
-        {
-            isDone = true; progress = 1f;
-            var c = onCompleted; onCompleted = null;
-            if (c != null) { try { c(this); } catch (Exception ex) { Engine.LogException(ex); } }
-        }
+        internal void Complete() { isDone = true; progress = 1f; }
     }
 
     public sealed class Coroutine : YieldInstruction

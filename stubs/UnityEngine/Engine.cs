@@ -20,7 +20,7 @@ namespace UnityEngine
         static long nextSeq;
         internal static int building;
 
-        class Timer { public double due; public MonoBehaviour owner; public string method; public Action action; }
+        class Timer { public double due; public MonoBehaviour owner; public string method; }
 
         // ---------------- host API ----------------
 
@@ -126,7 +126,6 @@ namespace UnityEngine
             foreach (var go in objects) if (!go.destroyed && go.tr.parentT == null && go.sceneData == s) list.Add(go);
             return list;
         }
-        internal static int RootIndex(Transform t) => RootsOf(t.go.sceneData).IndexOf(t.go);
 
         // ---------------- life cycle ----------------
 
@@ -251,7 +250,7 @@ namespace UnityEngine
         {
             c.destroyed = true;
             c.enabledState = false;
-            if (c is MonoBehaviour mb) { Coroutines.StopAll(mb); CancelInvoke(mb, null); }
+            if (c is MonoBehaviour mb) { Coroutines.StopAll(mb); CancelInvoke(mb); }
         }
 
         // ---------------- messages ----------------
@@ -297,17 +296,12 @@ namespace UnityEngine
             Console.Error.WriteLine(ex);
         }
 
-        // ---------------- Invoke and timed Destroy ----------------
+        // ---------------- Invoke ----------------
 
         internal static void Schedule(float delay, MonoBehaviour owner, string method)
             => timers.Add(new Timer { due = Time.timeD + delay, owner = owner, method = method });
-        internal static void Schedule(float delay, MonoBehaviour owner, Action action)
-            => timers.Add(new Timer { due = Time.timeD + delay, owner = owner, action = action });
 
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-            => timers.RemoveAll(t => t.owner == (object)owner && t.method != null && (method == null || t.method == method));
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-            => timers.Exists(t => t.owner == (object)owner && t.method != null && (method == null || t.method == method));
+        internal static void CancelInvoke(MonoBehaviour owner) => timers.RemoveAll(t => t.owner == (object)owner);
 
         static void RunTimers()
         {
@@ -316,7 +310,6 @@ namespace UnityEngine
             foreach (var t in due)
             {
                 if (!timers.Remove(t)) continue;
-                if (t.action != null) { try { t.action(); } catch (Exception ex) { LogException(ex); } continue; }
                 if (t.owner == null) continue;
                 var m = FindMethod(t.owner.GetType(), t.method);
                 if (m == null) Debug.LogError("Trying to Invoke method: " + t.owner.GetType().Name + "." + t.method + " couldn't be called.");

@@ -16,7 +16,6 @@ namespace UnityEngine.EventSystems
     {
         public bool used { get; private set; }
         public void Use() { used = true; }
-        public void Reset() { used = false; }
     }
 
     public struct RaycastResult
@@ -24,11 +23,7 @@ namespace UnityEngine.EventSystems
         public GameObject gameObject;
         public float distance;
         public Vector3 worldPosition;
-        public Vector3 worldNormal;
         public Vector2 screenPosition;
-        public bool isValid { get { return gameObject != null; } }
-        public void Clear() { this = default(RaycastResult); }
-        public override string ToString() { return "Name: " + (gameObject != null ? gameObject.name : "") + " worldPosition: " + worldPosition; }
     }
 
     public class PointerEventData : BaseEventData
@@ -44,8 +39,6 @@ namespace UnityEngine.EventSystems
         public bool eligibleForClick;
         public bool useDragThreshold = true;
         public int clickCount;
-        public float clickTime;
-        public GameObject pointerEnter;
         public GameObject rawPointerPress;
         public GameObject pointerPress;
         public GameObject pointerDrag;
@@ -101,7 +94,9 @@ namespace UnityEngine.EventSystems
             {
                 Component c = h as Component;
                 if (c == null) continue; // destroyed by an earlier handler
-                functor(h, eventData);
+                // As the engine does: a handler's exception is logged and the other handlers still run.
+                try { functor(h, eventData); }
+                catch (System.Exception e) { Engine.LogException(e); }
             }
             return handlers.Count > 0;
         }

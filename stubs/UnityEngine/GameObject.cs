@@ -32,7 +32,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
-        public bool CompareTag(string t) => tag == t;
         public bool activeSelf => activeSelfField;
         public bool activeInHierarchy => !destroyed && activeSelfField && (tr.parentT == null || tr.parentT.go.activeInHierarchy);
         public Scene scene => new Scene(tr.root.go.sceneData);
@@ -80,12 +79,6 @@ namespace UnityEngine
             return null;
         }
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-        public Component GetComponent(string type)
-        {
-            foreach (var c in comps) if (Live(c) && c.GetType().Name == type) return c;
-            return null;
-        }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
 
         public Component[] GetComponents(Type type)
         {
@@ -99,7 +92,6 @@ namespace UnityEngine
             foreach (var c in comps.ToArray()) if (Live(c) && c is T t) list.Add(t);
             return list.ToArray();
         }
-        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
 
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
@@ -124,7 +116,6 @@ namespace UnityEngine
             CollectInChildren(list, includeInactive);
             return list.ToArray();
         }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); CollectInChildren(results, includeInactive); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
         {
             var list = new List<Component>();
@@ -157,13 +148,6 @@ namespace UnityEngine
             for (var t = tr; t != null; t = t.parentT)
                 if (includeInactive || t.go.activeInHierarchy) list.AddRange(t.go.GetComponents<T>());
             return list.ToArray();
-        }
-
-        public static GameObject Find(string name)
-        {
-            foreach (var go in Engine.objects.ToArray())
-                if (!go.destroyed && go.activeInHierarchy && go.objName == name) return go;
-            return null;
         }
     }
 }

@@ -13,7 +13,7 @@ namespace UnityEngine
         internal virtual string GetName() => objName;
         internal virtual void SetName(string value) { objName = value; }
 
-        public int GetInstanceID() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
+        
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
         public static implicit operator bool(Object o) => !IsNull(o);
@@ -25,18 +25,11 @@ namespace UnityEngine
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object o) => o is Object other ? this == other : (o == null && IsNull(this));
-        public override int GetHashCode() => GetInstanceID();
+        public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
         public override string ToString() => IsNull(this) ? "null" : name + " (" + GetType().FullName + ")";
 
-        // Destroyed at once (the object compares == null right after); a delay runs on the frame clock.
-        public static void Destroy(Object obj) => Destroy(obj, 0f);
-        public static void Destroy(Object obj, float t)
-        {
-            if (IsNull(obj)) return;
-            if (t > 0) { Engine.Schedule(t, null, () => Destroy(obj)); return; }
-            Engine.DestroyNow(obj);
-        }
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
+        // Destroyed at once: the object compares == null right after.
+        public static void Destroy(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {

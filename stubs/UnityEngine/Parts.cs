@@ -3,15 +3,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-
     public class Rigidbody : Component
     {
         public bool isKinematic;
         public bool useGravity = true;
         public Vector3 velocity;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { }
+        public void AddForce(Vector3 force) { }
     }
 
     public class Collider : Component
@@ -44,13 +42,6 @@ namespace UnityEngine
             name = shader != null ? shader.name : "Material";
         }
 
-        public Material(Material source)
-        {
-            shader = source.shader;
-            name = source.name;
-            foreach (var kv in source.values) values[kv.Key] = kv.Value;
-        }
-
         T Get<T>(string key, T fallback) { object v; return values.TryGetValue(key, out v) ? (T)v : fallback; }
 
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
@@ -68,24 +59,14 @@ namespace UnityEngine
     {
         public bool enabled = true;
         Material shared;
-        bool instanced;
 
+        // One material per renderer here (the engine would copy it for `material`).
         public Material sharedMaterial
         {
             get { if (shared == null) shared = new Material(Shader.Find("Standard")); return shared; }
-            set { shared = value; instanced = false; }
+            set { shared = value; }
         }
-
-        /// <summary>Like the engine: the first read gives this renderer its own copy of the shared material.</summary>
-        public Material material
-        {
-            get
-            {
-                if (!instanced) { shared = new Material(sharedMaterial); instanced = true; }
-                return shared;
-            }
-            set { shared = value; instanced = true; }
-        }
+        public Material material { get { return sharedMaterial; } set { shared = value; } }
     }
 
     public class ParticleSystem : Component
@@ -129,8 +110,6 @@ namespace UnityEngine
         /// <summary>The state last given to Play (stand-in only; the engine would read it from the state machine).</summary>
         public string stateName { get; private set; }
 
-        public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
-        public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
-        public void Play(string stateName, int layer, float normalizedTime) { this.stateName = stateName; }
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { this.stateName = stateName; }
     }
 }

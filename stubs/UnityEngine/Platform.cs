@@ -8,10 +8,7 @@ namespace UnityEngine
     {
         internal static double timeD, levelLoadTime;
         public static float time => (float)timeD;
-        public static float unscaledTime => (float)timeD;
-        public static float realtimeSinceStartup => (float)timeD;
         public static float deltaTime => Engine.FrameTime * timeScale;
-        public static float unscaledDeltaTime => Engine.FrameTime;
         public static float timeSinceLevelLoad => (float)(timeD - levelLoadTime);
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
@@ -25,9 +22,6 @@ namespace UnityEngine
     {
         static HashSet<KeyCode> next = new HashSet<KeyCode>(), now = new HashSet<KeyCode>();
         public static bool GetKeyDown(KeyCode key) => now.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => false;
-        public static bool GetKey(KeyCode key) => now.Contains(key);
-        public static bool anyKeyDown => now.Count > 0;
         internal static void Press(KeyCode key) => next.Add(key);
         internal static void BeginFrame() { now = next; next = new HashSet<KeyCode>(); }
         internal static void EndFrame() => now.Clear();
@@ -50,39 +44,18 @@ namespace UnityEngine
         // Settable by the host; 1920x1080 by default.
         public static int width { get; set; } = 1920;
         public static int height { get; set; } = 1080;
-        public static float dpi { get; set; } = 326f;
-        public static bool fullScreen { get; set; } = true;
-        public static int sleepTimeout { get; set; } = -2;
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
     }
 
-    public static class SleepTimeout
-    {
-        public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
-    }
-
-    public enum LogType { Error, Assert, Warning, Log, Exception }
 
     public static class Debug
     {
         public static bool isDebugBuild => false;
         public static void Log(object message) => Console.Out.WriteLine("[log] " + (message ?? "Null"));
         public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Console.Out.WriteLine("[warning] " + (message ?? "Null"));
         public static void LogWarning(object message, Object context) => LogWarning(message);
-        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
         public static void LogError(object message) => Console.Out.WriteLine("[error] " + (message ?? "Null"));
         public static void LogError(object message, Object context) => LogError(message);
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
-        public static void LogException(Exception exception) => Engine.LogException(exception);
-        public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) LogError(message); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0) { }
     }
 
     // In memory; Engine.Reset clears it.
@@ -128,38 +101,24 @@ namespace UnityEngine
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static string version => "1.0";
-        public static string productName => "Game";
-        public static string identifier => "com.example.game";
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
-        public static bool isPlaying => true;
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
-        public static string persistentDataPath => System.IO.Path.Combine(System.IO.Path.GetTempPath(), "unity-standin");
-        public static string dataPath => AppContext.BaseDirectory;
-        public static string streamingAssetsPath => System.IO.Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 
         public static void OpenURL(string url) => Console.Out.WriteLine("[url] " + url);
         public static void Quit() { Console.Out.WriteLine("[quit]"); Engine.hasQuit = true; }
-        public static void Quit(int exitCode) => Quit();
 
         internal static void ResetSettings()
         {
             platform = RuntimePlatform.Android;
             systemLanguage = SystemLanguage.English;
             targetFrameRate = -1;
-            runInBackground = false;
         }
     }
 
     public static class QualitySettings
     {
-        public static string[] names => new[] { "Very Low", "Low", "Medium", "High", "Very High", "Ultra" };
-        static int level = 3;
+        internal static int level = 3;
         public static void SetQualityLevel(int index) => SetQualityLevel(index, true);
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges) => level = Mathf.Clamp(index, 0, 5);
-        public static int GetQualityLevel() => level;
-        public static int vSyncCount { get; set; } = 1;
-        internal static void Reset() { level = 3; vSyncCount = 1; }
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges) => level = index;
+        internal static void Reset() => level = 3;
     }
 }

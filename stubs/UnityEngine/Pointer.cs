@@ -31,7 +31,6 @@ namespace UnityEngine.EventSystems
             e.eligibleForClick = true;
             e.useDragThreshold = true;
             e.dragging = false;
-            e.clickTime = Time.time;
             e.pointerCurrentRaycast = hit ? Hit(target, point) : new RaycastResult { screenPosition = point };
             e.pointerPressRaycast = e.pointerCurrentRaycast;
             data = e;

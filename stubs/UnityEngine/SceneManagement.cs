@@ -24,7 +24,6 @@ namespace UnityEngine.SceneManagement
         public int buildIndex => data?.buildIndex ?? -1;
         public bool isLoaded => data != null && data.loaded;
         public int handle => data?.handle ?? 0;
-        public int rootCount => data == null ? 0 : Engine.RootsOf(data).Count;
         public bool IsValid() => data != null;
         public GameObject[] GetRootGameObjects() => data == null ? new GameObject[0] : Engine.RootsOf(data).ToArray();
 
@@ -67,7 +66,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public static int sceneCount => loaded.Count;
-        public static int sceneCountInBuildSettings => builders.Count;
         public static Scene GetSceneAt(int index)
         {
             if (index < 0 || index >= loaded.Count) throw new ArgumentException("Invalid scene index " + index);

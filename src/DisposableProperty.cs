@@ -1,0 +1,55 @@
+using UnityEngine;
+using DG.Tweening;
+
+/// <summary>
+/// An item that can be thrown away: its view shrinks away, then the item is deactivated.
+/// IDisposableEvent listeners on its GameObject decide where it goes (a pool, back to a printer).
+/// </summary>
+public class DisposableProperty : MonoBehaviour
+{
+	public bool isAllowedToDispose = true;
+
+	private Interactable interactable;
+	private bool isDisposing;
+
+	#region BL
+	public void Dispose()
+	{
+		// A second call while the view is shrinking would end the dispose twice.
+		if (isDisposing)
+			return;
+		isDisposing = true;
+
+		foreach (IDisposableEvent disposableEvent in GetComponents<IDisposableEvent>())
+		{
+			disposableEvent.OnDisposeStart();
+		}
+
+		// Busy while it shrinks, so it can't be picked up and deactivated in the hand.
+		bool wasBusy = interactable.isBusy;
+		interactable.SetBusy(true);
+
+		Transform viewTransform = interactable.view.transform;
+		Vector3 viewScale = viewTransform.localScale;
+		viewTransform.DOScale(Vector3.zero, 0.3f).SetEase(Ease.InBack).OnComplete(() =>
+		{
+			viewTransform.localScale = viewScale;
+			interactable.SetBusy(wasBusy);
+			isDisposing = false;
+			gameObject.SetActive(false);
+
+			foreach (IDisposableEvent disposableEvent in GetComponents<IDisposableEvent>())
+			{
+				disposableEvent.OnDisposeEnd();
+			}
+		});
+	}
+	#endregion
+
+	#region mono
+	void Awake()
+	{
+		interactable = GetComponent<Interactable>();
+	}
+	#endregion
+}
