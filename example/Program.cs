@@ -5,6 +5,12 @@
 // in which the key is down. Touch commands (tap, press, release, drag, over, at, drop, swipe) only
 // dispatch their pointer events: whatever they start (tweens, coroutines, Starts of objects they
 // activate) runs on the following frames, so follow them with `wait`.
+//
+// Besides HOST.md's commands: `call PATH Component.Method [ARGS]` runs a public method with simple
+// arguments on a component of the object (jobs that are public calls, e.g. `call Main/Rate
+// RateThisApp.Show`, `call Game/StoreKit StoreKit.AskToBuy`, `call Game GameManager.get_gameState`),
+// `help` lists the commands, lines starting with # are comments. Option --full-version builds the
+// full version's AppDefinition. EXAMPLE_TRACE=1 prints whole stacks of exceptions.
 using System;
 using System.Globalization;
 using System.IO;
@@ -15,6 +21,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Pointer = UnityEngine.EventSystems.Pointer;
 
 public class Host
 {
@@ -100,6 +107,8 @@ public class Host
 	static string Describe(Exception e)
 	{
 		if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
+		// EXAMPLE_TRACE=1 prints the whole stack.
+		if (Environment.GetEnvironmentVariable("EXAMPLE_TRACE") == "1") return e.ToString();
 		string where = e.StackTrace == null ? "" : e.StackTrace.Split('\n')[0].Trim();
 		return e.GetType().Name + ": " + e.Message + (where.Length > 0 ? " (" + where + ")" : "");
 	}
@@ -258,7 +267,10 @@ public class Host
 			var source = (AudioSource)c;
 			return "AudioSource " + (source.isPlaying ? "playing " : "stopped ") + (source.clip != null ? source.clip.name : "no clip") + (source.mute ? " muted" : "");
 		}
-		if (c is Behaviour && !(c is MonoBehaviour)) return c.GetType().Name + (((Behaviour)c).enabled ? " enabled" : " disabled");
+		if (c is UnityStandardAssets.ImageEffects.BlurOptimized) return "BlurOptimized " + (((Behaviour)c).enabled ? "on" : "off");
+		string ns = c.GetType().Namespace ?? "";
+		if (c is Behaviour && (!(c is MonoBehaviour) || ns.StartsWith("UnityEngine") || ns.StartsWith("UnityStandardAssets")))
+			return c.GetType().Name + (((Behaviour)c).enabled ? " enabled" : " disabled");
 		if (c is MonoBehaviour) return c.GetType().Name + (((Behaviour)c).enabled ? "" : " disabled");
 		return null;
 	}

@@ -3,7 +3,6 @@
 // GameObjects; items are Scenes.Item (paths like "Lobby/Cup"), characters Scenes.Character.
 // Items dropped free move to their location's "Interactables" group (e.g. "Lobby/Interactables/Cup").
 using UnityEngine;
-using UnityEngine.UI;
 
 public static partial class Scenes
 {
@@ -267,6 +266,15 @@ public static partial class Scenes
 		chairClip.onCharacterReleasedClip = Clip("ChairStand");
 		chairClip.onCharacterCapturedParticles = Particles("Sparkles", chair.transform);
 
+		// A lollipop from the reception desk.
+		var candy = Item("Lollipop", room, V(-0.5f, 1f, 3f));
+		Food(candy, Grown);
+		Disposable(candy);
+
+		// A stretcher and a wheelchair waiting by the elevator.
+		Stretcher("Stretcher", room, V(3f, 0, 0.5f));
+		Wheelchair("Wheelchair", room, V(2f, 0, 0.5f));
+
 		Person("Dad", room, V(-1.5f, 0, 0.5f), CharacterAge.Adult, CharacterGender.Male);
 		Person("Teen", room, V(0.5f, 0, 0.5f), CharacterAge.Teen, CharacterGender.Female);
 	}
@@ -308,9 +316,17 @@ public static partial class Scenes
 		var patient = Person("Patient", seat.transform, Vector3.zero, CharacterAge.Adult, CharacterGender.Male);
 		SeatAtStart(patient, seat);
 
-		// A stretcher (folding wheels, a bed for a patient, a lock on the bed while it is stored
-		// in the elevator) and a wheelchair (a seat).
-		var stretcher = Item("Stretcher", room, V(-2f, 0, 1f));
+		Stretcher("Stretcher", room, V(-2f, 0, 1f));
+		Wheelchair("Wheelchair", room, V(2f, 0, 1f));
+	}
+
+	/// <summary>
+	/// A stretcher: folding wheels and a bed for a patient, with a lock on the bed while it is
+	/// stored in the elevator.
+	/// </summary>
+	static Interactable Stretcher(string name, Transform room, Vector3 position)
+	{
+		var stretcher = Item(name, room, position);
 		Storable(stretcher, StorableType.Stretcher);
 		var wheels = Add<StretcherWheels>(stretcher.gameObject);
 		wheels.wheels = new Transform[4];
@@ -320,11 +336,17 @@ public static partial class Scenes
 		}
 		var bed = Captor("Bed", stretcher.transform, V(0, 0.8f, 0), true, true);
 		Locker(bed.gameObject);
+		return stretcher;
+	}
 
-		var wheelchair = Item("Wheelchair", room, V(2f, 0, 1f));
+	/// <summary>A wheelchair with a seat.</summary>
+	static Interactable Wheelchair(string name, Transform room, Vector3 position)
+	{
+		var wheelchair = Item(name, room, position);
 		Storable(wheelchair, StorableType.Wheelchair);
-		var chairSeat = Captor("Seat", wheelchair.transform, V(0, 0.5f, 0), true, true);
-		Add<AllowInteractableTransfer>(wheelchair.gameObject).characterCaptor = chairSeat;
+		var seat = Captor("Seat", wheelchair.transform, V(0, 0.5f, 0), true, true);
+		Add<AllowInteractableTransfer>(wheelchair.gameObject).characterCaptor = seat;
+		return wheelchair;
 	}
 
 	/// <summary>The character starts seated on the captor (captured at Start, silently).</summary>
@@ -477,7 +499,6 @@ public static partial class Scenes
 		var kibbles = Add<KibbleDispenser>(box.gameObject);
 		kibbles.vetFoodView = box.view.transform;
 		kibbles.kibblesParticles = Obj("KibbleParticles", box.view.transform);
-		Add<ParticleSystem>(kibbles.kibblesParticles);
 		kibbles.kibblesParticles.SetActive(false);
 
 		Person("Grandpa", room, V(0f, 0, 1f), CharacterAge.Adult, CharacterGender.Male);
@@ -634,6 +655,7 @@ public static partial class Scenes
 		giggle.characterBodyPart = CharacterBodyPart.None;
 		giggle.clipOnCharacterDrag = Clip("BabyGiggle");
 		Outfit("BabySuit", room, V(-1.5f, 1f, 2f), CharacterAge.Baby, true);
+		Outfit("Gown", room, V(-2.5f, 1f, 2f), CharacterAge.None, false);
 	}
 
 	#endregion

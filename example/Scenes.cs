@@ -237,6 +237,8 @@ public static partial class Scenes
 	{
 		// --- Game manager and its kits ---
 		var game = Obj("Game", null);
+		// SoundKit's Awake names its AudioListener, which renames this object "AudioListener"
+		// (path "Game/AudioListener" once the scene runs).
 		var soundKit = Add<SoundKit>(Obj("SoundKit", game.transform));
 		soundKit.TorturialAudio = Add<AudioSource>(Obj("Tutorial", soundKit.transform));
 		var analyticsKit = Add<AnalyticsKit>(Obj("AnalyticsKit", game.transform));
@@ -257,7 +259,9 @@ public static partial class Scenes
 		appDefinition.name = "HospitalAppDefinition";
 		appDefinition.appNameID = "hospital";
 		appDefinition.appNameString = "My Hospital";
-		appDefinition.appID = "com.kidsapps.hospital";
+		// The store id of the build: a number on Apple's stores, the package name on Android.
+		bool apple = Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.OSXPlayer;
+		appDefinition.appID = apple ? "1234567890" : "com.kidsapps.hospital";
 		appDefinition.isFullVersion = fullVersion;
 		appDefinition.fullVersionProtectionKey = "hospital-full-version";
 		appDefinition.inAppPriceUSD = 2.99f;
@@ -541,6 +545,7 @@ public static partial class Scenes
 		var lockRt = UI("Lock", ui);
 		var lockFull = Add<LockFullVersion>(lockRt.gameObject);
 		lockFull.Background = Add<Image>(lockRt.gameObject);
+		lockFull.Background.color = new Color(0, 0, 0, 0);
 		Add<FullVersionScrollNavigation>(lockRt.gameObject);
 		lockFull.lockTransform = UI("Padlock", lockRt);
 		lockFull.circleTransform = UI("Circle", lockRt);

@@ -49,7 +49,8 @@ namespace DG.Tweening
 
         internal bool TargetGone()
         {
-            return target is UnityEngine.Object o && o == null;
+            // A shortcut made on a missing target dies at once, as one whose target was destroyed.
+            return target is UnityEngine.Object o ? o == null : this is Tweener && target == null;
         }
 
         /// <summary>One tick of the runner: dt more seconds.</summary>

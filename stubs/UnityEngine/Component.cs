@@ -48,14 +48,12 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine);
         public void StopCoroutine(Coroutine routine) => Coroutines.Stop(this, routine);
         public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, routine);
         public void StopAllCoroutines() => Coroutines.StopAll(this);
 
         public void Invoke(string methodName, float time) => Engine.Schedule(time, this, methodName);
-
     }
 
     public class ScriptableObject : Object

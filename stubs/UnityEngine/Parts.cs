@@ -98,6 +98,10 @@ namespace UnityEngine
         public void Pause(bool withChildren = true) { foreach (ParticleSystem p in Systems(withChildren)) if (p.playing) p.paused = true; }
         public void Clear(bool withChildren = true) { }
 
+        // Played when its object becomes active (play on awake), stopped when it goes inactive.
+        void OnEnable() { Play(false); }
+        void OnDisable() { Stop(false); }
+
         IEnumerable<ParticleSystem> Systems(bool withChildren)
         {
             if (!withChildren) return new[] { this };

@@ -46,7 +46,6 @@ namespace UnityEngine
         public static int height { get; set; } = 1080;
     }
 
-
     public static class Debug
     {
         public static bool isDebugBuild => false;

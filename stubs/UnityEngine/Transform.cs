@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-
     public class Transform : Component, IEnumerable
     {
         internal Transform parentT;
@@ -49,7 +48,6 @@ namespace UnityEngine
             return new Vector3(Div(v.x, ls.x), Div(v.y, ls.y), Div(v.z, ls.z));
         }
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
-
 
         // Hierarchy
         public Transform parent { get => parentT; set => SetParent(value, true); }

@@ -1,0 +1,304 @@
+// Room jobs J30-J63 (JOBS.md), one test each, played through the example's Hospital scene.
+using UnityEngine;
+using Xunit;
+
+public class RoomTests
+{
+	// Full version: every room can be entered without the lock.
+	internal static string Play() { return Game.ToPlaying("--full-version"); }
+	internal static GameObject F(string path) { return Game.Find(path); }
+	internal static T C<T>(string path) where T : Component { return Game.Get<T>(path); }
+	internal static bool On(string path) { return Game.Find(path).activeSelf; }
+	internal static bool Solid(string path) { return Game.Find(path).GetComponent<Collider>().enabled; }
+	internal static Transform Parent(string path) { return Game.Find(path).transform.parent; }
+	internal static Vector3 Local(string path) { return Game.Find(path).transform.localPosition; }
+	internal static Vector3 Rot(string path) { return Game.Find(path).transform.localEulerAngles; }
+	internal static string Anim(string character) { return Game.Find(character + "/View/Model").GetComponent<Animator>().stateName; }
+	internal static void Near(Vector3 expected, Vector3 actual)
+	{
+		Assert.True((expected - actual).magnitude < 0.02f, "expected " + expected + " got " + actual);
+	}
+	/// <summary>Drags item over target and drops it there; returns what it printed.</summary>
+	internal static string Put(string item, string target, float wait = 0.1f)
+	{
+		return Game.Run("drag " + item, "over " + target, "drop", "wait " + wait);
+	}
+
+	[Fact] // J30
+	public void AtmTapPopsTheTopBillAndTakingItFreesTheAtm()
+	{
+		Play();
+		string output = Game.Run("tap Lobby/ATM", "wait 0.6");
+		Assert.Contains("[sound] atmOnTap", output);
+		Near(new Vector3(0, -0.26f, -0.26f), Local("Lobby/ATM/Bills/Bill3"));
+		Assert.True(On("Lobby/ATM/Bills/Bill3") && !On("Lobby/ATM/Bills/Bill2"));
+		Game.Run("tap Lobby/ATM", "wait 0.6");
+		Assert.False(On("Lobby/ATM/Bills/Bill2"));
+		for (int i = 3; i >= 1; i--)
+		{
+			Put("Lobby/ATM/Bills/Bill" + i, "Lobby/Background");
+			Assert.Equal("Interactables", Parent("Lobby/Interactables/Bill" + i).name);
+			Assert.False(On("Lobby/ATM/Empty"));
+			if (i > 1) Game.Run("tap Lobby/ATM", "wait 0.6");
+		}
+		Game.Run("tap Lobby/ATM", "wait 0.1");
+		Assert.True(On("Lobby/ATM/Empty"));
+	}
+
+	[Fact] // J31
+	public void PrinterTapSlidesASheetAndADisposedSheetGoesBackHidden()
+	{
+		Play();
+		string output = Game.Run("tap Lobby/Printer", "wait 1.1");
+		Assert.Contains("[sound] printerOnTap", output);
+		Near(new Vector3(0, -0.17f, -0.56f), Local("Lobby/Printer/Papers/Sheet2"));
+		Assert.True(On("Lobby/Printer/Papers/Sheet2") && On("Lobby/Printer/PaperView"));
+		Game.Run("tap Lobby/Printer", "wait 1.1");
+		Assert.False(On("Lobby/Printer/Papers/Sheet1"));
+		Put("Lobby/Printer/Papers/Sheet2", "Lobby/Background");
+		Game.Run("tap Lobby/Printer", "wait 1.1");
+		Assert.True(On("Lobby/Printer/Papers/Sheet1") && !On("Lobby/Printer/PaperView"));
+		Put("Lobby/Interactables/Sheet2", "Lobby/TrashBin", 0.5f);
+		Assert.False(On("Lobby/Printer/Papers/Sheet2"));
+		Assert.True(On("Lobby/Printer/PaperView"));
+	}
+
+	[Fact] // J32
+	public void AmbulanceArrivesSilentlyThenRidesAwayAndComesBackWithItsPatient()
+	{
+		string output = Play();
+		Assert.DoesNotContain("[sound] ambulance", output);
+		var ambulance = C<AmbulanceController>("Ambulance/Road/Ambulance");
+		Assert.True(ambulance.isWaiting);
+		Game.MoveTo("Ambulance");
+		output = Game.Run("tap Ambulance/Road/Ambulance", "wait 1");
+		Assert.Contains("[sound] ambulanceCloseDoor", output);
+		Assert.False(ambulance.isWaiting || Solid("Ambulance/Road/Ambulance/StretcherSlot"));
+		Assert.False(On("Ambulance/Road/Ambulance/Seat"));
+		output = Game.Run("wait 4");
+		Assert.NotEqual(5.15f, Local("Ambulance/Road/Ambulance").z, 1);
+		output += Game.Run("wait 11");
+		Assert.Contains("[sound] ambulanceOpenDoor", output);
+		Assert.True(ambulance.isWaiting && Solid("Ambulance/Road/Ambulance/Seat") && On("Ambulance/Road/Ambulance/Seat"));
+		Near(new Vector3(27.3f, 0, 5.15f), Local("Ambulance/Road/Ambulance"));
+		var seat = C<CharacterCaptor>("Ambulance/Road/Ambulance/Seat");
+		Assert.Same(C<Interactable>("Ambulance/Road/Ambulance/Seat/Patient"), seat.characterCaptured);
+		Near(Vector3.zero, Local("Ambulance/Road/Ambulance/Seat/Patient"));
+	}
+
+	[Fact] // J33
+	public void AStoredStretcherFoldsItsWheelsAndHidesTheWheelchairPlace()
+	{
+		Play();
+		Game.MoveTo("Ambulance");
+		string output = Put("Ambulance/Stretcher", "Ambulance/Road/Ambulance/StretcherSlot", 0.4f);
+		Assert.Contains("[sound] StretcherIn", output);
+		Near(new Vector3(90, 0, 0), Rot("Ambulance/Road/Ambulance/StretcherSlot/Stretcher/View/Wheel1"));
+		Assert.False(On("Ambulance/Road/Ambulance/WheelchairSlot"));
+		output = Put("Ambulance/Road/Ambulance/StretcherSlot/Stretcher", "Ambulance/Background", 0.4f);
+		Assert.Contains("[sound] StretcherOut", output);
+		Near(Vector3.zero, Rot("Ambulance/Interactables/Stretcher/View/Wheel4"));
+		Assert.True(On("Ambulance/Road/Ambulance/WheelchairSlot"));
+	}
+
+	[Fact] // J34
+	public void ToyAmbulanceDroppedFreeSpinsAndSquashes()
+	{
+		Play();
+		Game.MoveTo("KidsRoom");
+		Put("KidsRoom/ToyAmbulance", "KidsRoom/Background", 0.25f);
+		var toy = C<Interactable>("KidsRoom/Interactables/ToyAmbulance");
+		Assert.True(toy.isBusy && toy.interactableRigidbody.isKinematic);
+		Assert.NotEqual(1f, toy.view.transform.localScale.y, 2);
+		Assert.NotEqual(0f, toy.view.transform.localEulerAngles.y, 1);
+		Game.Run("wait 2");
+		Assert.False(toy.isBusy || toy.interactableRigidbody.isKinematic);
+		Near(Vector3.one, toy.view.transform.localScale);
+	}
+
+	[Fact] // J35
+	public void ElevatorButtonClosesLightsAndCarriesTheRidersToTheFloor()
+	{
+		Play();
+		string output = Game.Run("tap Lobby/ToElevator", "wait 3.8");
+		Assert.Contains("[sound] YindaoDianti", output);
+		Assert.Contains("[sound] elevatorOnFloor", output);
+		Assert.Contains("[sound] Yindao3", output);
+		Assert.Equal(-1.77f, Local("Elevator0/Shaft/DoorL").x, 2);
+		Put("Lobby/Dad", "Elevator0/Shaft/Cabin/SpotL");
+		output = Game.Run("tap Elevator0/Panel/Floor1", "wait 0.8");
+		Assert.Equal(0f, Local("Elevator0/Shaft/DoorL").x, 1);
+		Near(Local("Elevator0/Panel/Floor1"), Local("Elevator0/Panel/Light"));
+		output += Game.Run("wait 3.7");
+		var dad = C<CharacterProperty>("Elevator1/Shaft/Cabin/SpotL/Dad");
+		Assert.Same(C<LocationNavigationController>("Elevator1"), dad.characterLocation);
+		Near(new Vector3(0, 0, 3.75f), Local("Elevator1/Shaft/Cabin"));
+		Assert.Equal(1.77f, Local("Elevator1/Shaft/DoorR").x, 2);
+		Assert.Contains("[sound] elevatorOnFloor", output);
+		Assert.DoesNotContain("YindaoDianti", output);
+		Assert.Equal(1, PlayerPrefs.GetInt("HasPlayDianti"));
+	}
+
+	[Fact] // J36
+	public void ElevatorStretcherAndSpotsLockEachOther()
+	{
+		Play();
+		Game.MoveTo("Ambulance");
+		Game.Run("drag Ambulance/Stretcher");
+		Game.MoveTo("Elevator0");
+		Game.Run("over Elevator0/Shaft/Cabin/StretcherSlot", "drop");
+		Assert.False(Solid("Elevator0/Shaft/Cabin/SpotL") || Solid("Elevator0/Shaft/Cabin/SpotR"));
+		Assert.False(Solid("Elevator0/Shaft/Cabin/WheelchairL") || Solid("Elevator0/Shaft/Cabin/WheelchairR"));
+		Assert.False(Solid("Elevator0/Shaft/Cabin/StretcherSlot/Stretcher/Bed"));
+		Assert.True(Solid("Elevator0/Shaft/Cabin/Front/SpotL") && Solid("Elevator0/Shaft/Cabin/Front/WheelR"));
+		Put("Elevator0/Shaft/Cabin/StretcherSlot/Stretcher", "Elevator0/Background");
+		Assert.True(Solid("Elevator0/Shaft/Cabin/SpotL") && Solid("Elevator0/Shaft/Cabin/WheelchairR"));
+		Assert.True(Solid("Elevator0/Interactables/Stretcher/Bed"));
+		Assert.False(Solid("Elevator0/Shaft/Cabin/Front/SpotL") || Solid("Elevator0/Shaft/Cabin/Front/WheelR"));
+		Put("Lobby/Teen", "Elevator0/Shaft/Cabin/SpotR");
+		Assert.False(Solid("Elevator0/Shaft/Cabin/StretcherSlot") || Solid("Elevator0/Shaft/Cabin/WheelchairR"));
+		Assert.True(Solid("Elevator0/Shaft/Cabin/WheelchairL") && Solid("Elevator0/Shaft/Cabin/Front/WheelchairR"));
+		Put("Elevator0/Shaft/Cabin/SpotR/Teen", "Elevator0/Background");
+		Assert.True(Solid("Elevator0/Shaft/Cabin/StretcherSlot") && Solid("Elevator0/Shaft/Cabin/WheelchairR"));
+		Assert.False(Solid("Elevator0/Shaft/Cabin/Front/WheelchairR"));
+	}
+
+	[Fact] // J37
+	public void AJugHeldOverACupPoursAfterHalfASecondAndLiftingCancels()
+	{
+		Play();
+		var mug = C<DrinkableProperty>("Lobby/Mug");
+		Game.Run("drag Lobby/WaterJug", "over Lobby/Mug", "wait 0.3", "drop", "wait 0.5");
+		Assert.Equal(0f, mug.drinkAmount);
+		Assert.False(On("Lobby/Mug/View/Water"));
+		Game.Run("drag Lobby/Interactables/WaterJug", "over Lobby/Mug", "wait 0.8");
+		Assert.Equal(100f, mug.drinkAmount);
+		Assert.True(On("Lobby/Mug/View/Water"));
+		Near(new Vector3(0, 0, 60), Rot("Lobby/Interactables/WaterJug/View"));
+		Game.Run("drop");
+		Near(Vector3.zero, Local("Lobby/Interactables/WaterJug/View"));
+	}
+
+	[Fact] // J38
+	public void AFilledCupHeldAtAFaceDrainsThenShowsNoDrink()
+	{
+		Play();
+		var cup = C<DrinkableProperty>("Lobby/Cup");
+		Game.Run("drag Lobby/Cup", "over Lobby/Dad/Face", "wait 1");
+		Assert.Equal("OpeningMouth", Anim("Lobby/Dad"));
+		Assert.InRange(cup.drinkAmount, 70f, 80f);
+		string output = Game.Run("wait 3.1");
+		Assert.Equal(0f, cup.drinkAmount);
+		Assert.False(On("Lobby/Cup/View/Water"));
+		Assert.Contains("[sound] DrinkEmpty", output);
+		Assert.Equal("Idle", Anim("Lobby/Dad"));
+		Game.Run("drop");
+	}
+
+	[Fact] // J39
+	public void FoodDroppedAtAFaceIsEatenAndGoesBackToItsPool()
+	{
+		Play();
+		Game.MoveTo("Restaurant");
+		Game.Run("drag Restaurant/Apple", "over Restaurant/Kid/Face");
+		Assert.Equal("OpeningMouth", Anim("Restaurant/Kid"));
+		Game.Run("drop", "wait 0.2");
+		Assert.Equal("Eating", Anim("Restaurant/Kid"));
+		Assert.InRange(C<Interactable>("Restaurant/Apple").view.transform.localScale.x, 0.1f, 0.9f);
+		Game.Run("wait 0.7");
+		Assert.False(On("Restaurant/Fruits/Apple"));
+		Assert.Equal(4, C<InteractablesPool>("Restaurant/Fruits").GetPoolChildCount());
+		Near(Vector3.one, C<Interactable>("Restaurant/Fruits/Apple").view.transform.localScale);
+	}
+
+	[Fact] // J40
+	public void AHairBrushOverAHeadTogglesTheHaircutEverySecond()
+	{
+		Play();
+		Game.MoveTo("KidsRoom");
+		string output = Game.Run("drag KidsRoom/Brush", "over KidsRoom/Kid/Head", "wait 1.05");
+		Assert.True(On("KidsRoom/Kid/View/Hair/Haircut2") && !On("KidsRoom/Kid/View/Hair/Haircut1"));
+		Assert.Contains("[sound] OnSuccess", output);
+		Assert.True(On("Effects/Success/Success0"));
+		Game.Run("wait 1");
+		Assert.True(On("KidsRoom/Kid/View/Hair/Haircut3"));
+		Game.Run("drop", "wait 1.5");
+		Assert.True(On("KidsRoom/Kid/View/Hair/Haircut3"));
+	}
+
+	[Fact] // J41
+	public void AnOutfitDroppedOnTheBodyIsWornAndTheOldOneFallsOut()
+	{
+		Play();
+		Game.MoveTo("KidsRoom");
+		Assert.Equal("BodyUp", Parent("KidsRoom/Kid/View/Bones/BodyUp/KidClothesTop").name);
+		string output = Put("KidsRoom/Pajamas", "KidsRoom/Kid/Touch");
+		Assert.Contains("[sound] OnSuccess", output);
+		Assert.NotNull(Engine.Find("KidsRoom/Kid/View/Bones/BodyUp/PajamasTop"));
+		Assert.False(On("KidsRoom/Pajamas") || On("KidsRoom/Kid/View/Torso"));
+		Assert.True(On("KidsRoom/Interactables/KidClothes"));
+		Assert.NotNull(Engine.Find("KidsRoom/Interactables/KidClothes/View/Parts/KidClothesTop"));
+		Assert.True(On("Effects/Clothes/Clothes0"));
+	}
+
+	[Fact] // J42
+	public void AWearableIsWornOnItsPartAndTakenOff()
+	{
+		Play();
+		Game.MoveTo("KidsRoom");
+		string output = Put("KidsRoom/Cap", "KidsRoom/Teen/Head");
+		Assert.Contains("[sound] CapOn", output);
+		var cap = C<WearableProperty>("KidsRoom/Teen/View/HeadContainer/Cap");
+		Assert.Same(C<CharacterProperty>("KidsRoom/Teen"), cap.characterWearingThis);
+		output = Put("KidsRoom/Glasses", "KidsRoom/Teen/Face");
+		Assert.Contains("[sound] GlassesOn", output);
+		Assert.NotNull(Engine.Find("KidsRoom/Teen/View/MouthContainer/Glasses"));
+		output = Put("KidsRoom/Teen/View/HeadContainer/Cap", "KidsRoom/Background");
+		Assert.Contains("[sound] CapOff", output);
+		Assert.Null(cap.characterWearingThis);
+		Assert.Equal("Interactables", cap.transform.parent.name);
+	}
+
+	[Fact] // J43
+	public void OvenHeatsStoredFoodAndOpensAgain()
+	{
+		Play();
+		Game.MoveTo("Restaurant");
+		string output = Put("Restaurant/Apple", "Restaurant/Oven/Plate", 0.5f);
+		Assert.Contains("[sound] OvenIn", output);
+		Assert.Contains("[sound] ovenWorking", output);
+		Near(Vector3.zero, Rot("Restaurant/Oven/Door"));
+		Assert.False(Solid("Restaurant/Oven/Plate") || Solid("Restaurant/Oven/Door"));
+		output = Game.Run("wait 4");
+		Assert.Contains("[sound] ovenEnded", output);
+		Assert.True(C<ParticleSystem>("Restaurant/Oven/Steam").isPlaying);
+		Game.Run("wait 0.5");
+		Near(new Vector3(0, 270, 0), Rot("Restaurant/Oven/Door"));
+		Assert.True(Solid("Restaurant/Oven/Plate") && Solid("Restaurant/Oven/Door"));
+	}
+
+	[Fact] // J44
+	public void KibbleBoxOverTheBowlTiltsAndPoursUntilLifted()
+	{
+		Play();
+		Game.MoveTo("Hallway");
+		Game.Run("drag Hallway/Kibbles", "over Hallway/Bowl", "wait 0.2");
+		Near(new Vector3(0, 0, 315), Rot("Hallway/Kibbles/View"));
+		Assert.True(On("Hallway/Kibbles/View/KibbleParticles"));
+		Game.Run("drop");
+		Near(Vector3.zero, Rot("Hallway/Interactables/Kibbles/View"));
+		Assert.False(On("Hallway/Interactables/Kibbles/View/KibbleParticles"));
+	}
+
+	[Fact] // J45
+	public void HeightMeterMeasuresTheCapturedCharacter()
+	{
+		Play();
+		Game.MoveTo("KidsRoom");
+		Put("KidsRoom/Kid", "KidsRoom/HeightMeter", 0.4f);
+		Assert.Equal(0.3f, Local("KidsRoom/HeightMeter/Measure").y, 2);
+		Put("KidsRoom/HeightMeter/Kid", "KidsRoom/Background");
+		Put("KidsRoom/Doctor", "KidsRoom/HeightMeter", 0.4f);
+		Assert.Equal(1.2f, Local("KidsRoom/HeightMeter/Measure").y, 2);
+	}
+}
