@@ -33,7 +33,7 @@ public class Host
 
 	/// <summary>
 	/// Resets the engine, registers the scenes, applies the options (--seed N, --platform NAME,
-	/// --language NAME, --more-apps URL, --full-version), loads Main and runs its first frame.
+	/// --language NAME, --more-apps URL, --full-version), starts the Boot loader and runs the frames that load Main.
 	/// Returns what it printed.
 	/// </summary>
 	public static string Start(string[] options)
@@ -71,7 +71,9 @@ public class Host
 						break;
 				}
 			}
-			SceneManager.LoadScene("Main");
+			// The engine's first scene holds only the loader that brings in Main.
+			Scenes.Add<LoadSceneOnStart>(new GameObject("Boot")).sceneName = "Main";
+			Engine.Frame();
 			Engine.Frame();
 		});
 	}

@@ -11,9 +11,11 @@ public class ATM_Money : TouchEvent
 	{
 		if (isOnAtm)
 		{
-			// The first touch takes the bill out of the ATM and frees it for the next tap.
+			// The first touch takes the bill out of the ATM, frees it for the next tap and shows the
+			// empty view when it was the last one.
 			transform.SetParent(Singleton<SceneNavigationController>.instance.actualLocation.interactablesGroup);
 			atm.OnBillRemoved();
+			atm.UpdateView();
 			isOnAtm = false;
 		}
 

@@ -155,6 +155,8 @@ public class GameFlowTests
 		Assert.True(x > 0.1f);
 		Game.Run("wait 0.5", "at 1900 540", "wait 0.3");
 		Assert.Equal(x, Cam.x, 3);
+		Game.Run("wait 0.4");
+		Assert.True(Cam.x > x);
 		Game.Run("drop");
 	}
 

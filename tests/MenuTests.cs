@@ -11,6 +11,7 @@ public class MenuTests
 	static bool Blur { get { return Game.Get<BlurOptimized>("Navigation/Camera").enabled; } }
 	static bool Active(string path) { return Game.Find(path).activeSelf; }
 	static string Text(string path) { return Game.Get<Text>(path).text; }
+	static string[] Urls(string output) { return output.Split('\n').Where(l => l.StartsWith("[url] ")).Select(l => l.Substring(6)).ToArray(); }
 
 	/// <summary>The lock the gate asks for and how many taps, read from its text.</summary>
 	static string GateLock(out int taps)
@@ -57,7 +58,7 @@ public class MenuTests
 			"tap Main/ParentalControl/Facebook", "tap Main/ParentalControl/Twitter", "tap Main/ParentalControl/Youtube");
 		Assert.Equal(new[] { "market://details?id=com.kidsapps.hospital", "https://www.calvilio.com/support", "http://calvilio.com/newsletter",
 			"fb://profile/100000000000000", "http://www.facebook.com/100000000000000", "https://twitter.com/calvilio", "https://www.youtube.com/user/CalviLio" },
-			urls.Split('\n').Where(l => l.StartsWith("[url] ")).Select(l => l.Substring(6)).ToArray());
+			Urls(urls));
 		Game.Run("tap Main/ParentalControl/Restore", "wait 6");
 		Assert.False(Active("Main/Loading") || Active("Main/Info"));
 		Game.Run("tap Main/ParentalControl/Close", "wait 0.3");
@@ -72,8 +73,7 @@ public class MenuTests
 	{
 		Game.ToTitle(language == null ? new[] { "--platform", platform } : new[] { "--platform", platform, "--language", language });
 		string output = Game.Run("tap UI/Title/Settings", "wait 0.4", "tap Main/ParentalControl/" + button);
-		string opened = output.Split('\n').Where(l => l.StartsWith("[url] ")).Select(l => l.Substring(6)).SingleOrDefault();
-		Assert.Equal(url, opened);
+		Assert.Equal(url == null ? new string[0] : new[] { url }, Urls(output));
 	}
 
 	[Fact] // J9
@@ -161,9 +161,7 @@ public class MenuTests
 		Game.Run("wait 4");
 		Assert.Equal("Ayúdanos a mejorar", Text("Main/Rate/Title"));
 		Game.Run("tap Main/Rate/ButtonGroup/Button", "wait 0.4");
-		string output = PassGate();
-		Assert.Contains("[url] https://www.kidsapps.example/ayuda/", output);
-		Assert.DoesNotContain("market://", output);
+		Assert.Equal(new[] { "https://www.kidsapps.example/ayuda/" }, Urls(PassGate()));
 	}
 
 	[Fact]

@@ -24,6 +24,18 @@ public class RoomTests
 		return Game.Run("drag " + item, "over " + target, "drop", "wait " + wait);
 	}
 
+	/// <summary>
+	/// Takes an item to another room: held while the camera starts moving there and let go at once,
+	/// it drops into the new actual location (a held item hides with its room at the end of a move).
+	/// </summary>
+	internal static void Carry(string item, string location)
+	{
+		var target = C<LocationNavigationController>(location);
+		Game.Run("drag " + item);
+		Game.Call(() => SceneNavigationController.I.MoveToLocation(target));
+		Game.Run("drop", "wait 1.2");
+	}
+
 	[Fact] // J30
 	public void AtmTapPopsTheTopBillAndTakingItFreesTheAtm()
 	{
@@ -144,9 +156,8 @@ public class RoomTests
 	{
 		Play();
 		Game.MoveTo("Ambulance");
-		Game.Run("drag Ambulance/Stretcher");
-		Game.MoveTo("Elevator0");
-		Game.Run("over Elevator0/Shaft/Cabin/StretcherSlot", "drop");
+		Carry("Ambulance/Stretcher", "Elevator0");
+		Put("Elevator0/Interactables/Stretcher", "Elevator0/Shaft/Cabin/StretcherSlot");
 		Assert.False(Solid("Elevator0/Shaft/Cabin/SpotL") || Solid("Elevator0/Shaft/Cabin/SpotR"));
 		Assert.False(Solid("Elevator0/Shaft/Cabin/WheelchairL") || Solid("Elevator0/Shaft/Cabin/WheelchairR"));
 		Assert.False(Solid("Elevator0/Shaft/Cabin/StretcherSlot/Stretcher/Bed"));
@@ -300,5 +311,281 @@ public class RoomTests
 		Put("KidsRoom/HeightMeter/Kid", "KidsRoom/Background");
 		Put("KidsRoom/Doctor", "KidsRoom/HeightMeter", 0.4f);
 		Assert.Equal(1.2f, Local("KidsRoom/HeightMeter/Measure").y, 2);
+	}
+
+	[Fact] // J46
+	public void KidsBedReceiverDoesNothingButTheCaptorSeatsTheKid()
+	{
+		Play();
+		Game.MoveTo("KidsRoom");
+		Vector3 monitor = Local("KidsRoom/Bed/Monitor");
+		string output = Put("KidsRoom/Kid", "KidsRoom/Bed", 1);
+		Assert.DoesNotContain("[sound]", output);
+		Near(Vector3.zero, Local("KidsRoom/Bed/Kid"));
+		Assert.Equal("Idle", Anim("KidsRoom/Bed/Kid"));
+		Assert.True(On("KidsRoom/Bed/Monitor"));
+		Near(monitor, Local("KidsRoom/Bed/Monitor"));
+	}
+
+	[Fact] // J47
+	public void AFlaskOverTheBeakerPoursItsColourAndTheStoredBeakerSteams()
+	{
+		Play();
+		Game.MoveTo("Lab");
+		var steam = C<ParticleSystem>("Lab/Stand/Beaker/View/Steam");
+		Assert.True(steam.isPlaying);
+		string output = Game.Run("drag Lab/Flask1", "over Lab/Stand/Beaker", "wait 0.2");
+		Assert.Contains("[sound] liquidRefill", output);
+		Assert.True(On("Lab/Stand/Beaker/View/Contents/Green") && !On("Lab/Stand/Beaker/View/Contents/Purple"));
+		Assert.Equal(new Color(0.65f, 1f, 0.24f), steam.main.startColor.color);
+		Near(new Vector3(0, 0, 60), Rot("Lab/Flask1/View"));
+		Game.Run("drop");
+		Put("Lab/Stand/Beaker", "Lab/Background");
+		Assert.False(steam.isPlaying);
+	}
+
+	[Fact] // J48
+	public void CentrifugeSpinsAStoredTubeAndOpensAgain()
+	{
+		Play();
+		Game.MoveTo("Lab");
+		Put("Lab/Tube1", "Lab/Centrifuge/Slots/Slot", 0);
+		Assert.False(Solid("Lab/Centrifuge/Slots/Slot"));
+		string output = Game.Run("wait 0.4");
+		Near(Vector3.zero, Rot("Lab/Centrifuge/Top"));
+		Assert.Contains("[sound] centrifugeSpin", output);
+		output = Game.Run("wait 2.4");
+		Assert.Contains("[sound] centrifugeOpen", output);
+		Near(new Vector3(45, 0, 0), Rot("Lab/Centrifuge/Top"));
+		Assert.True(Solid("Lab/Centrifuge/Slots/Slot"));
+		Assert.NotNull(Engine.Find("Lab/Centrifuge/Slots/Slot/Tube1"));
+	}
+
+	[Fact] // J49
+	public void HealerCuresACapturedInfectedCharacter()
+	{
+		Play();
+		Game.MoveTo("Lab");
+		var disease = C<CharacterDisease>("Lab/Patient");
+		string output = Game.Run("drag Lab/Patient", "over Lab/Healer", "wait 1");
+		Assert.Contains("[sound] healerDoorOpen", output);
+		Near(new Vector3(0, 90, 0), Rot("Lab/Healer/DoorL"));
+		output = Game.Run("drop", "wait 1.1");
+		Assert.Contains("[sound] healerDoorClose", output);
+		Assert.Contains("[sound] healerWorking", output);
+		Assert.True(On("Lab/Healer/On") && disease.isInfected && !Solid("Lab/Healer"));
+		output = Game.Run("wait 4");
+		Assert.False(disease.isInfected || On("Lab/Healer/On"));
+		Assert.True(On("Lab/Interactables/Virus") && On("Effects/Cure/Cure0") && Solid("Lab/Healer"));
+		Near(F("Lab/Healer/VirusSpot").transform.position, F("Lab/Interactables/Virus").transform.position);
+		Assert.Contains("[sound] healerDoorOpen", output);
+	}
+
+	[Fact] // J50
+	public void EachHoloTapHidesOrShowsTheScreen()
+	{
+		Play();
+		Game.MoveTo("Lab");
+		Game.Run("tap Lab/Holo", "wait 0.5");
+		Near(new Vector3(0.7f, 0.7f, 0.7f), F("Lab/Holo/Screen").transform.localScale);
+		Assert.Equal(-1.2f, Local("Lab/Holo/Screen").y, 2);
+		Game.Run("tap Lab/Holo", "wait 0.5");
+		Near(Vector3.one, F("Lab/Holo/Screen").transform.localScale);
+		Assert.Equal(0f, Local("Lab/Holo/Screen").y, 2);
+	}
+
+	[Fact] // J51
+	public void ScannerSlidesTheCapturedCharacterInScansAndUnlocks()
+	{
+		Play();
+		Game.MoveTo("Lab");
+		string output = Put("Lab/Nurse", "Lab/Scanner/Bed", 2);
+		Assert.Contains("[sound] servoArm1", output);
+		Assert.Contains("[sound] servoArm2", output);
+		Assert.Equal(-1.4f, Local("Lab/Scanner/Bed").z, 2);
+		Assert.Equal(0.4f, Local("Lab/Scanner/Bed").y, 2);
+		Assert.True(On("Lab/Scanner/On") && !Solid("Lab/Scanner/Bed"));
+		Game.Run("wait 3");
+		Assert.False(On("Lab/Scanner/On"));
+		Game.Run("wait 2");
+		Near(new Vector3(0, 0, -2.85f), Local("Lab/Scanner/Bed"));
+		Assert.True(Solid("Lab/Scanner/Bed"));
+	}
+
+	[Fact] // J52
+	public void XRayIsOnWhileACharacterStandsInIt()
+	{
+		Play();
+		Game.MoveTo("Lab");
+		string output = Put("Lab/Nurse", "Lab/XRay");
+		Assert.Contains("[sound] xRayOn", output);
+		Assert.True(On("Lab/XRay/On") && !On("Lab/XRay/Neon"));
+		Put("Lab/XRay/Nurse", "Lab/Background");
+		Assert.True(!On("Lab/XRay/On") && On("Lab/XRay/Neon"));
+	}
+
+	[Fact] // J53
+	public void LaptopLidOpensWhilePressed()
+	{
+		Play();
+		Game.Run("press Lobby/Laptop", "wait 0.3");
+		Near(new Vector3(270, 0, 0), Rot("Lobby/Laptop/View/Lid"));
+		Game.Run("release", "wait 0.3");
+		Near(Vector3.zero, Rot("Lobby/Laptop/View/Lid"));
+	}
+
+	[Fact] // J54
+	public void AHeldStrollerDrawsItsBabyOnTopAndUntouchable()
+	{
+		Play();
+		Game.MoveTo("Maternity");
+		var baby = C<Interactable>("Maternity/Stroller/Basket/Newborn");
+		Game.Run("drag Maternity/Stroller", "over Maternity/Background");
+		Assert.Equal(baby.onTopLayer, F("Maternity/Interactables/Stroller/Basket/Newborn/View/Model").layer);
+		Assert.False(On("Maternity/Interactables/Stroller/Basket/Newborn/Touch") || Solid("Maternity/Interactables/Stroller/Basket"));
+		Game.Run("drop");
+		Assert.Equal(baby.oldLayer, baby.view.layer);
+		Assert.True(baby.touchDetector.activeSelf && Solid("Maternity/Interactables/Stroller/Basket"));
+	}
+
+	[Fact] // J55
+	public void MicroscopeShowsTheStoredPlatesScreen()
+	{
+		Play();
+		Game.MoveTo("Lab");
+		string output = Put("Lab/Plate1", "Lab/Microscope");
+		Assert.Contains("[sound] PlateIn", output);
+		Assert.True(On("Lab/Microscope/Screen2") && !On("Lab/Microscope/Screen1") && !On("Lab/Microscope/Screen3"));
+		output = Put("Lab/Microscope/Plate1", "Lab/Background");
+		Assert.Contains("[sound] PlateOut", output);
+		Assert.False(On("Lab/Microscope/Screen2"));
+	}
+
+	[Fact] // J56
+	public void DraggingFromAPoolTakesAnItemInTheSameDrag()
+	{
+		Play();
+		string output = Game.Run("drag Lobby/Glasses", "over Lobby/Background", "drop");
+		Assert.Contains("[sound] YindaoShuibei", output);
+		Assert.True(On("Lobby/Interactables/Glass_Paper"));
+		Near(Local("Lobby/Background"), Local("Lobby/Interactables/Glass_Paper"));
+		Assert.True(On("Lobby/GlassStack/View2") && !On("Lobby/GlassStack/View3"));
+		output = Game.Run("wait 2", "drag Lobby/Glasses", "over Lobby/Background", "drop");
+		Assert.DoesNotContain("Yindao", output);
+		Assert.True(On("Lobby/Interactables/Glass2") && !On("Lobby/GlassStack/View2"));
+		Assert.Equal(1, C<InteractablesPool>("Lobby/Glasses").GetPoolChildCount());
+	}
+
+	[Fact] // J57
+	public void TrashBinOpensForADisposableAndDisposesItOnTheDrop()
+	{
+		Play();
+		string output = Game.Run("drag Lobby/Cup", "over Lobby/TrashBin", "wait 0.4");
+		Assert.Contains("[sound] BinOpen", output);
+		Near(new Vector3(280, 0, 0), Rot("Lobby/TrashBin/Cover"));
+		output = Game.Run("drop");
+		Assert.Contains("[sound] BinDispose", output);
+		Near(new Vector3(0.8f, 1.3f, 0.8f), F("Lobby/TrashBin/View").transform.localScale);
+		Near(F("Lobby/TrashBin").transform.position + Vector3.up, F("Effects/Dust/Dust0").transform.position);
+		Game.Run("wait 1");
+		Assert.False(On("Lobby/Cup"));
+		Near(Vector3.one, F("Lobby/TrashBin/View").transform.localScale);
+		output = Game.Run("drag Lobby/Laptop", "over Lobby/TrashBin", "wait 0.4", "drop");
+		Assert.DoesNotContain("[sound] Bin", output);
+		Assert.True(On("Lobby/Interactables/Laptop"));
+	}
+
+	[Fact] // J58
+	public void AnEmptyTrayDroppedOnTheReturnGoesBackToThePool()
+	{
+		Play();
+		Game.MoveTo("Restaurant");
+		Game.Run("drag Restaurant/Trays", "over Restaurant/TrayReturn", "drop", "wait 0.5");
+		Assert.False(On("Restaurant/Trays/Tray1"));
+		Assert.Equal(3, C<InteractablesPool>("Restaurant/Trays").GetPoolChildCount());
+	}
+
+	[Fact] // J59
+	public void UltrasoundShowsTheScanOfTheCapturedCharacter()
+	{
+		Play();
+		Game.MoveTo("Maternity");
+		Put("Maternity/MotherToBe", "Maternity/Ultrasound");
+		Game.Run("press Maternity/Transducer");
+		Assert.True(On("Maternity/Monitor/NoCharacter") && C<ParticleSystem>("Maternity/Monitor/Particles").isPlaying);
+		Game.Run("release", "drag Maternity/Transducer", "over Maternity/Ultrasound");
+		Assert.True(On("Maternity/Monitor/Pregnant") && !On("Maternity/Monitor/NoCharacter"));
+		Game.Run("wait 1.1");
+		Assert.True(On("Maternity/Monitor/NoCharacter") && !On("Maternity/Monitor/Pregnant"));
+		Game.Run("drop");
+		Assert.False(On("Maternity/Monitor/NoCharacter") || C<ParticleSystem>("Maternity/Monitor/Particles").isPlaying);
+	}
+
+	[Fact] // J60
+	public void WcSignIsBusyWhileSomeoneIsOnTheWcOrTheStandingSpot()
+	{
+		Play();
+		Game.MoveTo("Hallway");
+		Put("Hallway/Grandpa", "Hallway/WC", 0.4f);
+		Assert.Equal(0.18f, Local("Hallway/WCSign/Switch").x, 2);
+		Put("Hallway/Dog", "Hallway/Standing", 0.4f);
+		string output = Put("Hallway/WC/Grandpa", "Hallway/Background", 0.4f);
+		Assert.Contains("[sound] Flush", output);
+		Assert.Equal(0.18f, Local("Hallway/WCSign/Switch").x, 2);
+		Put("Hallway/Standing/Dog", "Hallway/Background", 0.4f);
+		Assert.Equal(-0.18f, Local("Hallway/WCSign/Switch").x, 2);
+	}
+
+	[Fact] // J61
+	public void LogicLockersFollowStorageAndCaptorEvents()
+	{
+		Play();
+		Game.MoveTo("Lab");
+		Assert.False(Solid("Lab/Stand"));
+		Put("Lab/Stand/Beaker", "Lab/Background");
+		Assert.True(Solid("Lab/Stand"));
+		Put("Lab/Interactables/Beaker", "Lab/Stand");
+		Assert.False(Solid("Lab/Stand"));
+		Game.MoveTo("KidsRoom");
+		Assert.False(Solid("KidsRoom/Bed/Monitor"));
+		Put("KidsRoom/Kid", "KidsRoom/Bed");
+		Assert.True(Solid("KidsRoom/Bed/Monitor"));
+		Put("KidsRoom/Bed/Kid", "KidsRoom/Background");
+		Assert.False(Solid("KidsRoom/Bed/Monitor"));
+	}
+
+	[Fact] // J62
+	public void ClipsPlayOnTouchHoldCaptureAndDrag()
+	{
+		Play();
+		string output = Game.Run("press Lobby/Phone", "wait 2.5");
+		Assert.Contains("[sound] PhoneRing", output);
+		var ring = GameManager.I.soundKit.GetComponentsInChildren<AudioSource>();
+		Assert.Contains(ring, s => s.isPlaying && s.clip.name == "PhoneRing");
+		Game.Run("release");
+		Assert.DoesNotContain(ring, s => s.isPlaying && s.clip.name == "PhoneRing");
+		output = Game.Run("press Lobby/Bell", "wait 1.1", "release", "wait 1");
+		Assert.Equal(3, output.Split("[sound] BellDing").Length - 1);
+		output = Put("Lobby/Dad", "Lobby/Chair");
+		Assert.Contains("[sound] ChairSit", output);
+		Assert.True(C<ParticleSystem>("Lobby/Chair/Sparkles").isPlaying);
+		Assert.Contains("[sound] ChairStand", Put("Lobby/Chair/Dad", "Lobby/Background"));
+	}
+
+	[Fact] // J63
+	public void CharactersBelongToTheLocationTheyAreDroppedInAndRideTheElevator()
+	{
+		Play();
+		var lobby = C<LocationNavigationController>("Lobby");
+		var elevator0 = C<LocationNavigationController>("Elevator0");
+		var dad = C<CharacterProperty>("Lobby/Dad");
+		Assert.Same(lobby, dad.characterLocation);
+		Game.MoveTo("Elevator0");
+		Put("Lobby/Dad", "Elevator0/Background");
+		Assert.Same(elevator0, dad.characterLocation);
+		Assert.Same(elevator0.transform, dad.transform.parent);
+		Assert.DoesNotContain(dad, lobby.locationCharacters);
+		Assert.True(lobby.CheckIfCharacterIsInLocation(dad));
+		Assert.False(C<LocationNavigationController>("Hallway").CheckIfCharacterIsInLocation(dad));
 	}
 }
