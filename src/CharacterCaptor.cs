@@ -24,15 +24,7 @@ public class CharacterCaptor : MonoBehaviour
 	public void CaptureCharacter(Interactable interactable, bool playSound)
 	{
 		characterCaptured = interactable;
-
-		interactable.transform.SetParent(transform);
-		interactable.transform.localPosition = Vector3.zero;
-		interactable.transform.localRotation = Quaternion.identity;
-		if (interactable.interactableRigidbody != null)
-		{
-			interactable.interactableRigidbody.velocity = Vector3.zero;
-			interactable.interactableRigidbody.isKinematic = true;
-		}
+		interactable.HoldAt(transform);
 		interactable.character.characterCaptor = this;
 
 		foreach (ICharacterCaptorEvents captorEvents in GetComponents<ICharacterCaptorEvents>())

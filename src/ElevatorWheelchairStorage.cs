@@ -28,16 +28,28 @@ public class ElevatorWheelchairStorage : MonoBehaviour, IStorageEvent {
 	}
 	void IStorageEvent.OnStoredInteractable(Interactable interactable, bool isStart) {
 		// Registers the wheelchair's rider so it changes floors with the elevator.
-		var characterCaptor = interactable.GetComponentInChildren<CharacterCaptor>();
-		if (characterCaptor != null && characterCaptor.characterCaptured != null) {
-			elevatorContent.OnCharacterCaptured(characterCaptor.characterCaptured.character);
+		var rider = GetRider(interactable);
+		if (rider != null) {
+			elevatorContent.OnCharacterCaptured(rider);
 		}
 	}
 	void IStorageEvent.OnReleasedInteractable(Interactable interactable) {
-		var characterCaptor = interactable.GetComponentInChildren<CharacterCaptor>();
-		if (characterCaptor != null && characterCaptor.characterCaptured != null) {
-			elevatorContent.OnCharacterReleased(characterCaptor.characterCaptured.character);
+		var rider = GetRider(interactable);
+		if (rider != null) {
+			elevatorContent.OnCharacterReleased(rider);
 		}
+	}
+	#endregion
+	#region >========= CORE METHODS[PRIVATE] =========<
+	/// <summary>
+	/// The character seated in the wheelchair's captor, or null.
+	/// </summary>
+	private CharacterProperty GetRider(Interactable wheelchair) {
+		var characterCaptor = wheelchair.GetComponentInChildren<CharacterCaptor>();
+		if (characterCaptor == null || characterCaptor.characterCaptured == null) {
+			return null;
+		}
+		return characterCaptor.characterCaptured.character;
 	}
 	#endregion
 }

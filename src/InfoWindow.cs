@@ -59,19 +59,24 @@ public class InfoWindow : PopupUIManagerWindowBase
 
 	public void OnCloseButtonTap()
 	{
-		if (!isTapAllowed)
-		{
-			return;
-		}
+		Answer(null);
+	}
 
-		Close(true, 0, false);
+	public void OnNoButtonTap()
+	{
+		Answer(onNo);
+	}
+
+	public void OnYesButtonTap()
+	{
+		Answer(onYes);
 	}
 
 	/// <summary>
 	/// The window is closed before the answer runs, so a popup the answer opens is not put in
 	/// standby behind this one.
 	/// </summary>
-	public void OnNoButtonTap()
+	private void Answer(Action answer)
 	{
 		if (!isTapAllowed)
 		{
@@ -79,18 +84,7 @@ public class InfoWindow : PopupUIManagerWindowBase
 		}
 
 		Close(true, 0, false);
-		if (onNo != null) onNo();
-	}
-
-	public void OnYesButtonTap()
-	{
-		if (!isTapAllowed)
-		{
-			return;
-		}
-
-		Close(true, 0, false);
-		if (onYes != null) onYes();
+		if (answer != null) answer();
 	}
 
 	#endregion

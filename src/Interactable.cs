@@ -67,6 +67,22 @@ public class Interactable : MonoBehaviour,
 	}
 
 	/// <summary>
+	/// Holds the item still at holder's origin (a captor's seat, a storage, a wearer's container),
+	/// so it moves with the holder.
+	/// </summary>
+	internal void HoldAt(Transform holder)
+	{
+		transform.SetParent(holder);
+		transform.localPosition = Vector3.zero;
+		transform.localRotation = Quaternion.identity;
+		if (interactableRigidbody != null)
+		{
+			interactableRigidbody.velocity = Vector3.zero;
+			interactableRigidbody.isKinematic = true;
+		}
+	}
+
+	/// <summary>
 	/// Hands the running touch to target: it becomes the drag receiver and begins its drag.
 	/// </summary>
 	public static void TransferTouch(PointerEventData eventData, GameObject target)

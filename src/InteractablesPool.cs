@@ -52,7 +52,6 @@ public class InteractablesPool : MonoBehaviour
 	{
 		return GetPooledInteractables().Count;
 	}
-	#endregion
 
 	/// <summary>
 	/// The children holding an Interactable, in child order; other children (views) are not
@@ -71,6 +70,7 @@ public class InteractablesPool : MonoBehaviour
 		}
 		return interactables;
 	}
+	#endregion
 
 	#region mono
 	void Start()

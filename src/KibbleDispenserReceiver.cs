@@ -27,21 +27,4 @@ public class KibbleDispenserReceiver : ReceiverReaction
 		}
 		return false;
 	}
-
-	public override void OnDragExit(Interactable interactable)
-	{
-		if (interactable == interactableToReact)
-		{
-			interactableToReact = null;
-		}
-	}
-
-	public override bool OnDropOver(Interactable interactable)
-	{
-		if (interactable == interactableToReact)
-		{
-			interactableToReact = null;
-		}
-		return false;
-	}
 }

@@ -18,15 +18,7 @@ public class ReceiverStorage : MonoBehaviour
 	internal void StoreInteractable(Interactable interactable, bool isStart)
 	{
 		storedInteractable = interactable;
-
-		interactable.transform.SetParent(transform);
-		interactable.transform.localPosition = Vector3.zero;
-		interactable.transform.localRotation = Quaternion.identity;
-		if (interactable.interactableRigidbody != null)
-		{
-			interactable.interactableRigidbody.velocity = Vector3.zero;
-			interactable.interactableRigidbody.isKinematic = true;
-		}
+		interactable.HoldAt(transform);
 		interactable.storable.storage = this;
 
 		foreach (IStorageEvent storageEvent in GetComponents<IStorageEvent>())

@@ -16,7 +16,7 @@ public class StorableProperty : MonoBehaviour
 
 	#region mono
 	/// <summary>
-	/// An item placed inside a storage in the scene starts stored there.
+	/// An item placed inside a free storage of its type in the scene starts stored there.
 	/// </summary>
 	void Start()
 	{
@@ -24,7 +24,7 @@ public class StorableProperty : MonoBehaviour
 			return;
 
 		ReceiverStorage parentStorage = transform.parent.GetComponentInParent<ReceiverStorage>();
-		if (parentStorage != null && parentStorage.storedInteractable == null)
+		if (parentStorage != null && parentStorage.storageType == storableType && parentStorage.storedInteractable == null)
 		{
 			parentStorage.StoreInteractable(GetComponent<Interactable>(), true);
 		}

@@ -14,21 +14,12 @@ public class WearableProperty : CharacterInteraction {
 	public override bool CheckReactionConditions(CharacterProperty character, CharacterBodyPart receiverBodyPart) {
 		return characterWearingThis == null && receiverBodyPart == bodyPart && GetContainer(character, receiverBodyPart) != null;
 	}
+	/// <summary>
+	/// Reached only for the part CheckReactionConditions accepted, so its container exists.
+	/// </summary>
 	public override bool OnDropOverCharacter(CharacterProperty character, CharacterBodyPart receiverBodyPart) {
-		if (receiverBodyPart != bodyPart) {
-			return false;
-		}
-		var container = GetContainer(character, receiverBodyPart);
-		if (container == null) {
-			return false;
-		}
 		characterWearingThis = character;
-		// Held still on the container, so it moves with the character.
-		interactable.interactableRigidbody.velocity = Vector3.zero;
-		interactable.interactableRigidbody.isKinematic = true;
-		interactable.transform.SetParent(container);
-		interactable.transform.localPosition = Vector3.zero;
-		interactable.transform.localRotation = Quaternion.identity;
+		interactable.HoldAt(GetContainer(character, receiverBodyPart));
 		for (int i = 0; i < wearableEvents.Length; i++) {
 			wearableEvents[i].OnWearing(character);
 		}
@@ -38,7 +29,7 @@ public class WearableProperty : CharacterInteraction {
 	/// Called by the Interactable when the worn item is dragged away; nothing happens if it is not
 	/// worn.
 	/// </summary>
-	public void ReleaseFromWearing() {
+	internal void ReleaseFromWearing() {
 		if (characterWearingThis == null) {
 			return;
 		}

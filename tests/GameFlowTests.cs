@@ -268,9 +268,11 @@ public class GameFlowTests
 	public void ASecondLoadDuringTheCurtainLoadsOnce()
 	{
 		Game.ToTitle();
+		int colour = CurtainColour();
 		Game.Call(() => GameManager.I.LoadScene("Hospital"));
 		Game.Run("wait 0.3");
 		Game.Call(() => GameManager.I.LoadScene("Hospital"));
+		Assert.Equal((colour + 1) % 8, CurtainColour());
 		string output = Game.Run("wait 3");
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, @"\[scene\] loaded Hospital"));
 	}

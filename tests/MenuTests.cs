@@ -66,7 +66,7 @@ public class MenuTests
 	}
 
 	[Theory]
-	[InlineData("IPhonePlayer", null, "Rate", "https://itunes.apple.com/app/apple-store/idcom.kidsapps.hospital")]
+	[InlineData("IPhonePlayer", null, "Rate", "https://itunes.apple.com/app/apple-store/id1234567890")]
 	[InlineData("WindowsPlayer", null, "Rate", null)]
 	[InlineData("Android", "Spanish", "Contact", "https://www.calvilio.com/support?lang=es")]
 	public void ParentalControlAddressesFollowPlatformAndLanguage(string platform, string language, string button, string url)
@@ -156,9 +156,10 @@ public class MenuTests
 	public void OnlyTheLastStarCountsAndFewerThanFiveOfferFeedback()
 	{
 		Game.ToTitle("--language", "Spanish");
-		Game.Run("call Main/Rate RateThisApp.Show", "wait 0.4", "tap Main/Rate/Stars/Star5", "wait 0.5", "tap Main/Rate/Stars/Star2");
+		Game.Run("call Main/Rate RateThisApp.Show", "wait 0.4", "tap Main/Rate/Stars/Star5", "wait 0.5", "tap Main/Rate/Stars/Star2", "wait 0.7");
 		Assert.Equal(new Color(0.87f, 0.87f, 0.89f), Game.Get<Image>("Main/Rate/Stars/Star3").color);
-		Game.Run("wait 4");
+		Assert.True(Game.Get<Button>("Main/Rate/Stars/Star3").interactable);
+		Game.Run("wait 3.3");
 		Assert.Equal("Ayúdanos a mejorar", Text("Main/Rate/Title"));
 		Game.Run("tap Main/Rate/ButtonGroup/Button", "wait 0.4");
 		Assert.Equal(new[] { "https://www.kidsapps.example/ayuda/" }, Urls(PassGate()));
@@ -168,8 +169,8 @@ public class MenuTests
 	public void RateShowsOncePerVersionAndItsButtonWaitsForTheRating()
 	{
 		Game.ToTitle();
-		Game.Run("call Main/Rate RateThisApp.Show", "wait 0.4", "tap Main/Rate/ButtonGroup/Button", "wait 0.4");
-		Assert.False(Active("Main/ParentalGate"));
+		Game.Run("call Main/Rate RateThisApp.Show", "wait 0.4");
+		Assert.False(UnityEngine.EventSystems.Pointer.IsTouchable(Game.Find("Main/Rate/ButtonGroup/Button")));
 		Game.Run("tap Main/Rate/Close", "wait 0.4");
 		PlayerPrefs.SetString("LastRateVersion", Application.version);
 		Game.Run("call Main/Rate RateThisApp.Show", "wait 0.4");

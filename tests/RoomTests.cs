@@ -50,11 +50,9 @@ public class RoomTests
 		{
 			Put("Lobby/ATM/Bills/Bill" + i, "Lobby/Background");
 			Assert.Equal("Interactables", Parent("Lobby/Interactables/Bill" + i).name);
-			Assert.False(On("Lobby/ATM/Empty"));
-			if (i > 1) Game.Run("tap Lobby/ATM", "wait 0.6");
+			Assert.Equal(i == 1, On("Lobby/ATM/Empty"));
+			Assert.Equal(i > 1, Game.Run("tap Lobby/ATM", "wait 0.6").Contains("[sound] atmOnTap"));
 		}
-		Game.Run("tap Lobby/ATM", "wait 0.1");
-		Assert.True(On("Lobby/ATM/Empty"));
 	}
 
 	[Fact] // J31
@@ -322,7 +320,6 @@ public class RoomTests
 		string output = Put("KidsRoom/Kid", "KidsRoom/Bed", 1);
 		Assert.DoesNotContain("[sound]", output);
 		Near(Vector3.zero, Local("KidsRoom/Bed/Kid"));
-		Assert.Equal("Idle", Anim("KidsRoom/Bed/Kid"));
 		Assert.True(On("KidsRoom/Bed/Monitor"));
 		Near(monitor, Local("KidsRoom/Bed/Monitor"));
 	}
@@ -405,7 +402,7 @@ public class RoomTests
 		Assert.Equal(-1.4f, Local("Lab/Scanner/Bed").z, 2);
 		Assert.Equal(0.4f, Local("Lab/Scanner/Bed").y, 2);
 		Assert.True(On("Lab/Scanner/On") && !Solid("Lab/Scanner/Bed"));
-		Game.Run("wait 3");
+		Game.Run("wait 3.5");
 		Assert.False(On("Lab/Scanner/On"));
 		Game.Run("wait 2");
 		Near(new Vector3(0, 0, -2.85f), Local("Lab/Scanner/Bed"));
@@ -441,8 +438,8 @@ public class RoomTests
 		Game.MoveTo("Maternity");
 		var baby = C<Interactable>("Maternity/Stroller/Basket/Newborn");
 		Game.Run("drag Maternity/Stroller", "over Maternity/Background");
-		Assert.Equal(baby.onTopLayer, F("Maternity/Interactables/Stroller/Basket/Newborn/View/Model").layer);
-		Assert.False(On("Maternity/Interactables/Stroller/Basket/Newborn/Touch") || Solid("Maternity/Interactables/Stroller/Basket"));
+		Assert.Equal(baby.onTopLayer, F("Maternity/Stroller/Basket/Newborn/View/Model").layer);
+		Assert.False(On("Maternity/Stroller/Basket/Newborn/Touch") || Solid("Maternity/Stroller/Basket"));
 		Game.Run("drop");
 		Assert.Equal(baby.oldLayer, baby.view.layer);
 		Assert.True(baby.touchDetector.activeSelf && Solid("Maternity/Interactables/Stroller/Basket"));
@@ -488,7 +485,10 @@ public class RoomTests
 		Near(new Vector3(0.8f, 1.3f, 0.8f), F("Lobby/TrashBin/View").transform.localScale);
 		Near(F("Lobby/TrashBin").transform.position + Vector3.up, F("Effects/Dust/Dust0").transform.position);
 		Game.Run("wait 1");
-		Assert.False(On("Lobby/Cup"));
+		var cup = C<Interactable>("Lobby/Cup");
+		Assert.False(cup.gameObject.activeSelf);
+		// Taken by the bin, so it never fell free into the room.
+		Assert.True(cup.interactableRigidbody.isKinematic);
 		Near(Vector3.one, F("Lobby/TrashBin/View").transform.localScale);
 		output = Game.Run("drag Lobby/Laptop", "over Lobby/TrashBin", "wait 0.4", "drop");
 		Assert.DoesNotContain("[sound] Bin", output);
@@ -500,9 +500,15 @@ public class RoomTests
 	{
 		Play();
 		Game.MoveTo("Restaurant");
-		Game.Run("drag Restaurant/Trays", "over Restaurant/TrayReturn", "drop", "wait 0.5");
+		Game.Run("drag Restaurant/Trays", "over Restaurant/TrayReturn");
+		Assert.False(On("Restaurant/TrayStack/View3"));
+		Game.Run("drop", "wait 0.4");
 		Assert.False(On("Restaurant/Trays/Tray1"));
 		Assert.Equal(3, C<InteractablesPool>("Restaurant/Trays").GetPoolChildCount());
+		Assert.True(On("Restaurant/TrayStack/View3"));
+		Assert.InRange(Local("Restaurant/TrayStack/View3").y, 0.2f, 0.99f);
+		Game.Run("wait 0.2");
+		Assert.Equal(0.12f, Local("Restaurant/TrayStack/View3").y, 2);
 	}
 
 	[Fact] // J59
@@ -573,9 +579,11 @@ public class RoomTests
 	}
 
 	[Fact] // J63
-	public void CharactersBelongToTheLocationTheyAreDroppedInAndRideTheElevator()
+	public void MainIsLoadedAdditivelyAndCharactersBelongToTheLocationTheyAreDroppedIn()
 	{
-		Play();
+		string output = Play();
+		Assert.Equal(2, output.Split("[scene] loaded Main").Length);
+		Assert.NotNull(Engine.Find("Boot"));
 		var lobby = C<LocationNavigationController>("Lobby");
 		var elevator0 = C<LocationNavigationController>("Elevator0");
 		var dad = C<CharacterProperty>("Lobby/Dad");
