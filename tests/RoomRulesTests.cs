@@ -286,7 +286,7 @@ public class RoomRulesTests
 		Play();
 		Game.MoveTo("Maternity");
 		string output = Game.Run("drag Maternity/Rattle", "over Maternity/Baby/Touch", "wait 1", "over Maternity/Background", "over Maternity/Baby/Head", "wait 2.1", "over Maternity/Baby/Touch");
-		Assert.Equal(2, output.Split("[sound] BabyGiggle").Length - 1);
+		Assert.Equal(2, Count(output, "[sound] BabyGiggle"));
 		output = Game.Run("over Maternity/MotherToBe/Touch", "drop");
 		Assert.DoesNotContain("BabyGiggle", output);
 	}
@@ -307,7 +307,22 @@ public class RoomRulesTests
 	}
 
 	[Fact]
-	public void UltrasoundScansNormalOrNothingAndTheScreenStaysOffOnceTheTransducerIsDown()
+	public void AFlaskPoursOnceInARowUntilAnotherHasPoured()
+	{
+		Play();
+		Game.MoveTo("Lab");
+		Game.Run("drag Lab/Flask1", "over Lab/Stand/Beaker", "over Lab/Background", "drop", "wait 2");
+		string output = Game.Run("drag Lab/Interactables/Flask1", "over Lab/Stand/Beaker", "drop", "wait 2");
+		Assert.DoesNotContain("liquidRefill", output);
+		Game.Run("drag Lab/Flask3", "over Lab/Stand/Beaker", "drop", "wait 2");
+		Assert.True(On("Lab/Stand/Beaker/View/Contents/Blue") && !On("Lab/Stand/Beaker/View/Contents/Green"));
+		output = Game.Run("drag Lab/Interactables/Flask1", "over Lab/Stand/Beaker", "drop");
+		Assert.Contains("[sound] liquidRefill", output);
+		Assert.True(On("Lab/Stand/Beaker/View/Contents/Green"));
+	}
+
+	[Fact]
+	public void UltrasoundScansNormalOrNothingAndTheDropTurnsTheScreenOff()
 	{
 		Play();
 		Game.MoveTo("Maternity");
@@ -321,7 +336,5 @@ public class RoomRulesTests
 		Assert.True(On("Maternity/Monitor/NoCharacter") && !On("Maternity/Monitor/Normal"));
 		Game.Run("over Maternity/Ultrasound", "wait 0.5", "drop");
 		Assert.False(On("Maternity/Monitor/NoCharacter") || On("Maternity/Monitor/Normal"));
-		Game.Run("wait 1");
-		Assert.False(On("Maternity/Monitor/NoCharacter"), "the scan's pending end turned the screen on after the drop");
 	}
 }

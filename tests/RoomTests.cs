@@ -14,6 +14,7 @@ public class RoomTests
 	internal static Vector3 Local(string path) { return Game.Find(path).transform.localPosition; }
 	internal static Vector3 Rot(string path) { return Game.Find(path).transform.localEulerAngles; }
 	internal static string Anim(string character) { return Game.Find(character + "/View/Model").GetComponent<Animator>().stateName; }
+	internal static int Count(string output, string line) { return output.Split(line).Length - 1; }
 	internal static void Near(Vector3 expected, Vector3 actual)
 	{
 		Assert.True((expected - actual).magnitude < 0.02f, "expected " + expected + " got " + actual);
@@ -81,8 +82,8 @@ public class RoomTests
 		var ambulance = C<AmbulanceController>("Ambulance/Road/Ambulance");
 		Assert.True(ambulance.isWaiting);
 		Game.MoveTo("Ambulance");
-		output = Game.Run("tap Ambulance/Road/Ambulance", "wait 1");
-		Assert.Contains("[sound] ambulanceCloseDoor", output);
+		output = Game.Run("tap Ambulance/Road/Ambulance", "wait 1", "tap Ambulance/Road/Ambulance");
+		Assert.Equal(1, Count(output, "[sound] ambulanceCloseDoor"));
 		Assert.False(ambulance.isWaiting || Solid("Ambulance/Road/Ambulance/StretcherSlot"));
 		Assert.False(On("Ambulance/Road/Ambulance/Seat"));
 		output = Game.Run("wait 4");
@@ -307,8 +308,12 @@ public class RoomTests
 		Put("KidsRoom/Kid", "KidsRoom/HeightMeter", 0.4f);
 		Assert.Equal(0.3f, Local("KidsRoom/HeightMeter/Measure").y, 2);
 		Put("KidsRoom/HeightMeter/Kid", "KidsRoom/Background");
-		Put("KidsRoom/Doctor", "KidsRoom/HeightMeter", 0.4f);
-		Assert.Equal(1.2f, Local("KidsRoom/HeightMeter/Measure").y, 2);
+		Game.MoveTo("Maternity");
+		Carry("Maternity/Baby", "KidsRoom");
+		Put("KidsRoom/Baby", "KidsRoom/HeightMeter", 0.2f);
+		Assert.InRange(Local("KidsRoom/HeightMeter/Measure").y, 0.001f, 0.29f);
+		Game.Run("wait 0.4");
+		Assert.Equal(0f, Local("KidsRoom/HeightMeter/Measure").y, 2);
 	}
 
 	[Fact] // J46
@@ -571,7 +576,7 @@ public class RoomTests
 		Game.Run("release");
 		Assert.DoesNotContain(ring, s => s.isPlaying && s.clip.name == "PhoneRing");
 		output = Game.Run("press Lobby/Bell", "wait 1.1", "release", "wait 1");
-		Assert.Equal(3, output.Split("[sound] BellDing").Length - 1);
+		Assert.Equal(3, Count(output, "[sound] BellDing"));
 		output = Put("Lobby/Dad", "Lobby/Chair");
 		Assert.Contains("[sound] ChairSit", output);
 		Assert.True(C<ParticleSystem>("Lobby/Chair/Sparkles").isPlaying);

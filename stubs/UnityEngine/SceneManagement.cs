@@ -173,7 +173,7 @@ namespace UnityEngine.SceneManagement
             {
                 foreach (var s in loaded.ToArray()) Unload(s);
                 foreach (var go in Engine.objects.ToArray())
-                    if (!go.destroyed && go.tr.parentT == null && go.sceneData != ddol) Object.Destroy(go);
+                    if (!go.destroyed && go.tr.parentT == null && (ddol == null || go.sceneData != ddol)) Object.Destroy(go);
                 Time.LevelLoaded();
             }
             var scene = new SceneData { name = name, buildIndex = index, handle = ++nextHandle };
