@@ -364,7 +364,6 @@ public class Host
 			if (echo && line.Trim().Length > 0) Console.WriteLine("> " + line.Trim());
 			if (line.Trim().ToLowerInvariant() == "quit") break;
 			Execute(line);
-			if (Engine.hasQuit) break;
 		}
 	}
 }

@@ -125,11 +125,9 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void GateTextIsEnglishForEnglish()
+	public void GateTextIsEnglishForAnUnsupportedDeviceLanguage()
 	{
-		Game.ToTitle();
-		Game.Call(() => { GameManager.I.languageKit.ToggleLanguage(); GameManager.I.languageKit.ToggleLanguage(); });
-		Assert.Equal(ZenraNia.SupportedLanguage.English, GameManager.I.languageKit.GetLanguage());
+		Game.ToTitle("--language", "Portuguese"); // not supported: the first language, English
 		Game.Call(() => UIController.I.parentalGate.Show("test", () => { }));
 		Assert.Matches(@"^Tap the <color=#9f6cfa>(pink|yellow|green) lock [34] times</color> to continue$", Text("Main/ParentalGate/Instructions"));
 	}
@@ -169,8 +167,8 @@ public class MenuTests
 	public void RateShowsOncePerVersionAndItsButtonWaitsForTheRating()
 	{
 		Game.ToTitle();
-		Game.Run("call Main/Rate RateThisApp.Show", "wait 0.4");
-		Assert.False(UnityEngine.EventSystems.Pointer.IsTouchable(Game.Find("Main/Rate/ButtonGroup/Button")));
+		Game.Run("call Main/Rate RateThisApp.Show", "wait 0.4", "tap Main/Rate/ButtonGroup/Button", "wait 0.4");
+		Assert.False(Active("Main/ParentalGate"));
 		Game.Run("tap Main/Rate/Close", "wait 0.4");
 		PlayerPrefs.SetString("LastRateVersion", Application.version);
 		Game.Run("call Main/Rate RateThisApp.Show", "wait 0.4");
@@ -180,7 +178,6 @@ public class MenuTests
 	[Fact] // J11
 	public void StoreDialogsShowNotAvailableAndAskToBuy()
 	{
-		SochoSdk.heldReward = null;
 		Game.ToTitle();
 		var store = GameManager.I.storeKit;
 		Game.Call(() => store.BuyProductID("com.kidsapps.hospital.full"));
@@ -196,7 +193,6 @@ public class MenuTests
 		Assert.True(!Active("Main/Info/Close") && Active("Main/Info/No") && Active("Main/Info/Yes"));
 		Assert.DoesNotContain("[ad]", Game.Run("tap Main/Info/No", "wait 0.3"));
 		Assert.False(Active("Main/Info"));
-		Assert.Null(SochoSdk.heldReward);
 		Game.Call(() => store.AskToBuy());
 		Assert.Contains("[ad] PlayVideo", Game.Run("tap Main/Info/Yes", "wait 0.3"));
 		Assert.False(Active("Main/Info"));

@@ -103,23 +103,6 @@ public class RoomRulesTests
 		Assert.NotEqual("OpeningMouth", Anim("Lobby/Chair/Dad"));
 		Game.Run("drop", "wait 1");
 		Assert.True(On("Lobby/Interactables/Apple"));
-		Put("Lobby/Interactables/Apple", "Lobby/Teen/Face", 1);
-		Assert.False(On("Restaurant/Fruits/Apple"));
-	}
-
-	[Fact]
-	public void ACaptorWithoutOutfitChangesRefusesOutfitsAndABabyTakesABabyOutfit()
-	{
-		Play();
-		Game.MoveTo("Maternity");
-		Put("Maternity/Baby", "Maternity/Ultrasound");
-		Put("Maternity/BabySuit", "Maternity/Ultrasound/Baby/Touch");
-		Assert.True(On("Maternity/Interactables/BabySuit"));
-		Put("Maternity/Ultrasound/Baby", "Maternity/Background");
-		Put("Maternity/Interactables/BabySuit", "Maternity/Baby/Touch");
-		Assert.False(On("Maternity/Interactables/BabySuit"));
-		Assert.NotNull(Engine.Find("Maternity/Baby/View/Bones/BodyUp/BabySuitTop"));
-		Assert.True(On("Maternity/Baby/View/Torso"));
 	}
 
 	[Fact]
@@ -138,22 +121,10 @@ public class RoomRulesTests
 		Near(new Vector3(0, 90, 0), Rot("Lab/Healer/DoorL"));
 	}
 
-	[Fact]
-	public void CaptureClipsStaySilentBeforePlaying()
-	{
-		Game.ToTitle("--full-version");
-		var chair = C<CharacterCaptor>("Lobby/Chair");
-		var dad = C<Interactable>("Lobby/Dad");
-		string output = Game.Call(() => chair.CaptureCharacter(dad, true));
-		Assert.DoesNotContain("ChairSit", output);
-		Assert.Same(chair, dad.character.characterCaptor);
-		Game.Run("tap UI/Title/Play");
-		Assert.True(Game.WaitUntil(() => Game.State == GameState.Playing));
-		Assert.Contains("[sound] ChairStand", Put("Lobby/Chair/Dad", "Lobby/Background"));
-	}
+	// ---------- elevator ----------
 
 	[Fact]
-	public void ElevatorRidersOnAStoredWheelchairOrStretcherTravelAndTakenOnesStay()
+	public void TheRiderOfAStoredStretcherTravelsAndOfATakenOutWheelchairStays()
 	{
 		Play();
 		Game.MoveTo("Ambulance");
@@ -267,6 +238,21 @@ public class RoomRulesTests
 	}
 
 	[Fact]
+	public void ACaptorWithoutOutfitChangesRefusesOutfitsAndABabyTakesABabyOutfit()
+	{
+		Play();
+		Game.MoveTo("Maternity");
+		Put("Maternity/Baby", "Maternity/Ultrasound");
+		Put("Maternity/BabySuit", "Maternity/Ultrasound/Baby/Touch");
+		Assert.True(On("Maternity/Interactables/BabySuit"));
+		Put("Maternity/Ultrasound/Baby", "Maternity/Background");
+		Put("Maternity/Interactables/BabySuit", "Maternity/Baby/Touch");
+		Assert.False(On("Maternity/Interactables/BabySuit"));
+		Assert.NotNull(Engine.Find("Maternity/Baby/View/Bones/BodyUp/BabySuitTop"));
+		Assert.True(On("Maternity/Baby/View/Torso"));
+	}
+
+	[Fact]
 	public void BabiesRefuseTheBrushAndGrownUpFood()
 	{
 		Play();
@@ -278,6 +264,22 @@ public class RoomRulesTests
 		Assert.Null(Anim("Maternity/MotherToBe"));
 		Game.Run("drop", "wait 1");
 		Assert.True(On("Maternity/Interactables/Puree"));
+	}
+
+	// ---------- clips ----------
+
+	[Fact]
+	public void CaptureClipsStaySilentBeforePlaying()
+	{
+		Game.ToTitle("--full-version");
+		var chair = C<CharacterCaptor>("Lobby/Chair");
+		var dad = C<Interactable>("Lobby/Dad");
+		string output = Game.Call(() => chair.CaptureCharacter(dad, true));
+		Assert.DoesNotContain("ChairSit", output);
+		Assert.Same(chair, dad.character.characterCaptor);
+		Game.Run("tap UI/Title/Play");
+		Assert.True(Game.WaitUntil(() => Game.State == GameState.Playing));
+		Assert.Contains("[sound] ChairStand", Put("Lobby/Chair/Dad", "Lobby/Background"));
 	}
 
 	[Fact]

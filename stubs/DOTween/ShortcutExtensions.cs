@@ -16,7 +16,7 @@ namespace DG.Tweening
 
         public static Tweener DOMoveZ(this Transform t, float endValue, float duration)
         {
-            return Float(t, duration, () => t.position.z, f => { Vector3 p = t.position; p.z = f; t.position = p; }, endValue, false);
+            return Float(t, duration, () => t.position.z, f => { Vector3 p = t.position; p.z = f; t.position = p; }, endValue);
         }
 
         public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration)
@@ -26,17 +26,18 @@ namespace DG.Tweening
 
         public static Tweener DOLocalMoveX(this Transform t, float endValue, float duration)
         {
-            return Float(t, duration, () => t.localPosition.x, f => { Vector3 p = t.localPosition; p.x = f; t.localPosition = p; }, endValue, false);
+            return Float(t, duration, () => t.localPosition.x, f => { Vector3 p = t.localPosition; p.x = f; t.localPosition = p; }, endValue);
         }
 
+        /// <summary>snapping: the callers pass false only, so it changes nothing here (the same for the other shortcuts).</summary>
         public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration, bool snapping = false)
         {
-            return Float(t, duration, () => t.localPosition.y, f => { Vector3 p = t.localPosition; p.y = f; t.localPosition = p; }, endValue, snapping);
+            return Float(t, duration, () => t.localPosition.y, f => { Vector3 p = t.localPosition; p.y = f; t.localPosition = p; }, endValue);
         }
 
         public static Tweener DOLocalMoveZ(this Transform t, float endValue, float duration)
         {
-            return Float(t, duration, () => t.localPosition.z, f => { Vector3 p = t.localPosition; p.z = f; t.localPosition = p; }, endValue, false);
+            return Float(t, duration, () => t.localPosition.z, f => { Vector3 p = t.localPosition; p.z = f; t.localPosition = p; }, endValue);
         }
 
         /// <summary>Euler angles: Fast takes the shortest way per axis, FastBeyond360 the full difference, LocalAxisAdd adds them to the start rotation.</summary>
@@ -73,7 +74,7 @@ namespace DG.Tweening
                     float hop = e * numJumps;
                     hop -= (float)Math.Floor(hop);
                     p.y += jumpPower * 4 * hop * (1 - hop);
-                    t.localPosition = snapping ? new Vector3(Snap(p.x), Snap(p.y), Snap(p.z)) : p;
+                    t.localPosition = p;
                 };
             });
             return TweenRunner.Add(new Sequence(t).Add(0, jump, null));
@@ -105,10 +106,10 @@ namespace DG.Tweening
             return tween;
         }
 
-        /// <summary>Kills the tweens started on this target (complete: they first jump to their end and call OnComplete).</summary>
-        public static int DOKill(this Component target, bool complete = false)
+        /// <summary>Kills the tweens started on this target (the callers never ask to complete them).</summary>
+        public static void DOKill(this Component target, bool complete = false)
         {
-            return TweenRunner.Kill(target, complete);
+            TweenRunner.Kill(target);
         }
 
         #endregion
@@ -117,13 +118,13 @@ namespace DG.Tweening
 
         public static Tweener DOAnchorPosX(this RectTransform t, float endValue, float duration, bool snapping = false)
         {
-            return Float(t, duration, () => t.anchoredPosition.x, f => { Vector2 p = t.anchoredPosition; p.x = f; t.anchoredPosition = p; }, endValue, snapping);
+            return Float(t, duration, () => t.anchoredPosition.x, f => { Vector2 p = t.anchoredPosition; p.x = f; t.anchoredPosition = p; }, endValue);
         }
 
         /// <summary>Image and Text: alpha only, the other channels stay as they are.</summary>
         public static Tweener DOFade(this Graphic g, float endValue, float duration)
         {
-            return Float(g, duration, () => g.color.a, f => { Color c = g.color; c.a = f; g.color = c; }, endValue, false);
+            return Float(g, duration, () => g.color.a, f => { Color c = g.color; c.a = f; g.color = c; }, endValue);
         }
 
         public static Tweener DOColor(this Graphic g, Color endValue, float duration)
@@ -138,12 +139,12 @@ namespace DG.Tweening
 
         public static Tweener DOFillAmount(this Image image, float endValue, float duration)
         {
-            return Float(image, duration, () => image.fillAmount, f => image.fillAmount = f, endValue, false);
+            return Float(image, duration, () => image.fillAmount, f => image.fillAmount = f, endValue);
         }
 
         public static Tweener DOFade(this CanvasGroup group, float endValue, float duration)
         {
-            return Float(group, duration, () => group.alpha, f => group.alpha = f, endValue, false);
+            return Float(group, duration, () => group.alpha, f => group.alpha = f, endValue);
         }
 
         #endregion
@@ -156,12 +157,12 @@ namespace DG.Tweening
             return TweenRunner.Add(new Tweener(target, duration, Ease.OutQuad, startup));
         }
 
-        static Tweener Float(object target, float duration, Func<float> get, Action<float> set, float endValue, bool snapping)
+        static Tweener Float(object target, float duration, Func<float> get, Action<float> set, float endValue)
         {
             return Make(target, duration, () =>
             {
                 float from = get();
-                return e => { float f = from + (endValue - from) * e; set(snapping ? Snap(f) : f); };
+                return e => set(from + (endValue - from) * e);
             });
         }
 
@@ -173,8 +174,6 @@ namespace DG.Tweening
                 return e => set(from + (endValue - from) * e);
             });
         }
-
-        static float Snap(float f) { return (float)Math.Round(f); }
 
         /// <summary>An angle difference brought into -180..180.</summary>
         static float Shortest(float degrees)

@@ -35,15 +35,9 @@ namespace DG.Tweening
         /// <summary>Draws the point of one run at the eased fraction e (0 start, 1 end).</summary>
         internal abstract void Goto(float e);
 
-        /// <summary>Stops it; with complete it first jumps to its end and calls OnComplete.</summary>
+        /// <summary>Stops it where it is (the callers never ask to complete it).</summary>
         public void Kill(bool complete = false)
         {
-            if (!alive) return;
-            if (complete && loops >= 0 && !TargetGone())
-            {
-                Start();
-                if (alive) Finish();
-            }
             alive = false;
         }
 

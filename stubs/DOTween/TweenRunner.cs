@@ -23,17 +23,11 @@ namespace DG.Tweening
 
         internal static void Reset() { live.Clear(); }
 
-        /// <summary>Kills the live tweens of that target; returns how many.</summary>
-        internal static int Kill(object target, bool complete)
+        /// <summary>Kills the live tweens of that target.</summary>
+        internal static void Kill(object target)
         {
-            int count = 0;
-            foreach (Tween tween in live.ToArray())
-            {
-                if (!tween.alive || !ReferenceEquals(tween.target, target)) continue;
-                tween.Kill(complete);
-                count++;
-            }
-            return count;
+            foreach (Tween tween in live)
+                if (ReferenceEquals(tween.target, target)) tween.alive = false;
         }
     }
 }

@@ -5,14 +5,11 @@ namespace UnityEngine
 {
     public class AudioClip : Object
     {
-        public int samples { get; private set; }
-        public int channels { get; private set; }
-        public int frequency { get; private set; }
-        public float length { get { return frequency > 0 ? (float)samples / frequency : 0f; } }
+        public float length { get; private set; }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            var clip = new AudioClip { samples = lengthSamples, channels = channels, frequency = frequency };
+            var clip = new AudioClip { length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
             clip.name = name;
             return clip;
         }
@@ -20,7 +17,7 @@ namespace UnityEngine
 
     /// <summary>
     /// Plays a clip in time only: isPlaying stays true for the clip's length from Time.time at Play (always
-    /// while looping); an unmuted Play or PlayOneShot with a clip prints "[sound] clipName".
+    /// while looping); an unmuted Play with a clip prints "[sound] clipName".
     /// </summary>
     public class AudioSource : Behaviour
     {
@@ -33,17 +30,14 @@ namespace UnityEngine
         public bool bypassEffects, bypassListenerEffects, bypassReverbZones;
 
         bool playing;
-        bool paused;
         float startTime;
-        float oneShotsEnd = float.NegativeInfinity;
 
         public bool isPlaying
         {
             get
             {
                 if (!enabled || !gameObject.activeInHierarchy) return false;
-                if (playing && !paused && (loop || clip == null || Time.time - startTime < clip.length)) return true;
-                return Time.time < oneShotsEnd;
+                return playing && (loop || clip == null || Time.time - startTime < clip.length);
             }
         }
 
@@ -51,7 +45,6 @@ namespace UnityEngine
         {
             if (clip == null || !enabled || !gameObject.activeInHierarchy) return;
             playing = true;
-            paused = false;
             startTime = Time.time;
             if (!mute) Console.WriteLine("[sound] " + clip.name);
         }
@@ -59,25 +52,6 @@ namespace UnityEngine
         public void Stop()
         {
             playing = false;
-            paused = false;
-            oneShotsEnd = float.NegativeInfinity;
-        }
-
-        public void Pause()
-        {
-            paused = true;
-        }
-
-        public void PlayOneShot(AudioClip clip)
-        {
-            PlayOneShot(clip, 1f);
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-            if (clip == null || !enabled || !gameObject.activeInHierarchy) return;
-            oneShotsEnd = Math.Max(oneShotsEnd, Time.time + clip.length);
-            if (!mute) Console.WriteLine("[sound] " + clip.name);
         }
     }
 

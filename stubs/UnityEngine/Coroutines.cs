@@ -26,9 +26,8 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; private set; }
-        public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
-        internal void Complete() { isDone = true; progress = 1f; }
+        internal void Complete() { isDone = true; }
     }
 
     public sealed class Coroutine : YieldInstruction

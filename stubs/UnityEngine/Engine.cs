@@ -9,8 +9,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public const float FrameTime = 1f / 60f;
-        public static bool hasQuit { get; internal set; }
+        internal const float FrameTime = 1f / 60f;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Component> components = new List<Component>();
@@ -36,13 +35,11 @@ namespace UnityEngine
             Coroutines.Clear();
             SceneManager.ResetAll();
             Time.ResetClock();
-            PlayerPrefs.DeleteAll();
+            PlayerPrefs.Clear();
             Input.Clear();
             Screen.width = 1920; Screen.height = 1080;
             Application.ResetSettings();
-            QualitySettings.Reset();
             Random.Seed(0);
-            hasQuit = false;
             DG.Tweening.TweenRunner.Reset();
             UnityEngine.EventSystems.Pointer.Reset();
         }
@@ -112,13 +109,6 @@ namespace UnityEngine
         {
             c.seq = ++nextSeq;
             components.Add(c);
-        }
-        internal static void ReplaceComponent(Component old, Component now)
-        {
-            now.seq = old.seq;
-            int i = components.IndexOf(old);
-            if (i >= 0) components[i] = now;
-            old.destroyed = true;
         }
         internal static List<GameObject> RootsOf(SceneData s)
         {
@@ -195,16 +185,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void DestroyNow(Object obj)
-        {
-            if (obj is GameObject go) DestroyGameObject(go);
-            else if (obj is Transform t) DestroyGameObject(t.go);
-            else if (obj is Component c) DestroyComponent(c);
-            else if (obj is ScriptableObject so) { CallMessage(so, "OnDisable"); CallMessage(so, "OnDestroy"); so.destroyed = true; }
-            else obj.destroyed = true;
-        }
-
-        static void DestroyGameObject(GameObject go)
+        internal static void DestroyGameObject(GameObject go)
         {
             if (go.destroyed || go.beingDestroyed) return;
             var tree = new List<GameObject>();
@@ -234,16 +215,6 @@ namespace UnityEngine
             if (go.destroyed || go.beingDestroyed) return;
             into.Add(go);
             foreach (var ch in go.tr.children.ToArray()) Collect(ch.go, into);
-        }
-
-        static void DestroyComponent(Component c)
-        {
-            if (c.destroyed) return;
-            if (c.enabledState) { c.enabledState = false; Call(c, "OnDisable"); }
-            if (c.awoken) Call(c, "OnDestroy");
-            Forget(c);
-            c.go?.comps.Remove(c);
-            Compact();
         }
 
         static void Forget(Component c)
@@ -276,11 +247,6 @@ namespace UnityEngine
             if (m == null) return;
             object r = Invoke(m, c);
             if (r is IEnumerator e && c is MonoBehaviour mb) Coroutines.Start(mb, e);
-        }
-        internal static void CallMessage(Object target, string name)
-        {
-            var m = FindMethod(target.GetType(), name);
-            if (m != null) Invoke(m, target);
         }
         static object Invoke(MethodInfo m, object target)
         {

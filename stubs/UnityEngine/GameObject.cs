@@ -13,8 +13,8 @@ namespace UnityEngine
         internal SceneData sceneData;
         internal bool beingDestroyed;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, null) { }
+        /// <summary>components: only typeof(RectTransform) is passed here, for a RectTransform in place of the Transform.</summary>
         public GameObject(string name, params Type[] components)
         {
             objName = name;
@@ -23,9 +23,6 @@ namespace UnityEngine
             tr.go = this;
             comps.Add(tr);
             Engine.Register(this);
-            if (components != null)
-                foreach (var t in components)
-                    if (t != typeof(RectTransform) && t != typeof(Transform)) AddComponent(t);
         }
 
         public Transform transform => tr;
@@ -34,7 +31,6 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public bool activeSelf => activeSelfField;
         public bool activeInHierarchy => !destroyed && activeSelfField && (tr.parentT == null || tr.parentT.go.activeInHierarchy);
-        public Scene scene => new Scene(tr.root.go.sceneData);
 
         public void SetActive(bool value)
         {
@@ -43,15 +39,10 @@ namespace UnityEngine
             Engine.RefreshTree(this);
         }
 
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-        public Component AddComponent(Type type)
+        public T AddComponent<T>() where T : Component
         {
             if (destroyed) return null;
-            if (type == typeof(RectTransform)) return tr is RectTransform rt0 ? rt0 : ToRectTransform();
-            foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (req != null && GetComponent(req) == null) AddComponent(req);
-            var c = (Component)Activator.CreateInstance(type, true);
+            var c = (T)Activator.CreateInstance(typeof(T), true);
             c.go = this;
             comps.Add(c);
             Engine.RegisterComponent(c);
@@ -59,33 +50,15 @@ namespace UnityEngine
             return c;
         }
 
-        RectTransform ToRectTransform()
-        {
-            var rt = new RectTransform { go = this, parentT = tr.parentT, lp = tr.lp, lr = tr.lr, ls = tr.ls };
-            rt.children.AddRange(tr.children);
-            foreach (var ch in rt.children) ch.parentT = rt;
-            if (tr.parentT != null) tr.parentT.children[tr.parentT.children.IndexOf(tr)] = rt;
-            comps[comps.IndexOf(tr)] = rt;
-            Engine.ReplaceComponent(tr, rt);
-            tr = rt;
-            return rt;
-        }
-
         static bool Live(Component c) => !c.destroyed;
 
-        public Component GetComponent(Type type)
+        Component GetComponent(Type type)
         {
             foreach (var c in comps) if (Live(c) && type.IsInstanceOfType(c)) return c;
             return null;
         }
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 
-        public Component[] GetComponents(Type type)
-        {
-            var list = new List<Component>();
-            foreach (var c in comps) if (Live(c) && type.IsInstanceOfType(c)) list.Add(c);
-            return list.ToArray();
-        }
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
@@ -93,17 +66,15 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
-        public Component GetComponentInChildren(Type type, bool includeInactive)
+        public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T));
+        Component GetComponentInChildren(Type type)
         {
-            if (!includeInactive && !activeInHierarchy) return null;
+            if (!activeInHierarchy) return null;
             var c = GetComponent(type);
             if (c != null) return c;
             foreach (var ch in tr.children.ToArray())
             {
-                var r = ch.go.GetComponentInChildren(type, includeInactive);
+                var r = ch.go.GetComponentInChildren(type);
                 if (r != null) return r;
             }
             return null;
@@ -116,12 +87,6 @@ namespace UnityEngine
             CollectInChildren(list, includeInactive);
             return list.ToArray();
         }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            var list = new List<Component>();
-            CollectInChildren(list, includeInactive);
-            return list.FindAll(c => type.IsInstanceOfType(c)).ToArray();
-        }
         void CollectInChildren<T>(List<T> list, bool includeInactive)
         {
             if (!includeInactive && !activeInHierarchy) return;
@@ -129,24 +94,21 @@ namespace UnityEngine
             foreach (var ch in tr.children.ToArray()) ch.go.CollectInChildren(list, includeInactive);
         }
 
-        public T GetComponentInParent<T>() => GetComponentInParent<T>(false);
-        public T GetComponentInParent<T>(bool includeInactive) => (T)(object)GetComponentInParent(typeof(T), includeInactive);
-        public Component GetComponentInParent(Type type) => GetComponentInParent(type, false);
-        public Component GetComponentInParent(Type type, bool includeInactive)
+        public T GetComponentInParent<T>()
         {
             for (var t = tr; t != null; t = t.parentT)
             {
-                if (!includeInactive && !t.go.activeInHierarchy) continue;
-                var c = t.go.GetComponent(type);
-                if (c != null) return c;
+                if (!t.go.activeInHierarchy) continue;
+                var c = t.go.GetComponent(typeof(T));
+                if (c != null) return (T)(object)c;
             }
-            return null;
+            return default(T);
         }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
+        public T[] GetComponentsInParent<T>()
         {
             var list = new List<T>();
             for (var t = tr; t != null; t = t.parentT)
-                if (includeInactive || t.go.activeInHierarchy) list.AddRange(t.go.GetComponents<T>());
+                if (t.go.activeInHierarchy) list.AddRange(t.go.GetComponents<T>());
             return list.ToArray();
         }
     }

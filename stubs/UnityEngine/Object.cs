@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's UnityEngine.Object, written for this project.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -12,8 +11,6 @@ namespace UnityEngine
         public string name { get => GetName(); set => SetName(value); }
         internal virtual string GetName() => objName;
         internal virtual void SetName(string value) { objName = value; }
-
-        
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
         public static implicit operator bool(Object o) => !IsNull(o);
@@ -29,14 +26,7 @@ namespace UnityEngine
         public override string ToString() => IsNull(this) ? "null" : name + " (" + GetType().FullName + ")";
 
         // Destroyed at once: the object compares == null right after.
-        public static void Destroy(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
-
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (IsNull(go)) return;
-            UnityEngine.SceneManagement.SceneManager.MarkDontDestroy(go.transform.root.gameObject);
-        }
+        public static void Destroy(Object obj) { if (obj is GameObject go) Engine.DestroyGameObject(go); }
 
         public static Object FindObjectOfType(Type type)
         {
@@ -47,15 +37,5 @@ namespace UnityEngine
             return null;
         }
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            var list = new List<Object>();
-            foreach (var go in Engine.objects.ToArray())
-                if (!go.destroyed && go.activeInHierarchy)
-                    foreach (var c in go.comps)
-                        if (!c.destroyed && type.IsInstanceOfType(c)) list.Add(c);
-            return list.ToArray();
-        }
-        public static T[] FindObjectsOfType<T>() where T : Object => Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
     }
 }

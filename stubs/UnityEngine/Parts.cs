@@ -34,39 +34,22 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        public Shader shader;
 
         public Material(Shader shader)
         {
-            this.shader = shader;
             name = shader != null ? shader.name : "Material";
         }
 
         T Get<T>(string key, T fallback) { object v; return values.TryGetValue(key, out v) ? (T)v : fallback; }
 
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-
         public void SetFloat(string name, float value) { values["float:" + name] = value; }
-        public float GetFloat(string name) { return Get("float:" + name, 0f); }
-        public void SetColor(string name, Color value) { values["color:" + name] = value; }
-        public Color GetColor(string name) { return Get("color:" + name, Color.white); }
         public void SetTextureOffset(string name, Vector2 value) { values["offset:" + name] = value; }
         public Vector2 GetTextureOffset(string name) { return Get("offset:" + name, Vector2.zero); }
     }
 
     public class Renderer : Component
     {
-        public bool enabled = true;
-        Material shared;
-
-        // One material per renderer here (the engine would copy it for `material`).
-        public Material sharedMaterial
-        {
-            get { if (shared == null) shared = new Material(Shader.Find("Standard")); return shared; }
-            set { shared = value; }
-        }
-        public Material material { get { return sharedMaterial; } set { shared = value; } }
+        public Material sharedMaterial { get; set; }
     }
 
     public class ParticleSystem : Component
@@ -88,15 +71,12 @@ namespace UnityEngine
 
         MinMaxGradient startColorValue = new MinMaxGradient(Color.white);
         bool playing;
-        bool paused;
 
         public MainModule main { get { return new MainModule(this); } }
-        public bool isPlaying { get { return playing && !paused; } }
+        public bool isPlaying { get { return playing; } }
 
-        public void Play(bool withChildren = true) { foreach (ParticleSystem p in Systems(withChildren)) { p.playing = true; p.paused = false; } }
-        public void Stop(bool withChildren = true) { foreach (ParticleSystem p in Systems(withChildren)) { p.playing = false; p.paused = false; } }
-        public void Pause(bool withChildren = true) { foreach (ParticleSystem p in Systems(withChildren)) if (p.playing) p.paused = true; }
-        public void Clear(bool withChildren = true) { }
+        public void Play(bool withChildren = true) { foreach (ParticleSystem p in Systems(withChildren)) p.playing = true; }
+        public void Stop(bool withChildren = true) { foreach (ParticleSystem p in Systems(withChildren)) p.playing = false; }
 
         // Played when its object becomes active (play on awake), stopped when it goes inactive.
         void OnEnable() { Play(false); }
@@ -114,6 +94,6 @@ namespace UnityEngine
         /// <summary>The state last given to Play (stand-in only; the engine would read it from the state machine).</summary>
         public string stateName { get; private set; }
 
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { this.stateName = stateName; }
+        public void Play(string stateName) { this.stateName = stateName; }
     }
 }

@@ -27,21 +27,15 @@ namespace UnityEngine.EventSystems
             Vector2 point = target != null ? ScreenPoint(target) : ScreenCentre();
             e.position = point;
             e.pressPosition = point;
-            e.delta = Vector2.zero;
             e.eligibleForClick = true;
-            e.useDragThreshold = true;
-            e.dragging = false;
-            e.pointerCurrentRaycast = hit ? Hit(target, point) : new RaycastResult { screenPosition = point };
-            e.pointerPressRaycast = e.pointerCurrentRaycast;
+            if (hit) e.pointerCurrentRaycast = Hit(target);
             data = e;
 
             GameObject over = hit ? target : null;
             GameObject pressed = ExecuteEvents.ExecuteHierarchy(over, e, ExecuteEvents.pointerDownHandler);
             if (pressed == null) pressed = ExecuteEvents.GetEventHandler<IPointerClickHandler>(over);
             e.pointerPress = pressed;
-            e.rawPointerPress = over;
             e.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(over);
-            if (e.pointerDrag != null) ExecuteEvents.Execute(e.pointerDrag, e, ExecuteEvents.initializePotentialDrag);
         }
 
         public static void Release()
@@ -74,7 +68,7 @@ namespace UnityEngine.EventSystems
             Vector2 point = ScreenPoint(target);
             e.delta = point - e.position;
             e.position = point;
-            e.pointerCurrentRaycast = Hit(target, point);
+            e.pointerCurrentRaycast = Hit(target);
             Drag(e);
         }
 
@@ -84,11 +78,7 @@ namespace UnityEngine.EventSystems
             if (e == null) return;
             e.delta = screenPoint - e.position;
             e.position = screenPoint;
-            RaycastResult r = e.pointerCurrentRaycast;
-            r.gameObject = null;
-            r.distance = 0f;
-            r.screenPosition = screenPoint;
-            e.pointerCurrentRaycast = r;
+            e.pointerCurrentRaycast.gameObject = null;
             Drag(e);
         }
 
@@ -107,9 +97,6 @@ namespace UnityEngine.EventSystems
             {
                 e.delta = step;
                 e.position += step;
-                RaycastResult r = e.pointerCurrentRaycast;
-                r.screenPosition = e.position;
-                e.pointerCurrentRaycast = r;
                 Drag(e);
             }
             Drop();
@@ -140,8 +127,8 @@ namespace UnityEngine.EventSystems
 
         static bool RaycasterActive()
         {
-            foreach (PhysicsRaycaster r in Object.FindObjectsOfType<PhysicsRaycaster>())
-                if (!(r is Physics2DRaycaster) && r.enabled) return true;
+            foreach (Component c in Engine.components)
+                if (c is PhysicsRaycaster r && !(r is Physics2DRaycaster) && r.enabled && !r.destroyed && r.gameObject.activeInHierarchy) return true;
             return false;
         }
 
@@ -159,13 +146,11 @@ namespace UnityEngine.EventSystems
             ExecuteEvents.Execute(e.pointerPress, e, ExecuteEvents.pointerUpHandler);
             e.eligibleForClick = false;
             e.pointerPress = null;
-            e.rawPointerPress = null;
         }
 
         static void Drag(PointerEventData e)
         {
-            if (e.pointerDrag != null && !e.dragging
-                && (!e.useDragThreshold || (e.pressPosition - e.position).sqrMagnitude >= DragThreshold * DragThreshold))
+            if (e.pointerDrag != null && !e.dragging && (e.pressPosition - e.position).sqrMagnitude >= DragThreshold * DragThreshold)
                 StartDrag(e);
             if (!e.dragging || e.pointerDrag == null) return;
             LiftPressIfDragElsewhere(e);
@@ -183,25 +168,18 @@ namespace UnityEngine.EventSystems
             ExecuteEvents.Execute(e.pointerPress, e, ExecuteEvents.pointerUpHandler);
             GameObject clickHandler = ExecuteEvents.GetEventHandler<IPointerClickHandler>(over);
             if (e.pointerPress != null && e.pointerPress == clickHandler && e.eligibleForClick)
-            {
-                e.clickCount = 1;
                 ExecuteEvents.Execute(e.pointerPress, e, ExecuteEvents.pointerClickHandler);
-            }
             e.eligibleForClick = false;
             e.pointerPress = null;
-            e.rawPointerPress = null;
             if (e.pointerDrag != null && e.dragging) ExecuteEvents.Execute(e.pointerDrag, e, ExecuteEvents.endDragHandler);
             e.dragging = false;
             e.pointerDrag = null;
             if (data == e) data = null;
         }
 
-        static RaycastResult Hit(GameObject target, Vector2 point)
+        static RaycastResult Hit(GameObject target)
         {
-            Vector3 world = target.transform.position;
-            Camera cam = Camera.main;
-            float distance = cam != null ? (world - cam.transform.position).magnitude : 0f;
-            return new RaycastResult { gameObject = target, worldPosition = world, screenPosition = point, distance = distance };
+            return new RaycastResult { gameObject = target, worldPosition = target.transform.position };
         }
 
         static Vector2 ScreenPoint(GameObject go)

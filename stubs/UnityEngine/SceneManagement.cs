@@ -4,14 +4,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
+    public enum LoadSceneMode { Additive = 1 }
 
     internal sealed class SceneData
     {
         public string name;
         public int buildIndex;
         public bool loaded;
-        public int handle;
     }
 
     public struct Scene
@@ -19,19 +18,8 @@ namespace UnityEngine.SceneManagement
         internal readonly SceneData data;
         internal Scene(SceneData data) { this.data = data; }
 
-        public string name => data?.name;
-        public string path => data == null ? null : "Assets/Scenes/" + data.name + ".unity";
         public int buildIndex => data?.buildIndex ?? -1;
         public bool isLoaded => data != null && data.loaded;
-        public int handle => data?.handle ?? 0;
-        public bool IsValid() => data != null;
-        public GameObject[] GetRootGameObjects() => data == null ? new GameObject[0] : Engine.RootsOf(data).ToArray();
-
-        public static bool operator ==(Scene a, Scene b) => a.data == b.data;
-        public static bool operator !=(Scene a, Scene b) => a.data != b.data;
-        public override bool Equals(object o) => o is Scene s && s.data == data;
-        public override int GetHashCode() => handle;
-        public override string ToString() => name;
     }
 
     public static class SceneManager
@@ -40,7 +28,6 @@ namespace UnityEngine.SceneManagement
         {
             public AsyncOperation op;
             public int builder = -1;
-            public LoadSceneMode mode;
             public SceneData unload;
             public int createdFrame;
         }
@@ -48,13 +35,12 @@ namespace UnityEngine.SceneManagement
         static readonly List<(string name, Action build)> builders = new List<(string, Action)>();
         internal static readonly List<SceneData> loaded = new List<SceneData>();
         static readonly List<Op> ops = new List<Op>();
-        static SceneData active, ddol, buildingScene;
-        static int nextHandle;
+        static SceneData active, buildingScene;
 
         internal static void ResetAll()
         {
             builders.Clear(); loaded.Clear(); ops.Clear();
-            active = ddol = buildingScene = null;
+            active = buildingScene = null;
         }
 
         // Host API: the builder creates the scene's objects; its index is the registration order.
@@ -71,17 +57,7 @@ namespace UnityEngine.SceneManagement
             if (index < 0 || index >= loaded.Count) throw new ArgumentException("Invalid scene index " + index);
             return new Scene(loaded[index]);
         }
-        public static Scene GetSceneByName(string name)
-        {
-            foreach (var s in loaded) if (s.name == name) return new Scene(s);
-            return new Scene(null);
-        }
-        public static Scene GetSceneByBuildIndex(int buildIndex)
-        {
-            foreach (var s in loaded) if (s.buildIndex == buildIndex) return new Scene(s);
-            return new Scene(null);
-        }
-        public static Scene GetActiveScene() => new Scene(active);
+        public static Scene GetSceneByName(string name) => new Scene(loaded.Find(s => s.name == name));
         public static bool SetActiveScene(Scene scene)
         {
             if (!scene.isLoaded || !loaded.Contains(scene.data)) throw new ArgumentException("SceneManager.SetActiveScene failed; scene is not loaded and therefore cannot be set active");
@@ -89,53 +65,24 @@ namespace UnityEngine.SceneManagement
             return true;
         }
 
-        public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
-        public static void LoadScene(string sceneName, LoadSceneMode mode)
-        {
-            int i = IndexOf(sceneName);
-            if (i >= 0) Build(i, mode);
-        }
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(sceneBuildIndex, LoadSceneMode.Single);
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode)
-        {
-            if (CheckIndex(sceneBuildIndex)) Build(sceneBuildIndex, mode);
-        }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
-            int i = IndexOf(sceneName);
-            return i < 0 ? null : Queue(new Op { builder = i, mode = mode });
-        }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode)
-            => CheckIndex(sceneBuildIndex) ? Queue(new Op { builder = sceneBuildIndex, mode = mode }) : null;
-
-        public static AsyncOperation UnloadSceneAsync(int sceneBuildIndex) => UnloadSceneAsync(GetSceneByBuildIndex(sceneBuildIndex));
-        public static AsyncOperation UnloadSceneAsync(string sceneName) => UnloadSceneAsync(GetSceneByName(sceneName));
-        public static AsyncOperation UnloadSceneAsync(Scene scene)
-        {
-            if (!scene.IsValid() || !loaded.Contains(scene.data)) throw new ArgumentException("Scene to unload is invalid");
-            if (loaded.Count <= 1)
+            int i = builders.FindIndex(b => b.name == sceneName);
+            if (i < 0)
             {
-                Debug.LogError("Unloading the last loaded scene " + scene.path + "(build index: " + scene.buildIndex + "), is not supported. Please use SceneManager.LoadScene()/EditorSceneManager.OpenScene() to switch to another scene.");
+                Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
                 return null;
             }
-            return Queue(new Op { unload = scene.data });
+            return Queue(new Op { builder = i });
         }
 
-        static int IndexOf(string sceneName)
+        public static AsyncOperation UnloadSceneAsync(int sceneBuildIndex)
         {
-            int i = builders.FindIndex(b => b.name == sceneName);
-            if (i < 0) Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
-            return i;
+            SceneData scene = loaded.Find(s => s.buildIndex == sceneBuildIndex);
+            if (scene == null) throw new ArgumentException("Scene to unload is invalid");
+            return Queue(new Op { unload = scene });
         }
-        static bool CheckIndex(int i)
-        {
-            if (i >= 0 && i < builders.Count) return true;
-            Debug.LogError("Cannot load scene: Invalid scene with build index " + i);
-            return false;
-        }
+
         static AsyncOperation Queue(Op o)
         {
             o.op = new AsyncOperation();
@@ -158,27 +105,20 @@ namespace UnityEngine.SceneManagement
                     o.op.Complete();
                     continue;
                 }
-                if (o.op.progress < 0.9f) o.op.progress = 0.9f;
                 if (!o.op.allowSceneActivation) return;
                 ops.RemoveAt(0);
-                Build(o.builder, o.mode);
+                Build(o.builder);
                 o.op.Complete();
             }
         }
 
-        static void Build(int index, LoadSceneMode mode)
+        // Loads additively: the first scene loaded becomes the active one.
+        static void Build(int index)
         {
             var (name, build) = builders[index];
-            if (mode == LoadSceneMode.Single)
-            {
-                foreach (var s in loaded.ToArray()) Unload(s);
-                foreach (var go in Engine.objects.ToArray())
-                    if (!go.destroyed && go.tr.parentT == null && (ddol == null || go.sceneData != ddol)) Object.Destroy(go);
-                Time.LevelLoaded();
-            }
-            var scene = new SceneData { name = name, buildIndex = index, handle = ++nextHandle };
+            var scene = new SceneData { name = name, buildIndex = index };
             loaded.Add(scene);
-            if (active == null || mode == LoadSceneMode.Single) active = scene;
+            if (active == null) active = scene;
             var previous = buildingScene;
             buildingScene = scene;
             Engine.building++;
@@ -200,11 +140,5 @@ namespace UnityEngine.SceneManagement
         }
 
         internal static SceneData SceneForNewObject() => buildingScene ?? active;
-
-        internal static void MarkDontDestroy(GameObject root)
-        {
-            if (ddol == null) ddol = new SceneData { name = "DontDestroyOnLoad", buildIndex = -1, loaded = true, handle = ++nextHandle };
-            root.sceneData = ddol;
-        }
     }
 }

@@ -29,19 +29,15 @@ namespace UnityEngine
             get => parentT == null ? lr : (parentT.rotation * lr).normalized;
             set => lr = parentT == null ? value.normalized : (Quaternion.Inverse(parentT.rotation) * value).normalized;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 lossyScale => parentT == null ? ls : Vector3.Scale(parentT.lossyScale, ls);
+        internal Vector3 lossyScale => parentT == null ? ls : Vector3.Scale(parentT.lossyScale, ls);
 
-        public Vector3 forward => rotation * Vector3.forward;
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
-        public Vector3 TransformPoint(Vector3 p)
+        internal Vector3 TransformPoint(Vector3 p)
         {
             Vector3 v = lr * Vector3.Scale(ls, p) + lp;
             return parentT == null ? v : parentT.TransformPoint(v);
         }
-        public Vector3 InverseTransformPoint(Vector3 p)
+        internal Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 v = parentT == null ? p : parentT.InverseTransformPoint(p);
             v = Quaternion.Inverse(lr) * (v - lp);
@@ -50,7 +46,7 @@ namespace UnityEngine
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
 
         // Hierarchy
-        public Transform parent { get => parentT; set => SetParent(value, true); }
+        public Transform parent => parentT;
         public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public int childCount => children.Count;
         public Transform GetChild(int index)
@@ -92,6 +88,8 @@ namespace UnityEngine
         }
 
         // Live, index-based, as the engine iterates children.
+
+        // Live, index-based, as the engine iterates children.
         public IEnumerator GetEnumerator()
         {
             for (int i = 0; i < children.Count; i++) yield return children[i];
@@ -110,7 +108,6 @@ namespace UnityEngine
 
     public class UnityException : System.Exception
     {
-        public UnityException() { }
         public UnityException(string message) : base(message) { }
     }
 }

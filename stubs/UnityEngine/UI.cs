@@ -11,7 +11,6 @@ namespace UnityEngine
         public float alpha = 1f;
         public bool interactable = true;
         public bool blocksRaycasts = true;
-        public bool ignoreParentGroups;
     }
 }
 
@@ -50,17 +49,15 @@ namespace UnityEngine.UI
         public bool interactable = true;
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
 
-        /// <summary>Interactable, and every CanvasGroup up the parents allows interaction (up to one that ignores its parents).</summary>
-        public bool IsInteractable()
+        /// <summary>Interactable, and every CanvasGroup up the parents allows interaction.</summary>
+        bool IsInteractable()
         {
             if (!interactable) return false;
             for (Transform t = transform; t != null; t = t.parent)
             {
                 foreach (CanvasGroup g in t.gameObject.GetComponents<CanvasGroup>())
                 {
-                    if (!g.enabled) continue;
-                    if (!g.interactable) return false;
-                    if (g.ignoreParentGroups) return true;
+                    if (g.enabled && !g.interactable) return false;
                 }
             }
             return true;
@@ -68,7 +65,6 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left) return;
             if (!enabled || !gameObject.activeInHierarchy || !IsInteractable()) return;
             onClick.Invoke();
         }

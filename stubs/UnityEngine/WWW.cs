@@ -1,6 +1,5 @@
 // Stands in for the Unity engine's WWW, AssetBundle, Caching and JsonUtility, written for this project: a real HTTP GET, no bundle reading.
 using System;
-using System.IO;
 using System.Net.Http;
 using System.Text;
 using System.Text.Json;
@@ -16,10 +15,7 @@ namespace UnityEngine
         byte[] data = new byte[0];
         string failure;
 
-        public string url { get; private set; }
-        public bool isDone { get { return done; } }
         public string error { get { return done ? failure : null; } }
-        public byte[] bytes { get { return done ? data : new byte[0]; } }
         public string text { get { return done ? Encoding.UTF8.GetString(data) : ""; } }
         /// <summary>Always null: the stand-in cannot read the engine's bundle files.</summary>
         public AssetBundle assetBundle { get { return null; } }
@@ -27,7 +23,6 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             Task.Run(() => Fetch(url));
         }
 
@@ -40,20 +35,11 @@ namespace UnityEngine
         {
             try
             {
-                Uri uri;
-                if (!Uri.TryCreate(address, UriKind.Absolute, out uri)) throw new ArgumentException("Invalid URL: " + address);
-                if (uri.IsFile)
+                using (HttpResponseMessage response = await client.GetAsync(address))
                 {
-                    data = File.ReadAllBytes(uri.LocalPath);
-                }
-                else
-                {
-                    using (HttpResponseMessage response = await client.GetAsync(uri))
-                    {
-                        data = await response.Content.ReadAsByteArrayAsync();
-                        if (!response.IsSuccessStatusCode)
-                            failure = (int)response.StatusCode + " " + response.ReasonPhrase;
-                    }
+                    data = await response.Content.ReadAsByteArrayAsync();
+                    if (!response.IsSuccessStatusCode)
+                        failure = (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
             }
             catch (Exception e)
@@ -73,10 +59,9 @@ namespace UnityEngine
         public void Unload(bool unloadAllLoadedObjects) { }
     }
 
-    public class AssetBundleRequest : CustomYieldInstruction
+    public class AssetBundleRequest : YieldInstruction
     {
         public Object asset { get { return null; } }
-        public override bool keepWaiting { get { return false; } }
     }
 
     public static class Caching
