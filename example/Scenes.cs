@@ -14,12 +14,10 @@ using UnityStandardAssets.ImageEffects;
 using ZenraNia;
 
 /// <summary>
-/// What the rooms need from the Hospital's shell: the world root and each location by name.
+/// What the rooms need from the Hospital's shell: each location by name, the elevator and the TVs.
 /// </summary>
 public class Hospital
 {
-	/// <summary>Scene root "World" for contents outside the locations.</summary>
-	public Transform root;
 	public LocationNavigationController lobby, ambulance, restaurant, elevator0, elevator1, hallway, lab, maternity, kidsRoom;
 	/// <summary>Every location by its object name ("Lobby", "Elevator0", ...).</summary>
 	public Dictionary<string, LocationNavigationController> locations = new Dictionary<string, LocationNavigationController>();
@@ -27,9 +25,6 @@ public class Hospital
 	public ElevatorContent elevatorContent;
 	public ElevatorController elevatorFloor0, elevatorFloor1;
 	public TVChannelsManager tvChannels;
-	public SceneSound sceneSound;
-	public EffectsController effects;
-	public Transform camera;
 }
 
 public static partial class Scenes
@@ -40,8 +35,6 @@ public static partial class Scenes
 	public const string DefaultMoreAppsAddress = "http://127.0.0.1:9/moreapps/moreappsbundle";
 	/// <summary>Option --full-version: the AppDefinition of the full version.</summary>
 	public static bool fullVersion;
-	/// <summary>The last Hospital built (for tests).</summary>
-	public static Hospital hospital;
 
 	public static void Register()
 	{
@@ -443,7 +436,6 @@ public static partial class Scenes
 	public static void BuildHospital()
 	{
 		var h = new Hospital();
-		hospital = h;
 		var sound = Add<SceneSound>(Obj("SceneSound", null));
 		foreach (FieldInfo field in typeof(SceneSound).GetFields(BindingFlags.Public | BindingFlags.Instance))
 		{
@@ -452,7 +444,6 @@ public static partial class Scenes
 				field.SetValue(sound, Clip(field.Name));
 			}
 		}
-		h.sceneSound = sound;
 
 		// --- Navigation and camera ---
 		var navGo = Obj("Navigation", null);
@@ -464,7 +455,6 @@ public static partial class Scenes
 		var raycaster = Add<PhysicsRaycaster>(cam);
 		var raycaster2D = Add<Physics2DRaycaster>(cam);
 		nav.cameraTransform = cam.transform;
-		h.camera = cam.transform;
 
 		// --- Effects ---
 		var effectsGo = Obj("Effects", null);
@@ -477,7 +467,6 @@ public static partial class Scenes
 		effects.cureParticles = ParticleGroup("Cure", effectsGo.transform, 3);
 		effects.infectionParticles = ParticleGroup("Infection", effectsGo.transform, 3);
 		effects.ConfettiParticles = ParticleGroup("Confetti", effectsGo.transform, 3);
-		h.effects = effects;
 
 		// --- TV channels (before the TVs that watch them) ---
 		var tvGo = Obj("TV", null);
@@ -486,7 +475,6 @@ public static partial class Scenes
 		h.tvChannels = tv;
 
 		// --- World outside the locations: street with the facade and pedestrians (the introduction group) ---
-		h.root = Obj("World", null).transform;
 		var street = Obj("Street", null);
 		var facade = Obj("Facade", street.transform);
 		var doorL = Obj("DoorL", facade.transform, new Vector3(-1.3f, 0, 0));
