@@ -86,17 +86,17 @@ public class AmbulanceController : MonoBehaviour, IPointerClickHandler {
 
     void SetColliders(bool colliderState)
     {
-        foreach (Collider col in stretcherStorage.GetComponentsInChildren<Collider>())
+        foreach (Collider col in stretcherStorage.GetComponentsInChildren<Collider>(true))
         {
             col.enabled = colliderState;
         }
 
-        foreach (Collider col in wheelchairStorage.GetComponentsInChildren<Collider>())
+        foreach (Collider col in wheelchairStorage.GetComponentsInChildren<Collider>(true))
         {
             col.enabled = colliderState;
         }
 
-        foreach (Collider col in characterReceiver.GetComponentsInChildren<Collider>())
+        foreach (Collider col in characterReceiver.GetComponentsInChildren<Collider>(true))
         {
             col.enabled = colliderState;
         }

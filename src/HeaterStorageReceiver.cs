@@ -54,7 +54,7 @@ public class HeaterStorageReceiver : MonoBehaviour, IStorageEvent
 	{
 		heaterDoorTouch.enabled = true;
 
-		foreach(Collider col in storageColliders.GetComponentsInChildren<Collider>())
+		foreach(Collider col in storageColliders.GetComponentsInChildren<Collider>(true))
 		{
 			col.enabled = true;
 		}

@@ -28,7 +28,7 @@ public class LabCentrifugeStorage : MonoBehaviour, IStorageEvent
 
     void SetCollidersActive (bool isActive)
     {
-        Collider[] colliders = storages.GetComponentsInChildren<Collider>();
+        Collider[] colliders = storages.GetComponentsInChildren<Collider>(true);
         foreach (Collider collider in colliders) collider.enabled = isActive;
     }
 

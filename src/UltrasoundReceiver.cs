@@ -93,6 +93,11 @@ public class UltrasoundReceiver : ReceiverReaction
         noCharacterScreen.SetActive(false);
         normalCharacterScreen.SetActive(false);
         pregnantCharacterScreen.SetActive(false);
+        if (delayedCallTween != null)
+        {
+            delayedCallTween.Kill(false);
+        }
+        isTrasducerRunning = false;
     }
 
     private void RunTrasducerScan()

@@ -336,7 +336,28 @@ public class RoomRulesTests
 		Assert.True(On("Maternity/Monitor/Normal") && !On("Maternity/Monitor/Pregnant"));
 		Game.Run("over Maternity/Background");
 		Assert.True(On("Maternity/Monitor/NoCharacter") && !On("Maternity/Monitor/Normal"));
-		Game.Run("over Maternity/Ultrasound", "wait 0.5", "drop");
+		Game.Run("over Maternity/Ultrasound", "wait 0.5", "drop", "wait 1");
 		Assert.False(On("Maternity/Monitor/NoCharacter") || On("Maternity/Monitor/Normal"));
+		Game.Run("drag Maternity/Interactables/Transducer", "over Maternity/Ultrasound");
+		Assert.True(On("Maternity/Monitor/Normal"));
+	}
+
+	// ---------- timed sequences ----------
+
+	[Fact]
+	public void ASequenceThatEndsWhileThePlayerIsAwayStillTurnsItsCollidersBackOn()
+	{
+		Play();
+		Game.MoveTo("Restaurant");
+		Put("Restaurant/Apple", "Restaurant/Oven/Plate");
+		Game.MoveTo("Lab");
+		Put("Lab/Tube1", "Lab/Centrifuge/Slots/Slot", 0.2f);
+		Game.MoveTo("Ambulance");
+		Game.Run("tap Ambulance/Road/Ambulance");
+		Game.MoveTo("Lobby");
+		Game.Run("wait 16");
+		Assert.True(Solid("Restaurant/Oven/Plate") && Solid("Restaurant/Oven/Plate/Apple"));
+		Assert.True(Solid("Lab/Centrifuge/Slots/Slot") && Solid("Lab/Centrifuge/Slots/Slot/Tube1"));
+		Assert.True(Solid("Ambulance/Road/Ambulance/Seat") && Solid("Ambulance/Road/Ambulance/Seat/Patient"));
 	}
 }
