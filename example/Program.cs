@@ -6,10 +6,10 @@
 // dispatch their pointer events: whatever they start (tweens, coroutines, Starts of objects they
 // activate) runs on the following frames, so follow them with `wait`.
 //
-// Besides HOST.md's commands: `call PATH Component.Method [ARGS]` runs a public method with simple
-// arguments on a component of the object (jobs that are public calls, e.g. `call Main/Rate
-// RateThisApp.Show`, `call Game/StoreKit StoreKit.AskToBuy`, `call Game GameManager.get_gameState`),
-// `help` lists the commands, lines starting with # are comments. Option --full-version builds the
+// The commands are README.md's table. `call PATH Component.Method [ARGS]` runs a public method on a
+// component of the object (jobs that are public calls, e.g. `call Main/Rate RateThisApp.Show`,
+// `call Game GameManager.get_gameState`); an argument for a component parameter is an object's path
+// and stands for that object's component. `help` lists the commands, lines starting with # are comments. Option --full-version builds the
 // full version's AppDefinition. EXAMPLE_TRACE=1 prints whole stacks of exceptions.
 using System;
 using System.Globalization;
@@ -322,7 +322,7 @@ public class Host
 		}
 		MethodInfo method = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
 			.FirstOrDefault(m => m.Name == methodName && m.GetParameters().Count(p => !p.IsOptional) <= args.Length
-				&& m.GetParameters().Length >= args.Length && m.GetParameters().All(p => IsSimple(p.ParameterType)));
+				&& m.GetParameters().Length >= args.Length && m.GetParameters().All(p => IsSimple(p.ParameterType) || typeof(Component).IsAssignableFrom(p.ParameterType)));
 		if (method == null)
 		{
 			Console.WriteLine("no method " + methodName + " with " + args.Length + " simple arguments on " + typeName);
@@ -349,7 +349,9 @@ public class Host
 		if (t == typeof(int)) return int.Parse(s, Inv);
 		if (t == typeof(float)) return float.Parse(s, Inv);
 		if (t == typeof(bool)) return bool.Parse(s);
-		return Enum.Parse(t, s, true);
+		if (t.IsEnum) return Enum.Parse(t, s, true);
+		GameObject go = Engine.Find(s);
+		return go != null ? go.GetComponent(t) : null;
 	}
 
 	// ----------- main ----------- //

@@ -33,9 +33,13 @@ public static partial class Scenes
 		return go;
 	}
 
+	/// <summary>A particle system that the game plays itself: not on awake, as a saved scene has it.</summary>
 	static ParticleSystem Particles(string name, Transform parent)
 	{
-		return Add<ParticleSystem>(Obj(name, parent));
+		var particles = Add<ParticleSystem>(Obj(name, parent));
+		var main = particles.main;
+		main.playOnAwake = false;
+		return particles;
 	}
 
 	/// <summary>A storage place for one item of a type.</summary>
@@ -314,7 +318,7 @@ public static partial class Scenes
 		seatClip.onCharacterCapturedClip = Clip("PatientSeated");
 		ambulance.characterReceiver = seat.gameObject;
 		var patient = Person("Patient", seat.transform, Vector3.zero, CharacterAge.Adult, CharacterGender.Male);
-		SeatAtStart(patient, seat);
+		seat.characterCaptured = patient.GetComponent<Interactable>();
 
 		Stretcher("Stretcher", room, V(-2f, 0, 1f));
 		Wheelchair("Wheelchair", room, V(2f, 0, 1f));
@@ -347,12 +351,6 @@ public static partial class Scenes
 		var seat = Captor("Seat", wheelchair.transform, V(0, 0.5f, 0), true, true);
 		Add<AllowInteractableTransfer>(wheelchair.gameObject).characterCaptor = seat;
 		return wheelchair;
-	}
-
-	/// <summary>The character starts seated on the captor (captured at Start, silently).</summary>
-	static void SeatAtStart(CharacterProperty character, CharacterCaptor captor)
-	{
-		Add<SeatedAtStart>(character.gameObject).captor = captor;
 	}
 
 	#endregion
@@ -701,18 +699,4 @@ public static partial class Scenes
 	}
 
 	#endregion
-}
-
-/// <summary>
-/// Example-only: seats its character on a captor at Start, as the scene saved it (silently, like
-/// the ambulance's re-capture on arrival).
-/// </summary>
-public class SeatedAtStart : MonoBehaviour
-{
-	public CharacterCaptor captor;
-
-	void Start()
-	{
-		captor.CaptureCharacter(GetComponent<Interactable>(), false);
-	}
 }

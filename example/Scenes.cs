@@ -304,7 +304,7 @@ public static partial class Scenes
 		// --- Intro, created last so the others have subscribed first ---
 		var introGo = Obj("Intro", null);
 		manager.calviLioIntro = introGo;
-		Add<Animator>(introGo);
+		Add<Animator>(introGo).AddEvent("IntroAnimation", 0f, "OnIntroStarted");
 		var intro = Add<Intro>(introGo);
 		intro.introClip = Clip("IntroJingle", 3f);
 		var introCanvas = UI("Canvas", introGo.transform);

@@ -10,7 +10,7 @@ public class CharacterCaptor : MonoBehaviour
 	public bool allowEdiblesAndDrinks;
 	public bool allowChangeOutfit;
 
-	public Interactable characterCaptured { get; private set; }
+	public Interactable characterCaptured;
 
 	public System.Action onCharacterCaptured;
 	public System.Action onCharacterReleased;
@@ -41,9 +41,6 @@ public class CharacterCaptor : MonoBehaviour
 	internal void ReleaseCharacter()
 	{
 		Interactable interactable = characterCaptured;
-		if (interactable == null)
-			return;
-
 		characterCaptured = null;
 		interactable.character.characterCaptor = null;
 

@@ -335,13 +335,15 @@ public class RoomTests
 		Play();
 		Game.MoveTo("Lab");
 		var steam = C<ParticleSystem>("Lab/Stand/Beaker/View/Steam");
-		Assert.True(steam.isPlaying);
 		string output = Game.Run("drag Lab/Flask1", "over Lab/Stand/Beaker", "wait 0.2");
 		Assert.Contains("[sound] liquidRefill", output);
 		Assert.True(On("Lab/Stand/Beaker/View/Contents/Green") && !On("Lab/Stand/Beaker/View/Contents/Purple"));
 		Assert.Equal(new Color(0.65f, 1f, 0.24f), steam.main.startColor.color);
 		Near(new Vector3(0, 0, 60), Rot("Lab/Flask1/View"));
 		Game.Run("drop");
+		Put("Lab/Stand/Beaker", "Lab/Background");
+		Put("Lab/Interactables/Beaker", "Lab/Stand");
+		Assert.True(steam.isPlaying);
 		Put("Lab/Stand/Beaker", "Lab/Background");
 		Assert.False(steam.isPlaying);
 	}
@@ -369,15 +371,17 @@ public class RoomTests
 		Play();
 		Game.MoveTo("Lab");
 		var disease = C<CharacterDisease>("Lab/Patient");
+		var particles = C<ParticleSystem>("Lab/Healer/Particles");
+		Assert.False(particles.isPlaying);
 		string output = Game.Run("drag Lab/Patient", "over Lab/Healer", "wait 1");
 		Assert.Contains("[sound] healerDoorOpen", output);
 		Near(new Vector3(0, 90, 0), Rot("Lab/Healer/DoorL"));
 		output = Game.Run("drop", "wait 1.1");
 		Assert.Contains("[sound] healerDoorClose", output);
 		Assert.Contains("[sound] healerWorking", output);
-		Assert.True(On("Lab/Healer/On") && disease.isInfected && !Solid("Lab/Healer"));
+		Assert.True(On("Lab/Healer/On") && particles.isPlaying && disease.isInfected && !Solid("Lab/Healer"));
 		output = Game.Run("wait 4");
-		Assert.False(disease.isInfected || On("Lab/Healer/On"));
+		Assert.False(disease.isInfected || On("Lab/Healer/On") || particles.isPlaying);
 		Assert.True(On("Lab/Interactables/Virus") && On("Effects/Cure/Cure0") && Solid("Lab/Healer"));
 		Near(F("Lab/Healer/VirusSpot").transform.position, F("Lab/Interactables/Virus").transform.position);
 		Assert.Contains("[sound] healerDoorOpen", output);
@@ -598,7 +602,7 @@ public class RoomTests
 		Assert.Same(elevator0, dad.characterLocation);
 		Assert.Same(elevator0.transform, dad.transform.parent);
 		Assert.DoesNotContain(dad, lobby.locationCharacters);
-		Assert.True(lobby.CheckIfCharacterIsInLocation(dad));
-		Assert.False(C<LocationNavigationController>("Hallway").CheckIfCharacterIsInLocation(dad));
+		Assert.Contains("= True", Game.Run("call Lobby LocationNavigationController.CheckIfCharacterIsInLocation Elevator0/Dad"));
+		Assert.Contains("= False", Game.Run("call Hallway LocationNavigationController.CheckIfCharacterIsInLocation Elevator0/Dad"));
 	}
 }

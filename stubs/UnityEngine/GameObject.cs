@@ -52,7 +52,7 @@ namespace UnityEngine
 
         static bool Live(Component c) => !c.destroyed;
 
-        Component GetComponent(Type type)
+        public Component GetComponent(Type type)
         {
             foreach (var c in comps) if (Live(c) && type.IsInstanceOfType(c)) return c;
             return null;

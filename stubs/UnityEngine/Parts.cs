@@ -67,9 +67,11 @@ namespace UnityEngine
             readonly ParticleSystem system;
             internal MainModule(ParticleSystem system) { this.system = system; }
             public MinMaxGradient startColor { get { return system.startColorValue; } set { system.startColorValue = value; } }
+            public bool playOnAwake { get { return system.playOnAwakeValue; } set { system.playOnAwakeValue = value; } }
         }
 
         MinMaxGradient startColorValue = new MinMaxGradient(Color.white);
+        bool playOnAwakeValue = true;
         bool playing;
 
         public MainModule main { get { return new MainModule(this); } }
@@ -78,8 +80,8 @@ namespace UnityEngine
         public void Play(bool withChildren = true) { foreach (ParticleSystem p in Systems(withChildren)) p.playing = true; }
         public void Stop(bool withChildren = true) { foreach (ParticleSystem p in Systems(withChildren)) p.playing = false; }
 
-        // Played when its object becomes active (play on awake), stopped when it goes inactive.
-        void OnEnable() { Play(false); }
+        // Played when its object becomes active while playOnAwake is set, stopped when it goes inactive.
+        void OnEnable() { if (playOnAwakeValue) Play(false); }
         void OnDisable() { Stop(false); }
 
         IEnumerable<ParticleSystem> Systems(bool withChildren)
@@ -94,6 +96,22 @@ namespace UnityEngine
         /// <summary>The state last given to Play (stand-in only; the engine would read it from the state machine).</summary>
         public string stateName { get; private set; }
 
-        public void Play(string stateName) { this.stateName = stateName; }
+        readonly List<(string state, float time, string function)> events = new List<(string, float, string)>();
+
+        /// <summary>Stand-in only: an animation event the scene gives a state (the engine reads them from its clip).</summary>
+        public void AddEvent(string stateName, float time, string functionName) { events.Add((stateName, time, functionName)); }
+
+        /// <summary>Keeps the state name; each event of that state calls its method, after its time, on the behaviours of this GameObject.</summary>
+        public void Play(string stateName)
+        {
+            this.stateName = stateName;
+            foreach (var e in events.FindAll(e => e.state == stateName))
+            {
+                foreach (MonoBehaviour behaviour in GetComponents<MonoBehaviour>())
+                {
+                    if (Engine.FindMethod(behaviour.GetType(), e.function) != null) Engine.Schedule(e.time, behaviour, e.function);
+                }
+            }
+        }
     }
 }
