@@ -3,7 +3,6 @@
 // introduction, UI manager, dock, lock, buy screen, effects, scene sounds and the locations; the
 // rooms' contents come from Rooms.cs). Art is empty GameObjects.
 using System;
-using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
@@ -19,8 +18,8 @@ using ZenraNia;
 public class Hospital
 {
 	public LocationNavigationController lobby, ambulance, restaurant, elevator0, elevator1, hallway, lab, maternity, kidsRoom;
-	/// <summary>Every location by its object name ("Lobby", "Elevator0", ...).</summary>
-	public Dictionary<string, LocationNavigationController> locations = new Dictionary<string, LocationNavigationController>();
+	/// <summary>How many locations exist (the next one's locationId).</summary>
+	public int locationCount;
 	/// <summary>The elevator cabin ("Elevator0/Shaft/Cabin"), moved between floors by the ElevatorControllers.</summary>
 	public ElevatorContent elevatorContent;
 	public ElevatorController elevatorFloor0, elevatorFloor1;
@@ -724,7 +723,7 @@ public static partial class Scenes
 	{
 		var go = Obj(name, null, position);
 		var loc = Add<LocationNavigationController>(go);
-		loc.locationId = h.locations.Count;
+		loc.locationId = h.locationCount++;
 		loc.locationCenter = position.x;
 		loc.locationCameraPosition = position + new Vector3(0, 10, -9.7f);
 		loc.locationCameraRotation = new Vector3(22, 0, 0);
@@ -736,7 +735,6 @@ public static partial class Scenes
 		var background = Obj("Background", go.transform, new Vector3(0, 0, 5));
 		Add<BoxCollider>(background);
 		Add<LocationNavigationTouch>(background).locationNavigationController = loc;
-		h.locations[name] = loc;
 		return loc;
 	}
 

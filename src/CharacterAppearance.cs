@@ -12,9 +12,6 @@ public class CharacterAppearance : MonoBehaviour {
 	/// </summary>
 	public void ToggleHaircut() {
 		int count = hairGroup.childCount;
-		if (count == 0) {
-			return;
-		}
 		int shown = -1;
 		for (int i = 0; i < count; i++) {
 			if (hairGroup.GetChild(i).gameObject.activeSelf) {

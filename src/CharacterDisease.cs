@@ -12,11 +12,6 @@ public class CharacterDisease : MonoBehaviour {
 	public void CureInfectionAndReleaseVirusAtPosition(Vector3 position) {
 		isInfected = false;
 		Singleton<EffectsController>.instance.ShowCureParticles(transform.position);
-		// The virus stays behind in the character's location instead of following the character.
-		var character = GetComponent<CharacterProperty>();
-		if (character != null && character.characterLocation != null && character.characterLocation.interactablesGroup != null) {
-			virus.transform.SetParent(character.characterLocation.interactablesGroup);
-		}
 		virus.transform.position = position;
 		virus.SetActive(true);
 	}

@@ -44,9 +44,7 @@ public class CharacterOutfit : MonoBehaviour {
 		HangPart(outfit.legDownLeft, legDownLeft);
 		HangPart(outfit.legDownRight, legDownRight);
 		outfit.gameObject.SetActive(false);
-		if (torso != null) {
-			torso.SetActive(outfit.showTorso);
-		}
+		torso.SetActive(outfit.showTorso);
 		var outfitBefore = wornOutfit;
 		wornOutfit = outfit;
 		if (outfitBefore != null && outfitBefore != outfit) {

@@ -38,10 +38,7 @@ public class CharacterProperty : MonoBehaviour {
 	}
 	private void Start() {
 		// Joins the location it was placed in, keeping its parent (it may sit in a captor).
-		var location = GetComponentInParent<LocationNavigationController>();
-		if (location != null) {
-			location.AddCharacterToLocation(this, true);
-		}
+		GetComponentInParent<LocationNavigationController>().AddCharacterToLocation(this, true);
 	}
 	#endregion
 }

@@ -35,9 +35,7 @@ public class CharacterStateController : MonoBehaviour {
 				});
 				break;
 		}
-		if (animator != null) {
-			animator.Play(state.ToString());
-		}
+		animator.Play(state.ToString());
 	}
 	#endregion
 	#region >========= UNITY METHODS[OVERRIDE] =========<

@@ -10,32 +10,20 @@ public class DisposableProperty : MonoBehaviour
 	public bool isAllowedToDispose = true;
 
 	private Interactable interactable;
-	private bool isDisposing;
 
 	#region BL
 	public void Dispose()
 	{
-		// A second call while the view is shrinking would end the dispose twice.
-		if (isDisposing)
-			return;
-		isDisposing = true;
-
 		foreach (IDisposableEvent disposableEvent in GetComponents<IDisposableEvent>())
 		{
 			disposableEvent.OnDisposeStart();
 		}
-
-		// Busy while it shrinks, so it can't be picked up and deactivated in the hand.
-		bool wasBusy = interactable.isBusy;
-		interactable.SetBusy(true);
 
 		Transform viewTransform = interactable.view.transform;
 		Vector3 viewScale = viewTransform.localScale;
 		viewTransform.DOScale(Vector3.zero, 0.3f).SetEase(Ease.InBack).OnComplete(() =>
 		{
 			viewTransform.localScale = viewScale;
-			interactable.SetBusy(wasBusy);
-			isDisposing = false;
 			gameObject.SetActive(false);
 
 			foreach (IDisposableEvent disposableEvent in GetComponents<IDisposableEvent>())

@@ -70,9 +70,7 @@ public class DrinkableProperty : CharacterInteraction {
 	private void DrinkDepleted() {
 		drinkAmount = 0;
 		StopDrinking();
-		if (drinkContent != null) {
-			drinkContent.SetContent(DrinkType.None);
-		}
+		drinkContent.SetContent(DrinkType.None);
 		for (int i = 0; i < drinkEvents.Length; i++) {
 			drinkEvents[i].OnDrinkDepleted();
 		}

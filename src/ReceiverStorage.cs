@@ -38,9 +38,6 @@ public class ReceiverStorage : MonoBehaviour
 	internal void ReleaseInteractable()
 	{
 		Interactable interactable = storedInteractable;
-		if (interactable == null)
-			return;
-
 		storedInteractable = null;
 		interactable.storable.storage = null;
 

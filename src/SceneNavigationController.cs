@@ -53,7 +53,7 @@ public class SceneNavigationController : Singleton<SceneNavigationController>
 		isMoving = true;
 		float duration = 1f;
 
-		if (actualLocation != null) actualLocation.ExitLocation();
+		actualLocation.ExitLocation();
 		ShowLocationAndVisibleLocations(location);
 		actualLocation = location;
 		if (navigationMovementStarted != null) navigationMovementStarted(duration);
@@ -68,8 +68,7 @@ public class SceneNavigationController : Singleton<SceneNavigationController>
 	public void GoBack()
 	{
 		// The back target is a NavigationButton, so an elevator back button still closes its doors.
-		if (actualLocation.backLocationNavigationButton != null)
-			actualLocation.backLocationNavigationButton.OnPointerClick(null);
+		actualLocation.backLocationNavigationButton.OnPointerClick(null);
 	}
 
 	#endregion

@@ -20,7 +20,7 @@ public class StorableProperty : MonoBehaviour
 	/// </summary>
 	void Start()
 	{
-		if (isStored || transform.parent == null)
+		if (isStored)
 			return;
 
 		ReceiverStorage parentStorage = transform.parent.GetComponentInParent<ReceiverStorage>();

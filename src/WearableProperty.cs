@@ -26,13 +26,9 @@ public class WearableProperty : CharacterInteraction {
 		return true;
 	}
 	/// <summary>
-	/// Called by the Interactable when the worn item is dragged away; nothing happens if it is not
-	/// worn.
+	/// Called by the Interactable when the worn item is dragged away.
 	/// </summary>
 	internal void ReleaseFromWearing() {
-		if (characterWearingThis == null) {
-			return;
-		}
 		var character = characterWearingThis;
 		characterWearingThis = null;
 		for (int i = 0; i < wearableEvents.Length; i++) {

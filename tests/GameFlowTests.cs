@@ -1,5 +1,6 @@
-// Game flow jobs J1-J7, J14, J15, J21 and the rules they rest on.
+// Game flow jobs J1-J7, J14, J15, J21, J22 and the rules they rest on.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -355,5 +356,28 @@ public class GameFlowTests
 		Assert.True(Active("TV/Channel0") && !Active("TV/Channel1"));
 		Game.Run("tap Lobby/ToRestaurant", "wait 1.2");
 		Assert.True(!Active("TV/Channel0") && Active("TV/Channel1"));
+	}
+
+	[Theory] // J22
+	[InlineData(AdSdkType.PANGOLIN, "[ad] ShowInterstitialTime")]
+	[InlineData(AdSdkType.OPPO, null)]
+	[InlineData(AdSdkType.DEFAULT, "[ad] ShowInterstitial")]
+	public void InterstitialsFollowTheAdSdkType(AdSdkType type, string ad)
+	{
+		Game.ToTitle();
+		AdSdkType before = CytarenSdk.Instance.CurrentSdkType;
+		CytarenSdk.Instance.CurrentSdkType = type;
+		try
+		{
+			foreach (string method in new[] { "Showinstitial", "SettingShowinstitial" })
+			{
+				string output = Game.Run("call UI GameUIManager." + method);
+				Assert.Equal(ad == null ? new string[0] : new[] { ad }, output.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("[ad]")));
+			}
+		}
+		finally
+		{
+			CytarenSdk.Instance.CurrentSdkType = before;
+		}
 	}
 }

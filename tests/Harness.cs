@@ -18,7 +18,9 @@ public static class Game
 			options.CopyTo(withSeed, 2);
 			options = withSeed;
 		}
-		return Host.Start(options);
+		string output = Host.Start(options);
+		NoExceptions(output);
+		return output;
 	}
 
 	/// <summary>Runs the example's command lines ("tap UI/Title/Play", "wait 1"); returns what they printed.</summary>
@@ -29,9 +31,16 @@ public static class Game
 		{
 			output += Host.Execute(command);
 		}
-		Assert.DoesNotContain("[exception]", output);
+		NoExceptions(output);
 		Assert.DoesNotContain("not found:", output);
 		return output;
+	}
+
+	/// <summary>Fails on an exception that the engine stand-in caught and printed ("[error] NullReferenceException: ...").</summary>
+	static void NoExceptions(string output)
+	{
+		Assert.DoesNotContain("[exception]", output);
+		Assert.DoesNotMatch(@"\[error\] \w*Exception", output);
 	}
 
 	/// <summary>Runs a call into the game (a job that is a public call); returns what it printed.</summary>
@@ -49,6 +58,7 @@ public static class Game
 			Console.SetOut(original);
 		}
 		original.Write(buffer.ToString());
+		NoExceptions(buffer.ToString());
 		return buffer.ToString();
 	}
 

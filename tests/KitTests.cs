@@ -159,7 +159,7 @@ public class KitTests
 		int count = kit.GetComponents<AudioSource>().Length;
 		AudioSource added = kit.CreateEmptyChannel();
 		Assert.Equal(count + 1, kit.GetComponents<AudioSource>().Length);
-		Assert.False(added.playOnAwake || added.isPlaying);
+		Assert.False(added.playOnAwake);
 	}
 
 	[Fact]

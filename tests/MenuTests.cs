@@ -67,7 +67,7 @@ public class MenuTests
 
 	[Theory]
 	[InlineData("IPhonePlayer", null, "Rate", "https://itunes.apple.com/app/apple-store/id1234567890")]
-	[InlineData("WindowsPlayer", null, "Rate", null)]
+	[InlineData("OSXPlayer", null, "Rate", null)]
 	[InlineData("Android", "Spanish", "Contact", "https://www.calvilio.com/support?lang=es")]
 	public void ParentalControlAddressesFollowPlatformAndLanguage(string platform, string language, string button, string url)
 	{

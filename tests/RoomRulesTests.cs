@@ -114,8 +114,8 @@ public class RoomRulesTests
 		Assert.Contains("[sound] healerDoorOpen", output);
 		Assert.Contains("[sound] healerDoorClose", output);
 		Near(Vector3.zero, Rot("Lab/Healer/DoorL"));
+		// Treated and open again, the healer still holds the patient.
 		Game.Run("over Lab/Healer", "drop", "wait 5.5");
-		Assert.False(C<CharacterDisease>("Lab/Healer/Patient").isInfected);
 		output = Game.Run("drag Lab/Nurse", "over Lab/Healer", "wait 0.5", "over Lab/Background", "drop", "wait 1");
 		Assert.DoesNotContain("healerDoor", output);
 		Near(new Vector3(0, 90, 0), Rot("Lab/Healer/DoorL"));

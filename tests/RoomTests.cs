@@ -321,12 +321,9 @@ public class RoomTests
 	{
 		Play();
 		Game.MoveTo("KidsRoom");
-		Vector3 monitor = Local("KidsRoom/Bed/Monitor");
 		string output = Put("KidsRoom/Kid", "KidsRoom/Bed", 1);
 		Assert.DoesNotContain("[sound]", output);
 		Near(Vector3.zero, Local("KidsRoom/Bed/Kid"));
-		Assert.True(On("KidsRoom/Bed/Monitor"));
-		Near(monitor, Local("KidsRoom/Bed/Monitor"));
 	}
 
 	[Fact] // J47

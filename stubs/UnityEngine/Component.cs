@@ -23,7 +23,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public T[] GetComponentsInParent<T>() => go.GetComponentsInParent<T>();
     }
 
     public class Behaviour : Component

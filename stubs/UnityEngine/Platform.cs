@@ -29,9 +29,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow,
+        Escape = 27, U = 117,
     }
 
     public static class Screen
@@ -67,8 +65,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-        LinuxPlayer = 13, WebGLPlayer = 17,
+        OSXPlayer = 1, IPhonePlayer = 8, Android = 11,
     }
 
     public enum SystemLanguage

@@ -31,7 +31,6 @@ namespace UnityEngine
         }
         internal Vector3 lossyScale => parentT == null ? ls : Vector3.Scale(parentT.lossyScale, ls);
 
-
         internal Vector3 TransformPoint(Vector3 p)
         {
             Vector3 v = lr * Vector3.Scale(ls, p) + lp;
@@ -86,8 +85,6 @@ namespace UnityEngine
             }
             return t;
         }
-
-        // Live, index-based, as the engine iterates children.
 
         // Live, index-based, as the engine iterates children.
         public IEnumerator GetEnumerator()
