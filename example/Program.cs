@@ -9,8 +9,9 @@
 // The commands are README.md's table. `call PATH Component.Method [ARGS]` runs a public method on a
 // component of the object (jobs that are public calls, e.g. `call Main/Rate RateThisApp.Show`,
 // `call Game GameManager.get_gameState`); an argument for a component parameter is an object's path
-// and stands for that object's component. `help` lists the commands, lines starting with # are comments. Option --full-version builds the
-// full version's AppDefinition. EXAMPLE_TRACE=1 prints whole stacks of exceptions.
+// and stands for that object's component. `help` lists the commands, lines starting with # are
+// comments. Option --full-version builds the full version's AppDefinition. EXAMPLE_TRACE=1 prints
+// whole stacks of exceptions.
 using System;
 using System.Globalization;
 using System.IO;
@@ -322,7 +323,7 @@ public class Host
 		}
 		MethodInfo method = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
 			.FirstOrDefault(m => m.Name == methodName && m.GetParameters().Count(p => !p.IsOptional) <= args.Length
-				&& m.GetParameters().Length >= args.Length && m.GetParameters().All(p => IsSimple(p.ParameterType) || typeof(Component).IsAssignableFrom(p.ParameterType)));
+				&& m.GetParameters().Length >= args.Length && m.GetParameters().All(p => IsSimple(p.ParameterType)));
 		if (method == null)
 		{
 			Console.WriteLine("no method " + methodName + " with " + args.Length + " simple arguments on " + typeName);
@@ -338,9 +339,11 @@ public class Host
 		if (method.ReturnType != typeof(void)) Console.WriteLine("= " + (result ?? "null"));
 	}
 
+	// A component is typed as its object's path.
 	static bool IsSimple(Type t)
 	{
-		return t == typeof(string) || t == typeof(int) || t == typeof(float) || t == typeof(bool) || t.IsEnum;
+		return t == typeof(string) || t == typeof(int) || t == typeof(float) || t == typeof(bool) || t.IsEnum
+			|| typeof(Component).IsAssignableFrom(t);
 	}
 
 	static object Parse(string s, Type t)

@@ -35,7 +35,7 @@ public class GameFlowTests
 		Assert.True(Active("UI/Title") && Active("Main/Curtain/Root") && Blur && !Touch);
 		Assert.Equal(Vector3.zero, Game.Find("UI/Title/Heart").transform.localScale);
 		output += Game.Run("wait 2.5");
-		Assert.Equal(2, output.Split("[sound] IntroJingle").Length);
+		Assert.Equal(1, RoomTests.Count(output, "[sound] IntroJingle"));
 		Assert.Equal(1f, Game.Find("UI/Title/Hospital").transform.localScale.x, 2);
 		Game.Run("wait 1");
 		Assert.Equal(1f, Game.Get<Image>("UI/Title/Play").color.a, 2);

@@ -57,9 +57,10 @@ public static class Game
 		{
 			Console.SetOut(original);
 		}
-		original.Write(buffer.ToString());
-		NoExceptions(buffer.ToString());
-		return buffer.ToString();
+		string output = buffer.ToString();
+		original.Write(output);
+		NoExceptions(output);
+		return output;
 	}
 
 	/// <summary>The object at a path of names from a scene root; fails the test when there is none.</summary>

@@ -105,11 +105,12 @@ namespace UnityEngine
         public void Play(string stateName)
         {
             this.stateName = stateName;
-            foreach (var e in events.FindAll(e => e.state == stateName))
+            foreach (var animationEvent in events.FindAll(e => e.state == stateName))
             {
                 foreach (MonoBehaviour behaviour in GetComponents<MonoBehaviour>())
                 {
-                    if (Engine.FindMethod(behaviour.GetType(), e.function) != null) Engine.Schedule(e.time, behaviour, e.function);
+                    if (Engine.FindMethod(behaviour.GetType(), animationEvent.function) != null)
+                        Engine.Schedule(animationEvent.time, behaviour, animationEvent.function);
                 }
             }
         }
