@@ -520,7 +520,7 @@ public static partial class Scenes
 		var beaker = Add<LabBeaker>(beakerItem.gameObject);
 		beaker.steamParticles = Particles("Steam", beakerItem.view.transform);
 		beaker.contentGroup = Obj("Contents", beakerItem.view.transform).transform;
-		string[] colours = { "Empty", "Purple", "Green", "Pink", "Blue" };
+		string[] colours = { "Glass", "Purple", "Green", "Pink", "Blue" };
 		foreach (string colour in colours)
 		{
 			Obj(colour, beaker.contentGroup);

@@ -303,7 +303,9 @@ public static partial class Scenes
 		// --- Intro, created last so the others have subscribed first ---
 		var introGo = Obj("Intro", null);
 		manager.calviLioIntro = introGo;
-		Add<Animator>(introGo).AddEvent("IntroAnimation", 0f, "OnIntroStarted");
+		var introAnimator = Add<Animator>(introGo);
+		introAnimator.AddEvent("IntroAnimation", 0f, "OnIntroStarted");
+		introAnimator.AddEvent("IntroAnimation", 3f, "OnIntroEnded");
 		var intro = Add<Intro>(introGo);
 		intro.introClip = Clip("IntroJingle", 3f);
 		var introCanvas = UI("Canvas", introGo.transform);

@@ -18,7 +18,7 @@ public class AdBundleLoader : MonoBehaviour {
 	public bool isAdBundleLoaded {get; private set;}
 
 	public bool debugAdBundleLoader;
-    public string bundleInfoPHP = "http://www.kidsapps.example/moreapps/moreappsbundle";
+    public string bundleInfoPHP = "https://www.kidsapps.example/moreapps/moreappsbundle";
 
     int secondsToCheckWebsite = 604800; //7 days
 

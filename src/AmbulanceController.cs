@@ -215,5 +215,10 @@ public class AmbulanceController : MonoBehaviour, IPointerClickHandler {
 
         GameManager.I.gameStateChanged += OnGameStateChanged;
     }
+
+    void OnDestroy()
+    {
+        GameManager.I.gameStateChanged -= OnGameStateChanged;
+    }
     #endregion
 }

@@ -63,8 +63,9 @@ public class DrinkDispenser : TouchEvent {
             finalMoveTweener = null;
         }
         isDispensing = false;
-        // Only position is reset; rotation stays wherever the cancelled tween left it.
+        // Position and rotation go back to where a finished pour leaves them.
         interactable.view.transform.localPosition = Vector3.zero;
+        interactable.view.transform.localEulerAngles = endServingRotation;
     }
     #endregion
     #region >========= UNITY METHODS[OVERRIDE] =========<

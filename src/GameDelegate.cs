@@ -114,6 +114,11 @@ public class GameDelegate : Singleton<GameDelegate>
 		// Applies the current state once, since the subscription only fires on later changes.
 		OnGameStateChanged();
 	}
+
+	void OnDestroy()
+	{
+		GameManager.instance.gameStateChanged -= OnGameStateChanged;
+	}
 	
 	
 }

@@ -284,4 +284,9 @@ public class GameUIManager : Singleton<GameUIManager>
 		OnGameStateChanged();
 		HideBackLocationButton();
 	}
+
+	void OnDestroy()
+	{
+		GameManager.instance.gameStateChanged -= OnGameStateChanged;
+	}
 }

@@ -71,16 +71,14 @@ public class Intro : MonoBehaviour
             SceneManager.SetActiveScene (firstScene);
             introCanvas.gameObject.SetActive (false);
             Singleton<GameManager>.instance.SetGameState (GameState.GameTitle);
+            OnIntroEnded ();
         }
         else
         {
             // Loading and the delayed animation run in parallel, and the animation starts one
-            // second in.
+            // second in. Its OnIntroEnded event lets the next Update release the scene.
             StartCoroutine (LoadLevel ()); StartCoroutine (PlayDelayed());
         }
-        // Marks the intro as ended right away, so the next Update releases the scene and hides the
-        // canvas without waiting for the animation event.
-        OnIntroEnded ();
     }
     void Update ()
     {

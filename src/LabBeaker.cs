@@ -19,7 +19,7 @@ public class LabBeaker : MonoBehaviour, IStorableEvent
     public void SetContent (int contentNum)
     {
         var steamMain = steamParticles.main;
-		for (int i = 0; i < contentGroup.childCount; i++) contentGroup.GetChild (i).gameObject.SetActive (i == contentNum + 1);
+		for (int i = 1; i < contentGroup.childCount; i++) contentGroup.GetChild (i).gameObject.SetActive (i == contentNum + 1);
         steamMain.startColor = steamColors[contentNum];
 	}
 

@@ -9,6 +9,7 @@ public class LabFlask : MonoBehaviour
 	Interactable interactable;
     Tween servingTweener;
     Tween positionTweener;
+    Tween endServingCall;
 
     Vector3 servingRotation = new Vector3 (0f, 0f, 60f);
     Vector3 servingPosition = new Vector3 (0, 0.5f, 0f);
@@ -37,7 +38,8 @@ public class LabFlask : MonoBehaviour
 
         servingTweener = interactable.view.transform.DOLocalRotate (servingRotation, 0.2f);
         positionTweener = interactable.view.transform.DOLocalMove (servingPosition, 0.2f);
-        DOVirtual.DelayedCall (0.6f, () => EndWateringTransition (), true);
+        if (endServingCall != null) endServingCall.Kill ();
+        endServingCall = DOVirtual.DelayedCall (0.6f, () => EndWateringTransition (), true);
     }
 
     void EndWateringTransition ()

@@ -21,14 +21,14 @@ public class LoadingWindow : PopupUIManagerWindowBase {
 	public void Show() {
 		isLoading = true;
 		background.DOKill();
-		background.DOFade(0, 0.3f).SetEase(Ease.OutQuad);
+		background.DOFade(0.5f, 0.3f).SetEase(Ease.OutQuad);
 		Show(false, 0.0f);
 	}
 	
 	public void Close() {
 		isLoading = false;
 		background.DOKill();
-		background.DOFade(0.5f, 0.3f).SetEase(Ease.OutQuad);
+		background.DOFade(0, 0.3f).SetEase(Ease.OutQuad);
 		Close(false, 0.0f);
 	}
 

@@ -149,14 +149,13 @@ public class LocationNavigationController : MonoBehaviour {
 	}
 
 	private void MoveCamera (float movementDelta) {
-		// Listeners are told before the new x is applied, so they still read the old camera
-		// position.
-		if(cameraMoving != null)cameraMoving();
 		Vector3 newCameraPosition = ZenraNia.Singleton<SceneNavigationController>.instance.cameraTransform.localPosition;
 		newCameraPosition.x += movementDelta;
 
 		newCameraPosition.x = Mathf.Clamp(newCameraPosition.x, locationMinScroll, locationMaxScroll);
 		ZenraNia.Singleton<SceneNavigationController>.instance.cameraTransform.localPosition = newCameraPosition;
+		// Listeners are told after the new x is applied, so they read the new camera position.
+		if(cameraMoving != null)cameraMoving();
 	}
 
 	private IEnumerator StartEdgeScroll() {

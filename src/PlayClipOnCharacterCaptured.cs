@@ -46,4 +46,9 @@ public class PlayClipOnCharacterCaptured : MonoBehaviour, ICharacterCaptorEvents
         this.allowSound = false;
         GameManager.instance.gameStateChanged += OnGameStateChanged;
     }
+
+    void OnDestroy()
+    {
+        GameManager.instance.gameStateChanged -= OnGameStateChanged;
+    }
 }

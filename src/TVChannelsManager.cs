@@ -12,6 +12,8 @@ public class TVChannelsManager : MonoBehaviour {
 
     public void ViewChannel(int numChannel)
     {
+        // A viewer can be enabled before this manager's Awake, so the counts are made on first use.
+        if (channelViewers == null) channelViewers = new int[tvChannelsGroup.Length];
         // numChannel must be below tvChannelsGroup.Length, or indexing the counts throws.
         channelViewers[numChannel]++;
         UpdateChannelsGroup();
@@ -37,7 +39,7 @@ public class TVChannelsManager : MonoBehaviour {
 
     void Awake()
     {
-        channelViewers = new int[tvChannelsGroup.Length];
+        if (channelViewers == null) channelViewers = new int[tvChannelsGroup.Length];
     }
 
 	void Start()

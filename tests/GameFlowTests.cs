@@ -29,13 +29,17 @@ public class GameFlowTests
 		int day = System.DateTime.Now.DayOfYear; // the run may cross midnight
 		string output = Game.Start();
 		Assert.Contains("[ad] ShowBannerBottom", output);
-		output = Game.Run("wait 0.5");
+		// The intro animation plays to its end event (3 s, from 1 s in) before the scene shows.
+		output = Game.Run("wait 3.9");
+		Assert.Equal(1, RoomTests.Count(output, "[sound] IntroJingle"));
+		Assert.DoesNotContain("[scene] loaded Hospital", output);
+		Assert.True(Game.State == GameState.AppStart && Active("Intro/Canvas"));
+		output = Game.Run("wait 0.6");
 		Assert.Contains("[scene] loaded Hospital", output);
 		Assert.Equal(GameState.GameTitle, Game.State);
-		Assert.True(Active("UI/Title") && Active("Main/Curtain/Root") && Blur && !Touch);
+		Assert.True(Active("UI/Title") && Active("Main/Curtain/Root") && Blur && !Touch && !Active("Intro/Canvas"));
 		Assert.Equal(Vector3.zero, Game.Find("UI/Title/Heart").transform.localScale);
-		output += Game.Run("wait 2.5");
-		Assert.Equal(1, RoomTests.Count(output, "[sound] IntroJingle"));
+		Game.Run("wait 2.5");
 		Assert.Equal(1f, Game.Find("UI/Title/Hospital").transform.localScale.x, 2);
 		Game.Run("wait 1");
 		Assert.Equal(1f, Game.Get<Image>("UI/Title/Play").color.a, 2);
@@ -356,6 +360,18 @@ public class GameFlowTests
 		Assert.True(Active("TV/Channel0") && !Active("TV/Channel1"));
 		Game.Run("tap Lobby/ToRestaurant", "wait 1.2");
 		Assert.True(!Active("TV/Channel0") && Active("TV/Channel1"));
+
+		// A TV enabled before its manager's Awake (a scene's order is not fixed) is still counted.
+		var managerObject = new GameObject("LateTV");
+		managerObject.SetActive(false);
+		var manager = managerObject.AddComponent<TVChannelsManager>();
+		manager.tvChannelsGroup = new[] { new GameObject("LateChannel") };
+		var viewer = new GameObject("LateViewer");
+		viewer.SetActive(false);
+		viewer.AddComponent<TVChannel>().channelsManager = manager;
+		Game.Call(() => { viewer.SetActive(true); managerObject.SetActive(true); });
+		Game.Run("wait 0.1");
+		Assert.True(Active("LateChannel"));
 	}
 
 	[Theory] // J22

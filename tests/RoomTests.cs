@@ -334,7 +334,7 @@ public class RoomTests
 		var steam = C<ParticleSystem>("Lab/Stand/Beaker/View/Steam");
 		string output = Game.Run("drag Lab/Flask1", "over Lab/Stand/Beaker", "wait 0.2");
 		Assert.Contains("[sound] liquidRefill", output);
-		Assert.True(On("Lab/Stand/Beaker/View/Contents/Green") && !On("Lab/Stand/Beaker/View/Contents/Purple"));
+		Assert.True(On("Lab/Stand/Beaker/View/Contents/Green") && !On("Lab/Stand/Beaker/View/Contents/Purple") && On("Lab/Stand/Beaker/View/Contents/Glass"));
 		Assert.Equal(new Color(0.65f, 1f, 0.24f), steam.main.startColor.color);
 		Near(new Vector3(0, 0, 60), Rot("Lab/Flask1/View"));
 		Game.Run("drop");
