@@ -9,7 +9,7 @@ public class Intro : MonoBehaviour
     public Canvas introCanvas;
     Animator animator;
     AsyncOperation sceneLoader;
-    bool isVideoEnded;
+    bool isIntroEnded;
     bool isSceneLoaded;
 
     public void OnIntroStarted ()
@@ -18,7 +18,7 @@ public class Intro : MonoBehaviour
     }
     public void OnIntroEnded ()
     {
-        isVideoEnded = true;
+        isIntroEnded = true;
     }
     void ApplySettings ()
     {
@@ -84,7 +84,7 @@ public class Intro : MonoBehaviour
     {
         // Runs only once, because isSceneLoaded is set before the release. sceneLoader can be null
         // when firstSceneName is empty.
-        if (isVideoEnded && !isSceneLoaded)
+        if (isIntroEnded && !isSceneLoaded)
         {
             isSceneLoaded = true;
             if (sceneLoader != null) sceneLoader.allowSceneActivation = true;

@@ -19,13 +19,13 @@ public class LabBeakerFlasketReceiver : ReceiverReaction
     {
         if (interactable.interactableType != InteractableType.LabColoredFlasket) return false;
 
-        LabFlask _labFlask = interactable.GetComponent<LabFlask> ();
+        LabFlask flask = interactable.GetComponent<LabFlask> ();
 
-        if (_labFlask != null && labFlask != _labFlask)
+        if (flask != null && labFlask != flask)
         {
-            labFlask = _labFlask;
-            _labFlask.ShowServingAnimation ();
-			beaker.SetContent (_labFlask.flasketColor);
+            labFlask = flask;
+            flask.ShowServingAnimation ();
+			beaker.SetContent (flask.flasketColor);
 			return true;
 		}
 		return false;

@@ -35,9 +35,9 @@ public class LocationCameraVerticalMovement : MonoBehaviour {
 		else {
 			// If the two limits are equal this is zero, but an x strictly between them cannot
 			// occur then.
-			float numerator = maxCameraHorizontalPosition - minCameraHorizontalPosition;
-			float denominator = verticalPositionOnMin - verticalPositionOnMax;
-			newCameraPosition.y = verticalPositionOnMin - ((newCameraPosition.x - minCameraHorizontalPosition) * denominator/numerator);
+			float horizontalRange = maxCameraHorizontalPosition - minCameraHorizontalPosition;
+			float verticalRange = verticalPositionOnMin - verticalPositionOnMax;
+			newCameraPosition.y = verticalPositionOnMin - ((newCameraPosition.x - minCameraHorizontalPosition) * verticalRange/horizontalRange);
 		}
 
 		ZenraNia.Singleton<SceneNavigationController>.instance.cameraTransform.localPosition = newCameraPosition;

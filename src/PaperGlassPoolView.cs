@@ -10,7 +10,7 @@ public class PaperGlassPoolView : MonoBehaviour, IPoolReaction
     /// <summary>
     /// Set once and never reset, so the clip plays at most once per instance of this view.
     /// </summary>
-    private bool IsPlayedYinShuijiAudio;
+    private bool isWaterDispenserGuidePlayed;
     public AudioClip audioClip;
     public GameObject[] paperGlassViews;
 
@@ -45,7 +45,7 @@ public class PaperGlassPoolView : MonoBehaviour, IPoolReaction
 
             // Skipped while a tutorial clip is already playing; the flag stays false then, so a
             // later removal can still play it.
-            if (IsPlayedYinShuijiAudio == false&&ZenraNia.Singleton<GameManager>.instance.soundKit.TorturialAudio.isPlaying==false)
+            if (isWaterDispenserGuidePlayed == false&&ZenraNia.Singleton<GameManager>.instance.soundKit.TorturialAudio.isPlaying==false)
             {
                 if (ZenraNia.Singleton<SceneSound>.instance.YindaoShuibei)
                 {
@@ -54,7 +54,7 @@ public class PaperGlassPoolView : MonoBehaviour, IPoolReaction
                     
                 }
                 Debug.LogError("AudioPlay-YinShuiJi");
-                IsPlayedYinShuijiAudio = true;
+                isWaterDispenserGuidePlayed = true;
             }
             
         }

@@ -23,7 +23,7 @@ public class ParentalGate: PopupUIManagerWindowBase {
 	string selectedColor;
 	int remainingTaps;
 	int originalRemainingTaps;
-	bool parentalGateSuccees = false;
+	bool parentalGateSucceeded = false;
 
     /// <summary>
     /// Rows are languages, columns follow the order of colors: pink, yellow, green.
@@ -52,7 +52,7 @@ public class ParentalGate: PopupUIManagerWindowBase {
         greenButtonProgress.fillAmount = 0;
         yellowButtonProgress.fillAmount = 0;
         // Reset so a previous success does not carry into this showing.
-        parentalGateSuccees = false;
+        parentalGateSucceeded = false;
         SetChallenge();
         SetText();
 		Show(true, 0);
@@ -72,38 +72,38 @@ public class ParentalGate: PopupUIManagerWindowBase {
 	}
 
 	void SetText() {
-        int selectIndex = 0;
-        int ColorIndex = 0;
+        int colorIndex = 0;
+        int languageIndex = 0;
         var language = ZenraNia.Singleton<GameManager>.instance.languageKit.GetLanguage();
         // English and Spanish map to row 1 (English) and Portuguese to row 2; any other language
         // falls back to row 0 (Chinese).
         if (language == SupportedLanguage.English)
         {
-            ColorIndex = 1;
+            languageIndex = 1;
         }
         else if (language == SupportedLanguage.Spanish)
         {
-            ColorIndex = 1;
+            languageIndex = 1;
         }
         else if (language == SupportedLanguage.Portuguese)
         {
-            ColorIndex = 2;
+            languageIndex = 2;
         }
         if (selectedColor=="Pink")
         {
-            selectIndex=0;
+            colorIndex=0;
         }else if (selectedColor=="Yellow")
         {
-            selectIndex = 1;
+            colorIndex = 1;
         }
           else if (selectedColor=="Green")
         {
-            selectIndex = 2;
+            colorIndex = 2;
         }
 
         // Example, English, yellow, 3 taps: "Tap the <color>yellow lock 3 times</color> to
         // continue".
-        instructionsLabel.text= InstructionsText[ColorIndex, 0] + "<color=#9f6cfa>"+ ColorsText[ColorIndex, selectIndex] + InstructionsText[ColorIndex, 1]+ originalRemainingTaps +InstructionsText[ColorIndex, 2]+"</color>"+InstructionsText[ColorIndex, 3];
+        instructionsLabel.text= InstructionsText[languageIndex, 0] + "<color=#9f6cfa>"+ ColorsText[languageIndex, colorIndex] + InstructionsText[languageIndex, 1]+ originalRemainingTaps +InstructionsText[languageIndex, 2]+"</color>"+InstructionsText[languageIndex, 3];
 
     }
 
@@ -177,13 +177,13 @@ public class ParentalGate: PopupUIManagerWindowBase {
 			ZenraNia.Singleton<GameManager>.instance.analyticsKit.Post("ParentalGateSuccess", new Dictionary<string, object>() {
 				{ "GateReason", parentalGateReason }
 			});
-			parentalGateSuccees = true;
+			parentalGateSucceeded = true;
 			// Close after 0.4 s so the last fill and sound are seen, then run the callback 0.1 s
 			// later, after the window has started closing.
 			DOTween.Sequence()
 				.AppendInterval(0.4f)
 				.AppendCallback(() => {
-					Close(false, 0, parentalGateSuccees);
+					Close(false, 0, parentalGateSucceeded);
 				})
 				.AppendInterval(0.1f)
 				.AppendCallback(() => {

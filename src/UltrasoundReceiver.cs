@@ -17,7 +17,7 @@ public class UltrasoundReceiver : ReceiverReaction
 
     private Tween delayedCallTween;
 
-    private bool isTrasducerRunning;
+    private bool isTransducerRunning;
 
 
     #region ReceiverReaction
@@ -37,9 +37,9 @@ public class UltrasoundReceiver : ReceiverReaction
         {
             // The running flag blocks a restart until the scan ends or the transducer leaves, so
             // each pass scans only once.
-            if (!isTrasducerRunning)
+            if (!isTransducerRunning)
             {
-                RunTrasducerScan();
+                RunTransducerScan();
                 return true;
             }
         }
@@ -54,7 +54,7 @@ public class UltrasoundReceiver : ReceiverReaction
         // Check if it is the correct interactable
         if (interactable == interactableToReact)
         {
-            if (isTrasducerRunning)
+            if (isTransducerRunning)
             {
                 if (delayedCallTween != null)
                 {
@@ -69,7 +69,7 @@ public class UltrasoundReceiver : ReceiverReaction
         }
 
         // Cleared even for interactables that are not the one reacting.
-        isTrasducerRunning = false;
+        isTransducerRunning = false;
     }
 
     #endregion
@@ -97,12 +97,12 @@ public class UltrasoundReceiver : ReceiverReaction
         {
             delayedCallTween.Kill(false);
         }
-        isTrasducerRunning = false;
+        isTransducerRunning = false;
     }
 
-    private void RunTrasducerScan()
+    private void RunTransducerScan()
     {
-        isTrasducerRunning = true;
+        isTransducerRunning = true;
         if (characterCaptor.characterCaptured != null)
         {
 
@@ -131,16 +131,16 @@ public class UltrasoundReceiver : ReceiverReaction
         }
 
         // After 1 second the scan ends and the screen goes back to no character.
-        delayedCallTween = DOVirtual.DelayedCall(1, TrasducerScanEnd);
+        delayedCallTween = DOVirtual.DelayedCall(1, TransducerScanEnd);
 
     }
 
-    private void TrasducerScanEnd()
+    private void TransducerScanEnd()
     {
         noCharacterScreen.SetActive(true);
         normalCharacterScreen.SetActive(false);
         pregnantCharacterScreen.SetActive(false);
 
-        isTrasducerRunning = false;
+        isTransducerRunning = false;
     }
 }
