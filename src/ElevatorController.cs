@@ -4,8 +4,8 @@ using DG.Tweening;
 
 public class ElevatorController : MonoBehaviour {
     #region >========= UNITY INSPECTOR REFERENCES =========<
-    public UnityEngine.AudioClip audioClip1;
-    public UnityEngine.AudioClip audioClip2;
+    public AudioClip audioClip1;
+    public AudioClip audioClip2;
     [Space(12)]
     [Header("Elevator Doors")]
     public Transform leftDoor;

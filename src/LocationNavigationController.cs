@@ -63,10 +63,10 @@ public class LocationNavigationController : MonoBehaviour {
     /// freeLocations.
     /// </summary>
     public bool CheckIfIsAllowedToEnter () {
-		if(ZenraNia.Singleton<GameManager>.instance.appDefinition.isFullVersion)return true;
+		if(Singleton<GameManager>.instance.appDefinition.isFullVersion)return true;
 
-		for(int i=0; i<ZenraNia.Singleton<GameUIManager>.instance.freeLocations.Length; i++) {
-			if(ZenraNia.Singleton<GameUIManager>.instance.freeLocations[i] == this) {
+		for(int i=0; i<Singleton<GameUIManager>.instance.freeLocations.Length; i++) {
+			if(Singleton<GameUIManager>.instance.freeLocations[i] == this) {
 				return true;
 			}
 		}
@@ -81,7 +81,7 @@ public class LocationNavigationController : MonoBehaviour {
 	{
 		interactablesGroup = transform.Find("Interactables");
 
-		float widthAspectRatio = (float)Screen.width/(float)Screen.height;
+		float widthAspectRatio = (float)Screen.width/Screen.height;
 
 
 		// Each limit moves 2.4 units per unit of aspect ratio away from 2.16. Example: aspect 1.78
@@ -100,8 +100,8 @@ public class LocationNavigationController : MonoBehaviour {
 	IEnumerator Start () {
 		isVisible = true;
 
-        ZenraNia.Singleton<SceneNavigationController>.instance.navigationMovementStarted += SceneNavigationMovementStarted;
-		ZenraNia.Singleton<SceneNavigationController>.instance.navigationMovementEnded += SceneNavigationMovementEnded;
+        Singleton<SceneNavigationController>.instance.navigationMovementStarted += SceneNavigationMovementStarted;
+		Singleton<SceneNavigationController>.instance.navigationMovementEnded += SceneNavigationMovementEnded;
 
 		// Waiting until end of frame lets other components finish Start before the object is
 		// deactivated.
@@ -149,11 +149,11 @@ public class LocationNavigationController : MonoBehaviour {
 	}
 
 	private void MoveCamera (float movementDelta) {
-		Vector3 newCameraPosition = ZenraNia.Singleton<SceneNavigationController>.instance.cameraTransform.localPosition;
+		Vector3 newCameraPosition = Singleton<SceneNavigationController>.instance.cameraTransform.localPosition;
 		newCameraPosition.x += movementDelta;
 
 		newCameraPosition.x = Mathf.Clamp(newCameraPosition.x, locationMinScroll, locationMaxScroll);
-		ZenraNia.Singleton<SceneNavigationController>.instance.cameraTransform.localPosition = newCameraPosition;
+		Singleton<SceneNavigationController>.instance.cameraTransform.localPosition = newCameraPosition;
 		// Listeners are told after the new x is applied, so they read the new camera position.
 		if(cameraMoving != null)cameraMoving();
 	}
@@ -229,7 +229,7 @@ public class LocationNavigationController : MonoBehaviour {
 	}
 
 	private void SceneNavigationMovementStarted (float transitionDuration) {
-		ZenraNia.Singleton<GameUIManager>.instance.backLocationButton.gameObject.SetActive(false);
+		Singleton<GameUIManager>.instance.backLocationButton.gameObject.SetActive(false);
 	}
 
 	/// <summary>
@@ -238,9 +238,9 @@ public class LocationNavigationController : MonoBehaviour {
 	/// </summary>
 	private void SceneNavigationMovementEnded () {
 		if(isVisible) {
-			if(ZenraNia.Singleton<SceneNavigationController>.instance.actualLocation != this) {
+			if(Singleton<SceneNavigationController>.instance.actualLocation != this) {
 				bool isVisibleFromActual = false;
-				foreach(LocationNavigationController location in ZenraNia.Singleton<SceneNavigationController>.instance.actualLocation.visibleLocations) {
+				foreach(LocationNavigationController location in Singleton<SceneNavigationController>.instance.actualLocation.visibleLocations) {
 					if(location == this){ 
 						isVisibleFromActual = true;
 					}
@@ -252,8 +252,8 @@ public class LocationNavigationController : MonoBehaviour {
 	
 		// The shared back button is shown only by the current location, and only when it has its
 		// own back target.
-		if(ZenraNia.Singleton<SceneNavigationController>.instance.actualLocation == this && backLocationNavigationButton != null) {
-			ZenraNia.Singleton<GameUIManager>.instance.backLocationButton.gameObject.SetActive(true);
+		if(Singleton<SceneNavigationController>.instance.actualLocation == this && backLocationNavigationButton != null) {
+			Singleton<GameUIManager>.instance.backLocationButton.gameObject.SetActive(true);
 		}
 	}
 }

@@ -61,7 +61,7 @@ public class OutfitProperty : CharacterInteraction
     public void ReleaseInteractable(Vector3 position, bool useForce = true)
     {
         interactable.gameObject.SetActive(true);
-        interactable.transform.SetParent(ZenraNia.Singleton<SceneNavigationController>.instance.actualLocation.interactablesGroup);
+        interactable.transform.SetParent(Singleton<SceneNavigationController>.instance.actualLocation.interactablesGroup);
         if (sleeveLeft != null)
         {
             this.sleeveLeft.SetParent(outfitPartsGroup);
@@ -130,8 +130,8 @@ public class OutfitProperty : CharacterInteraction
 
     void ShowParticles(Vector3 position)
     {
-        ZenraNia.Singleton<EffectsController>.instance.ShowChangeClothesParticles(position);
-        ZenraNia.Singleton<GameManager>.instance.soundKit.PlayClip(ZenraNia.Singleton<SceneSound>.instance.OnSuccess, SoundKitChannel.SFX_CHANNEL);
+        Singleton<EffectsController>.instance.ShowChangeClothesParticles(position);
+        Singleton<GameManager>.instance.soundKit.PlayClip(Singleton<SceneSound>.instance.OnSuccess, SoundKitChannel.SFX_CHANNEL);
 
     }
 

@@ -45,12 +45,12 @@ public class PaperGlassPoolView : MonoBehaviour, IPoolReaction
 
             // Skipped while a tutorial clip is already playing; the flag stays false then, so a
             // later removal can still play it.
-            if (isWaterDispenserGuidePlayed == false&&ZenraNia.Singleton<GameManager>.instance.soundKit.TorturialAudio.isPlaying==false)
+            if (!isWaterDispenserGuidePlayed && !Singleton<GameManager>.instance.soundKit.TorturialAudio.isPlaying)
             {
-                if (ZenraNia.Singleton<SceneSound>.instance.YindaoShuibei)
+                if (Singleton<SceneSound>.instance.YindaoShuibei)
                 {
                     
-                    ZenraNia.Singleton<GameManager>.instance.soundKit.PlayClip(ZenraNia.Singleton<SceneSound>.instance.YindaoShuibei, ZenraNia.Singleton<GameManager>.instance.soundKit.TorturialAudio);
+                    Singleton<GameManager>.instance.soundKit.PlayClip(Singleton<SceneSound>.instance.YindaoShuibei, Singleton<GameManager>.instance.soundKit.TorturialAudio);
                     
                 }
                 Debug.LogError("AudioPlay-YinShuiJi");

@@ -35,8 +35,8 @@ public class ParentalControl : PopupUIManagerWindowBase
     /// </summary>
     public void Show()
     {
-        SetKnob(soundPreferenceBackground, soundPreferenceKnob, ZenraNia.Singleton<GameManager>.instance.soundKit.GetSoundPreference());
-        SetKnob(musicPreferenceBackground, musicPreferenceKnob, ZenraNia.Singleton<GameManager>.instance.soundKit.GetMusicPreference());
+        SetKnob(soundPreferenceBackground, soundPreferenceKnob, Singleton<GameManager>.instance.soundKit.GetSoundPreference());
+        SetKnob(musicPreferenceBackground, musicPreferenceKnob, Singleton<GameManager>.instance.soundKit.GetMusicPreference());
         Show(true, 0);
     }
 
@@ -52,9 +52,9 @@ public class ParentalControl : PopupUIManagerWindowBase
             return;
         }
 
-        ZenraNia.Singleton<GameManager>.instance.soundKit.PlayClip(ZenraNia.Singleton<UIController>.instance.genericButton, SoundKitChannel.SFX_CHANNEL);
-        ZenraNia.Singleton<GameManager>.instance.analyticsKit.Post("ParentalControl_LanguageButton");
-        ZenraNia.Singleton<GameManager>.instance.languageKit.ToggleLanguage();
+        Singleton<GameManager>.instance.soundKit.PlayClip(Singleton<UIController>.instance.genericButton, SoundKitChannel.SFX_CHANNEL);
+        Singleton<GameManager>.instance.analyticsKit.Post("ParentalControl_LanguageButton");
+        Singleton<GameManager>.instance.languageKit.ToggleLanguage();
 
     }
 
@@ -65,17 +65,17 @@ public class ParentalControl : PopupUIManagerWindowBase
             return;
         }
 
-        ZenraNia.Singleton<GameManager>.instance.analyticsKit.Post("ParentalControl_RateButton");
-        ZenraNia.Singleton<GameManager>.instance.soundKit.PlayClip(ZenraNia.Singleton<UIController>.instance.genericButton, SoundKitChannel.SFX_CHANNEL);
+        Singleton<GameManager>.instance.analyticsKit.Post("ParentalControl_RateButton");
+        Singleton<GameManager>.instance.soundKit.PlayClip(Singleton<UIController>.instance.genericButton, SoundKitChannel.SFX_CHANNEL);
 
         // Only iOS and Android open a store page; other platforms log the tap and do nothing else.
         if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            Application.OpenURL("https://itunes.apple.com/app/apple-store/id" + ZenraNia.Singleton<GameManager>.instance.appDefinition.appID);
+            Application.OpenURL("https://itunes.apple.com/app/apple-store/id" + Singleton<GameManager>.instance.appDefinition.appID);
         }
         else if (Application.platform == RuntimePlatform.Android)
         {
-            Application.OpenURL("market://details?id=" + ZenraNia.Singleton<GameManager>.instance.appDefinition.appID);
+            Application.OpenURL("market://details?id=" + Singleton<GameManager>.instance.appDefinition.appID);
         }
     }
 
@@ -86,18 +86,18 @@ public class ParentalControl : PopupUIManagerWindowBase
             return;
         }
 
-        ZenraNia.Singleton<GameManager>.instance.soundKit.PlayClip(ZenraNia.Singleton<UIController>.instance.genericButton, SoundKitChannel.SFX_CHANNEL);
-        ZenraNia.Singleton<GameManager>.instance.analyticsKit.Post("ParentalControl_ContactButton");
-        ZenraNia.Singleton<GameManager>.instance.soundKit.PlayClip(ZenraNia.Singleton<UIController>.instance.openWindowClip, SoundKitChannel.SFX_CHANNEL);
+        Singleton<GameManager>.instance.soundKit.PlayClip(Singleton<UIController>.instance.genericButton, SoundKitChannel.SFX_CHANNEL);
+        Singleton<GameManager>.instance.analyticsKit.Post("ParentalControl_ContactButton");
+        Singleton<GameManager>.instance.soundKit.PlayClip(Singleton<UIController>.instance.openWindowClip, SoundKitChannel.SFX_CHANNEL);
 
         // English and any other language use the support page with no query string.
         string language = string.Empty;
 
-        if (ZenraNia.Singleton<GameManager>.instance.languageKit.GetLanguage() == SupportedLanguage.Spanish)
+        if (Singleton<GameManager>.instance.languageKit.GetLanguage() == SupportedLanguage.Spanish)
         {
             language = "?lang=es";
         }
-        else if (ZenraNia.Singleton<GameManager>.instance.languageKit.GetLanguage() == SupportedLanguage.Portuguese)
+        else if (Singleton<GameManager>.instance.languageKit.GetLanguage() == SupportedLanguage.Portuguese)
         {
             language = "?lang=br";
         }
@@ -112,9 +112,9 @@ public class ParentalControl : PopupUIManagerWindowBase
             return;
         }
 
-        ZenraNia.Singleton<GameManager>.instance.soundKit.PlayClip(ZenraNia.Singleton<UIController>.instance.genericButton, SoundKitChannel.SFX_CHANNEL);
-        ZenraNia.Singleton<GameManager>.instance.analyticsKit.Post("ParentalControl_NewsletterButton");
-        ZenraNia.Singleton<GameManager>.instance.soundKit.PlayClip(ZenraNia.Singleton<UIController>.instance.openWindowClip, SoundKitChannel.SFX_CHANNEL);
+        Singleton<GameManager>.instance.soundKit.PlayClip(Singleton<UIController>.instance.genericButton, SoundKitChannel.SFX_CHANNEL);
+        Singleton<GameManager>.instance.analyticsKit.Post("ParentalControl_NewsletterButton");
+        Singleton<GameManager>.instance.soundKit.PlayClip(Singleton<UIController>.instance.openWindowClip, SoundKitChannel.SFX_CHANNEL);
         Application.OpenURL("http://calvilio.com/newsletter");
     }
 
@@ -124,12 +124,12 @@ public class ParentalControl : PopupUIManagerWindowBase
         {
             return;
         }
-        ZenraNia.Singleton<GameManager>.instance.analyticsKit.Post("ParentalControl_SoundButton");
+        Singleton<GameManager>.instance.analyticsKit.Post("ParentalControl_SoundButton");
         // Toggle before playing the click, so turning sound on gives immediate feedback and
         // turning it off silences the click.
-        ZenraNia.Singleton<GameManager>.instance.soundKit.ToggleSoundPreference();
-        ZenraNia.Singleton<GameManager>.instance.soundKit.PlayClip(ZenraNia.Singleton<UIController>.instance.genericButton, SoundKitChannel.SFX_CHANNEL);
-        SetKnob(soundPreferenceBackground, soundPreferenceKnob, ZenraNia.Singleton<GameManager>.instance.soundKit.GetSoundPreference());
+        Singleton<GameManager>.instance.soundKit.ToggleSoundPreference();
+        Singleton<GameManager>.instance.soundKit.PlayClip(Singleton<UIController>.instance.genericButton, SoundKitChannel.SFX_CHANNEL);
+        SetKnob(soundPreferenceBackground, soundPreferenceKnob, Singleton<GameManager>.instance.soundKit.GetSoundPreference());
     }
 
     public void OnTapMusicButton()
@@ -138,10 +138,10 @@ public class ParentalControl : PopupUIManagerWindowBase
         {
             return;
         }
-        ZenraNia.Singleton<GameManager>.instance.analyticsKit.Post("ParentalControl_MusicButton");
-        ZenraNia.Singleton<GameManager>.instance.soundKit.ToggleMusicPreference();
-        ZenraNia.Singleton<GameManager>.instance.soundKit.PlayClip(ZenraNia.Singleton<UIController>.instance.genericButton, SoundKitChannel.SFX_CHANNEL);
-        SetKnob(musicPreferenceBackground, musicPreferenceKnob, ZenraNia.Singleton<GameManager>.instance.soundKit.GetMusicPreference());
+        Singleton<GameManager>.instance.analyticsKit.Post("ParentalControl_MusicButton");
+        Singleton<GameManager>.instance.soundKit.ToggleMusicPreference();
+        Singleton<GameManager>.instance.soundKit.PlayClip(Singleton<UIController>.instance.genericButton, SoundKitChannel.SFX_CHANNEL);
+        SetKnob(musicPreferenceBackground, musicPreferenceKnob, Singleton<GameManager>.instance.soundKit.GetMusicPreference());
     }
 
     public void OnTapFacebookButton()
@@ -150,8 +150,8 @@ public class ParentalControl : PopupUIManagerWindowBase
         {
             return;
         }
-        ZenraNia.Singleton<GameManager>.instance.soundKit.PlayClip(ZenraNia.Singleton<UIController>.instance.genericButton, SoundKitChannel.SFX_CHANNEL);
-        ZenraNia.Singleton<GameManager>.instance.analyticsKit.Post("ParentalControl_Facebook");
+        Singleton<GameManager>.instance.soundKit.PlayClip(Singleton<UIController>.instance.genericButton, SoundKitChannel.SFX_CHANNEL);
+        Singleton<GameManager>.instance.analyticsKit.Post("ParentalControl_Facebook");
         // If the app scheme opens the Facebook app, this app is paused and the elapsed time grows;
         // within one second it is assumed the app did not open and the web page is used instead.
         float time = Time.timeSinceLevelLoad;
@@ -168,8 +168,8 @@ public class ParentalControl : PopupUIManagerWindowBase
         {
             return;
         }
-        ZenraNia.Singleton<GameManager>.instance.soundKit.PlayClip(ZenraNia.Singleton<UIController>.instance.genericButton, SoundKitChannel.SFX_CHANNEL);
-        ZenraNia.Singleton<GameManager>.instance.analyticsKit.Post("ParentalControl_Twitter");
+        Singleton<GameManager>.instance.soundKit.PlayClip(Singleton<UIController>.instance.genericButton, SoundKitChannel.SFX_CHANNEL);
+        Singleton<GameManager>.instance.analyticsKit.Post("ParentalControl_Twitter");
         Application.OpenURL("https://twitter.com/calvilio");
     }
 
@@ -179,8 +179,8 @@ public class ParentalControl : PopupUIManagerWindowBase
         {
             return;
         }
-        ZenraNia.Singleton<GameManager>.instance.soundKit.PlayClip(ZenraNia.Singleton<UIController>.instance.genericButton, SoundKitChannel.SFX_CHANNEL);
-        ZenraNia.Singleton<GameManager>.instance.analyticsKit.Post("ParentalControl_Youtube");
+        Singleton<GameManager>.instance.soundKit.PlayClip(Singleton<UIController>.instance.genericButton, SoundKitChannel.SFX_CHANNEL);
+        Singleton<GameManager>.instance.analyticsKit.Post("ParentalControl_Youtube");
         Application.OpenURL("https://www.youtube.com/user/CalviLio");
     }
 
@@ -190,9 +190,9 @@ public class ParentalControl : PopupUIManagerWindowBase
         {
             return;
         }
-        ZenraNia.Singleton<GameManager>.instance.soundKit.PlayClip(ZenraNia.Singleton<UIController>.instance.genericButton, SoundKitChannel.SFX_CHANNEL);
-        ZenraNia.Singleton<GameManager>.instance.analyticsKit.Post("ParentalControl_RestoreButton");
-        ZenraNia.Singleton<GameManager>.instance.storeKit.RestorePurchases();
+        Singleton<GameManager>.instance.soundKit.PlayClip(Singleton<UIController>.instance.genericButton, SoundKitChannel.SFX_CHANNEL);
+        Singleton<GameManager>.instance.analyticsKit.Post("ParentalControl_RestoreButton");
+        Singleton<GameManager>.instance.storeKit.RestorePurchases();
     }
 
     /// <summary>

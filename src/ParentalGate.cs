@@ -60,12 +60,12 @@ public class ParentalGate: PopupUIManagerWindowBase {
 
 	IEnumerator PlayOpenWindowClip(float waitTime) {
 		yield return new WaitForSeconds(waitTime);
-        ZenraNia.Singleton<GameManager>.instance.soundKit.PlayClip(ZenraNia.Singleton<UIController>.instance.openWindowClip, SoundKitChannel.SFX_CHANNEL);
+        Singleton<GameManager>.instance.soundKit.PlayClip(Singleton<UIController>.instance.openWindowClip, SoundKitChannel.SFX_CHANNEL);
 		yield break;
 	}
 
 	void SetChallenge() {
-		selectedColor = colors[UnityEngine.Random.Range(0, 3)];
+		selectedColor = colors[UnityEngine.Random.Range(0, colors.Length)];
 		// Upper bound is exclusive, so 3 or 4 taps are required.
 		remainingTaps = UnityEngine.Random.Range(3, 5);
 		originalRemainingTaps = remainingTaps;
@@ -74,7 +74,7 @@ public class ParentalGate: PopupUIManagerWindowBase {
 	void SetText() {
         int colorIndex = 0;
         int languageIndex = 0;
-        var language = ZenraNia.Singleton<GameManager>.instance.languageKit.GetLanguage();
+        var language = Singleton<GameManager>.instance.languageKit.GetLanguage();
         // English and Spanish map to row 1 (English) and Portuguese to row 2; any other language
         // falls back to row 0 (Chinese).
         if (language == SupportedLanguage.English)
@@ -116,8 +116,8 @@ public class ParentalGate: PopupUIManagerWindowBase {
 		// Blocks further taps while the close animation runs.
 		isTapAllowed = false;
 
-        ZenraNia.Singleton<GameManager>.instance.soundKit.PlayClip(ZenraNia.Singleton<UIController>.instance.closeWindowClip, SoundKitChannel.SFX_CHANNEL);
-        ZenraNia.Singleton<GameManager>.instance.analyticsKit.Post("ParentalGateClosedByUser", new Dictionary<string, object>() {
+        Singleton<GameManager>.instance.soundKit.PlayClip(Singleton<UIController>.instance.closeWindowClip, SoundKitChannel.SFX_CHANNEL);
+        Singleton<GameManager>.instance.analyticsKit.Post("ParentalGateClosedByUser", new Dictionary<string, object>() {
 			{ "GateReason", parentalGateReason }
 		});
 
@@ -134,7 +134,7 @@ public class ParentalGate: PopupUIManagerWindowBase {
 			// Success check runs before the highlight so the final tap still fills the lock to 1.
 			CheckIfParentalGateSucceeded();
 			HighlightLock(lockColor);
-            ZenraNia.Singleton<GameManager>.instance.soundKit.PlayClip(ZenraNia.Singleton<UIController>.instance.parentalGateRightButtonClip, ZenraNia.SoundKitChannel.SFX_CHANNEL);
+            Singleton<GameManager>.instance.soundKit.PlayClip(Singleton<UIController>.instance.parentalGateRightButtonClip, SoundKitChannel.SFX_CHANNEL);
 		}
 		else {
 			// A wrong colour empties all three locks and restarts the full count.
@@ -147,7 +147,7 @@ public class ParentalGate: PopupUIManagerWindowBase {
 			greenButtonProgress.DOFillAmount(0, 0.3f).SetEase(Ease.InOutQuad);
 
 			remainingTaps = originalRemainingTaps;
-            ZenraNia.Singleton<GameManager>.instance.soundKit.PlayClip(ZenraNia.Singleton<UIController>.instance.parentalGateWrongButtonClip, ZenraNia.SoundKitChannel.SFX_CHANNEL);
+            Singleton<GameManager>.instance.soundKit.PlayClip(Singleton<UIController>.instance.parentalGateWrongButtonClip, SoundKitChannel.SFX_CHANNEL);
 		}
 	}
 
@@ -173,8 +173,8 @@ public class ParentalGate: PopupUIManagerWindowBase {
 			// Locks input so extra taps during the delay cannot change remainingTaps or re-trigger
 			// success.
 			isTapAllowed = false;
-            ZenraNia.Singleton<GameManager>.instance.soundKit.PlayClip(ZenraNia.Singleton<UIController>.instance.parentalGateSuccessClip, ZenraNia.SoundKitChannel.SFX_CHANNEL);
-			ZenraNia.Singleton<GameManager>.instance.analyticsKit.Post("ParentalGateSuccess", new Dictionary<string, object>() {
+            Singleton<GameManager>.instance.soundKit.PlayClip(Singleton<UIController>.instance.parentalGateSuccessClip, SoundKitChannel.SFX_CHANNEL);
+			Singleton<GameManager>.instance.analyticsKit.Post("ParentalGateSuccess", new Dictionary<string, object>() {
 				{ "GateReason", parentalGateReason }
 			});
 			parentalGateSucceeded = true;

@@ -16,7 +16,7 @@ namespace ZenraNia
                 // instance is searched for again.
                 if (m_instance == null)
                 {
-                    m_instance = (T)FindObjectOfType(typeof(T));
+                    m_instance = FindObjectOfType<T>();
                     if (m_instance == null)
                     {
                         // Only logs; the getter then returns null, and callers fail on first use.
