@@ -63,17 +63,13 @@ public class GameTitleController : MonoBehaviour {
     void Update()
     {
         // Sways about 2 degrees either way, with a period of about 2.1 seconds.
-        float tempZRotation = 2 * Mathf.Sin(3f * Time.time);
-        storiesTransform.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, tempZRotation));
+        storiesTransform.localRotation = Quaternion.Euler(new Vector3(0, 0, 2 * Mathf.Sin(3f * Time.time)));
 
         // Bobs between 64 and 76 units on Y.
-        float tempY = 70f + 6f * Mathf.Cos(1.5f * Time.time);
-        centralHopsital.transform.localPosition = new Vector3(0, tempY, 0);
+        centralHopsital.localPosition = new Vector3(0, 70f + 6f * Mathf.Cos(1.5f * Time.time), 0);
         // Opposite-phase X and Y scale of plus or minus 2 percent gives a squash-and-stretch
         // pulse.
-        float tempScaleX = 1 + 0.02f * Mathf.Cos(8f * Time.time);
-        float tempScaleY= 1 - 0.02f * Mathf.Cos(8f * Time.time);
-        buttonPlayTransform.transform.localScale = new Vector3(tempScaleX, tempScaleY, 1);
+        buttonPlayTransform.localScale = new Vector3(1 + 0.02f * Mathf.Cos(8f * Time.time), 1 - 0.02f * Mathf.Cos(8f * Time.time), 1);
     }
 
     void Opening()
