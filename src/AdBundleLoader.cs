@@ -22,7 +22,6 @@ public class AdBundleLoader : MonoBehaviour {
 
     int secondsToCheckWebsite = 604800; //7 days
 
-    private Object Obj;
     MoreAppsInfo moreAppsInfo;
 
     #endregion

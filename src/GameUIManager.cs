@@ -196,8 +196,8 @@ public class GameUIManager : Singleton<GameUIManager>
 		for (int i = 0; i < freeLocations.Length; i++)
 		{
 			//If this is a free location or we should unlock it or we bought the app, dont show the lock window
-			if(Singleton<SceneNavigationController>.instance.actualLocation ==
-			   freeLocations[i]  || PlayerPrefs.GetInt("Unlock" + Singleton<SceneNavigationController>.instance.actualLocation.name) == 1)
+			if(ZenraNia.Singleton<SceneNavigationController>.instance.actualLocation ==
+			   freeLocations[i]  || PlayerPrefs.GetInt("Unlock" + ZenraNia.Singleton<SceneNavigationController>.instance.actualLocation.name) == 1)
 			{
 				isFreeLocation = true;
 				break;

@@ -29,6 +29,5 @@ public class LocalizedTextCollection : ScriptableObject {
 			Debug.Log("<color=yellow>Localized Text Not Found</color>");
 			return localizations[0].text;
 		}
-		private set {}
 	}
 }

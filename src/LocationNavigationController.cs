@@ -63,10 +63,10 @@ public class LocationNavigationController : MonoBehaviour {
     /// freeLocations.
     /// </summary>
     public bool CheckIfIsAllowedToEnter () {
-		if(Singleton<GameManager>.instance.appDefinition.isFullVersion)return true;
+		if(ZenraNia.Singleton<GameManager>.instance.appDefinition.isFullVersion)return true;
 
-		for(int i=0; i<Singleton<GameUIManager>.instance.freeLocations.Length; i++) {
-			if(Singleton<GameUIManager>.instance.freeLocations[i] == this) {
+		for(int i=0; i<ZenraNia.Singleton<GameUIManager>.instance.freeLocations.Length; i++) {
+			if(ZenraNia.Singleton<GameUIManager>.instance.freeLocations[i] == this) {
 				return true;
 			}
 		}

@@ -190,9 +190,9 @@ public class ParentalControl : PopupUIManagerWindowBase
         {
             return;
         }
-        Singleton<GameManager>.instance.soundKit.PlayClip(Singleton<UIController>.instance.genericButton, SoundKitChannel.SFX_CHANNEL);
-        Singleton<GameManager>.instance.analyticsKit.Post("ParentalControl_RestoreButton");
-        Singleton<GameManager>.instance.storeKit.RestorePurchases();
+        ZenraNia.Singleton<GameManager>.instance.soundKit.PlayClip(ZenraNia.Singleton<UIController>.instance.genericButton, SoundKitChannel.SFX_CHANNEL);
+        ZenraNia.Singleton<GameManager>.instance.analyticsKit.Post("ParentalControl_RestoreButton");
+        ZenraNia.Singleton<GameManager>.instance.storeKit.RestorePurchases();
     }
 
     /// <summary>
