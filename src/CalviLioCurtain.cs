@@ -58,7 +58,7 @@ public class CalviLioCurtain : MonoBehaviour
         // away.
         float scale = 20.0f;
 
-        //With Portrait Mode, some screensize don't cover very well
+        //With Portrait Mode, some screen sizes don't cover very well
         if (Screen.height > Screen.width)
             scale = 28.0f;
 
@@ -105,7 +105,7 @@ public class CalviLioCurtain : MonoBehaviour
 
         if(isFirstTime == false)
             colorIndex += 1;
-        // Wraps past the last colour back to index 0, e.g. 7 becomes 0.
+        // Wraps past the last colour back to index 0, e.g. 8 becomes 0.
         if (colorIndex >= curtainColors.GetLength(0))
             colorIndex = 0;
 

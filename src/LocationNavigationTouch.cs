@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-// we will scrol the location by touching on the background of the location
+// we will scroll the location by touching on the background of the location
 
 public class LocationNavigationTouch : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler {
 

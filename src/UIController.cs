@@ -292,7 +292,7 @@ public class UIController : Singleton<UIController>
 
     }
 
-    #region Update Events from MenuManager
+    #region Update Events from GameManager
 
     private void OnGameStateChanged()
     {
