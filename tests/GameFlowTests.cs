@@ -1,4 +1,4 @@
-// Game flow jobs J1-J7, J14, J15, J21, J22 and the rules they rest on.
+// Game flow: start, intro, title, play, navigation, scrolling, locks, back key, scene loads, animations, interstitials, and the rules they rest on.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -23,7 +23,7 @@ public class GameFlowTests
 		return states;
 	}
 
-	[Fact] // J1
+	[Fact]
 	public void StartRunsIntroThenTitleWithBlurBannerPrefsAndTouchOff()
 	{
 		int day = System.DateTime.Now.DayOfYear; // the run may cross midnight
@@ -49,7 +49,7 @@ public class GameFlowTests
 		Assert.Contains(PlayerPrefs.GetInt("FirstDay"), new[] { day, System.DateTime.Now.DayOfYear });
 	}
 
-	[Fact] // J2
+	[Fact]
 	public void PlayRunsTheIntroductionOnceThenGoesStraightToPlaying()
 	{
 		Game.ToTitle();
@@ -71,7 +71,7 @@ public class GameFlowTests
 		Assert.DoesNotContain("CloseDoor", output);
 	}
 
-	[Fact] // J3
+	[Fact]
 	public void HomeWhilePlayingReturnsToTheTitle()
 	{
 		Game.ToPlaying();
@@ -95,7 +95,7 @@ public class GameFlowTests
 		Assert.True(Game.WaitUntil(() => Game.State == GameState.Playing, 3));
 	}
 
-	[Fact] // J4
+	[Fact]
 	public void NavigationButtonMovesToARoomAndBackButtonReturns()
 	{
 		Game.ToPlaying();
@@ -118,7 +118,7 @@ public class GameFlowTests
 		Assert.False(Active("Ambulance"));
 	}
 
-	[Fact] // J5
+	[Fact]
 	public void SwipeScrollsWithinLimitsAndSetsTheHeight()
 	{
 		Game.ToPlaying();
@@ -140,7 +140,7 @@ public class GameFlowTests
 		Assert.Equal(new Vector3(-20, 10, -9.7f), Cam);
 	}
 
-	[Fact] // J6
+	[Fact]
 	public void ItemHeldAtTheScreenEdgeScrollsAfterHalfASecond()
 	{
 		Game.ToPlaying();
@@ -167,7 +167,7 @@ public class GameFlowTests
 		Game.Run("drop");
 	}
 
-	[Fact] // J7
+	[Fact]
 	public void LockedRoomShowsTheLockAndTheVideoUnlocksNothing()
 	{
 		Game.ToPlaying();
@@ -223,7 +223,7 @@ public class GameFlowTests
 		Assert.Equal(-19f, Cam.x, 2);
 	}
 
-	[Fact] // J14
+	[Fact]
 	public void BackKeyWhilePlayingReturnsToTheTitle()
 	{
 		Game.ToPlaying();
@@ -251,7 +251,7 @@ public class GameFlowTests
 		Assert.Equal(situation == "loading", Active("Main/Loading"));
 	}
 
-	[Fact] // J15
+	[Fact]
 	public void LoadSceneSwapsTheSceneBehindTheCurtain()
 	{
 		Game.ToTitle();
@@ -293,7 +293,7 @@ public class GameFlowTests
 		return -1;
 	}
 
-	[Fact] // J21
+	[Fact]
 	public void CurtainTakesTheNextColourOnEachShowAndWraps()
 	{
 		Game.ToTitle();
@@ -312,7 +312,7 @@ public class GameFlowTests
 		Assert.Equal(first, CurtainColour());
 	}
 
-	// The other parts of J21: animations over frames, the effects ring, the TV channels.
+	// The other animations: over frames, the effects ring, the TV channels.
 	[Fact]
 	public void TitlePedestriansAndUVAnimateOverFrames()
 	{
@@ -374,7 +374,7 @@ public class GameFlowTests
 		Assert.True(Active("LateChannel"));
 	}
 
-	[Theory] // J22
+	[Theory]
 	[InlineData(AdSdkType.PANGOLIN, "[ad] ShowInterstitialTime")]
 	[InlineData(AdSdkType.OPPO, null)]
 	[InlineData(AdSdkType.DEFAULT, "[ad] ShowInterstitial")]

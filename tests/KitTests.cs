@@ -1,4 +1,4 @@
-// The kits: jobs J16 (more apps), J18 (localized text), J19 (SoundKit), J20 (MessageKit) and their rules.
+// The kits: more apps, localized text, SoundKit, MessageKit and their rules.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -73,7 +73,7 @@ public class KitTests
 
 	static int Now { get { return (int)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds; } }
 
-	[Fact] // J16
+	[Fact]
 	public void MoreAppsInfoIsFetchedStoredAndTheBundleDownloadLoadsNothing()
 	{
 		using (var server = new MoreAppsServer())
@@ -122,7 +122,7 @@ public class KitTests
 		return texts;
 	}
 
-	[Fact] // J18
+	[Fact]
 	public void LocalizedTextUsesTheCurrentLanguageWithNewLines()
 	{
 		Game.Start("--language", "Spanish");
@@ -138,7 +138,7 @@ public class KitTests
 		Assert.Equal("Hi<n>there", Texts(SupportedLanguage.English, "Hi<n>there", SupportedLanguage.Spanish, "Hola").localizedText);
 	}
 
-	[Fact] // J19
+	[Fact]
 	public void PlayClipTakesAFreeSourceOfItsChannelElseTheFirst()
 	{
 		Game.Start();
@@ -181,7 +181,7 @@ public class KitTests
 		Assert.False(heard(SoundKitChannel.SFX_CHANNEL) || heard(SoundKitChannel.VOICE_CHANNEL));
 	}
 
-	[Fact] // J20
+	[Fact]
 	public void MessageKitPostsToTheLastAddedFirstUntilRemovedOrCleared()
 	{
 		const int id = 90001;

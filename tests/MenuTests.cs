@@ -1,4 +1,4 @@
-// Menus and popups: jobs J8-J13, J17 and the rules they rest on (popup stack, blur, gate, rating).
+// Menus and popups: parental control and gate, rating, store dialogs, popup stack, loading window, more-apps ad, and the rules they rest on.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -31,7 +31,7 @@ public class MenuTests
 		return output + Game.Run("wait 0.6");
 	}
 
-	[Fact] // J8
+	[Fact]
 	public void ParentalControlTogglesSoundMusicLanguageAndOpensAddresses()
 	{
 		Game.ToTitle();
@@ -76,7 +76,7 @@ public class MenuTests
 		Assert.Equal(url == null ? new string[0] : new[] { url }, Urls(output));
 	}
 
-	[Fact] // J9
+	[Fact]
 	public void GateRightTapsFillTheLockThenCloseAndRunTheCallback()
 	{
 		Game.ToTitle();
@@ -132,7 +132,7 @@ public class MenuTests
 		Assert.Matches(@"^Tap the <color=#9f6cfa>(pink|yellow|green) lock [34] times</color> to continue$", Text("Main/ParentalGate/Instructions"));
 	}
 
-	[Fact] // J10
+	[Fact]
 	public void FiveStarsOfferTheStoreBehindTheGate()
 	{
 		Game.ToTitle();
@@ -175,7 +175,7 @@ public class MenuTests
 		Assert.False(Active("Main/Rate"));
 	}
 
-	[Fact] // J11
+	[Fact]
 	public void StoreDialogsShowNotAvailableAndAskToBuy()
 	{
 		Game.ToTitle();
@@ -198,7 +198,7 @@ public class MenuTests
 		Assert.False(Active("Main/Info"));
 	}
 
-	[Fact] // J12
+	[Fact]
 	public void PopupOverAnotherPutsItInStandbyAndBringsItBack()
 	{
 		Game.ToPlaying();
@@ -240,7 +240,7 @@ public class MenuTests
 		Assert.False(Blur || Active("Main/Backdrop"));
 	}
 
-	[Fact] // J13
+	[Fact]
 	public void LoadingWindowSpinsTheGearsUntilClosed()
 	{
 		Game.ToTitle();
@@ -257,7 +257,7 @@ public class MenuTests
 		Assert.Equal(z, Game.Find("Main/Loading/Gear1").transform.localEulerAngles.z);
 	}
 
-	[Fact] // J17
+	[Fact]
 	public void MoreAppsAdOpensItsAddressAfterTheGate()
 	{
 		Game.ToTitle();

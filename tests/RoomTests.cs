@@ -1,4 +1,4 @@
-// Room jobs J30-J63 (JOBS.md), one test each, played through the example's Hospital scene.
+// The rooms, one test a room job, played through the example's Hospital scene.
 using UnityEngine;
 using Xunit;
 
@@ -37,7 +37,7 @@ public class RoomTests
 		Game.Run("drop", "wait 1.2");
 	}
 
-	[Fact] // J30
+	[Fact]
 	public void AtmTapPopsTheTopBillAndTakingItFreesTheAtm()
 	{
 		Play();
@@ -56,7 +56,7 @@ public class RoomTests
 		}
 	}
 
-	[Fact] // J31
+	[Fact]
 	public void PrinterTapSlidesASheetAndADisposedSheetGoesBackHidden()
 	{
 		Play();
@@ -74,7 +74,7 @@ public class RoomTests
 		Assert.True(On("Lobby/Printer/PaperView"));
 	}
 
-	[Fact] // J32
+	[Fact]
 	public void AmbulanceArrivesSilentlyThenRidesAwayAndComesBackWithItsPatient()
 	{
 		string output = Play();
@@ -97,7 +97,7 @@ public class RoomTests
 		Near(Vector3.zero, Local("Ambulance/Road/Ambulance/Seat/Patient"));
 	}
 
-	[Fact] // J33
+	[Fact]
 	public void AStoredStretcherFoldsItsWheelsAndHidesTheWheelchairPlace()
 	{
 		Play();
@@ -112,7 +112,7 @@ public class RoomTests
 		Assert.True(On("Ambulance/Road/Ambulance/WheelchairSlot"));
 	}
 
-	[Fact] // J34
+	[Fact]
 	public void ToyAmbulanceDroppedFreeSpinsAndSquashes()
 	{
 		Play();
@@ -127,7 +127,7 @@ public class RoomTests
 		Near(Vector3.one, toy.view.transform.localScale);
 	}
 
-	[Fact] // J35
+	[Fact]
 	public void ElevatorButtonClosesLightsAndCarriesTheRidersToTheFloor()
 	{
 		Play();
@@ -150,7 +150,7 @@ public class RoomTests
 		Assert.Equal(1, PlayerPrefs.GetInt("HasPlayDianti"));
 	}
 
-	[Fact] // J36
+	[Fact]
 	public void ElevatorStretcherAndSpotsLockEachOther()
 	{
 		Play();
@@ -173,7 +173,7 @@ public class RoomTests
 		Assert.False(Solid("Elevator0/Shaft/Cabin/Front/WheelchairR"));
 	}
 
-	[Fact] // J37
+	[Fact]
 	public void AJugHeldOverACupPoursAfterHalfASecondAndLiftingCancels()
 	{
 		Play();
@@ -189,7 +189,7 @@ public class RoomTests
 		Near(Vector3.zero, Local("Lobby/Interactables/WaterJug/View"));
 	}
 
-	[Fact] // J38
+	[Fact]
 	public void AFilledCupHeldAtAFaceDrainsThenShowsNoDrink()
 	{
 		Play();
@@ -205,7 +205,7 @@ public class RoomTests
 		Game.Run("drop");
 	}
 
-	[Fact] // J39
+	[Fact]
 	public void FoodDroppedAtAFaceIsEatenAndGoesBackToItsPool()
 	{
 		Play();
@@ -221,7 +221,7 @@ public class RoomTests
 		Near(Vector3.one, C<Interactable>("Restaurant/Fruits/Apple").view.transform.localScale);
 	}
 
-	[Fact] // J40
+	[Fact]
 	public void AHairBrushOverAHeadTogglesTheHaircutEverySecond()
 	{
 		Play();
@@ -236,7 +236,7 @@ public class RoomTests
 		Assert.True(On("KidsRoom/Kid/View/Hair/Haircut3"));
 	}
 
-	[Fact] // J41
+	[Fact]
 	public void AnOutfitDroppedOnTheBodyIsWornAndTheOldOneFallsOut()
 	{
 		Play();
@@ -251,7 +251,7 @@ public class RoomTests
 		Assert.True(On("Effects/Clothes/Clothes0"));
 	}
 
-	[Fact] // J42
+	[Fact]
 	public void AWearableIsWornOnItsPartAndTakenOff()
 	{
 		Play();
@@ -269,7 +269,7 @@ public class RoomTests
 		Assert.Equal("Interactables", cap.transform.parent.name);
 	}
 
-	[Fact] // J43
+	[Fact]
 	public void OvenHeatsStoredFoodAndOpensAgain()
 	{
 		Play();
@@ -287,7 +287,7 @@ public class RoomTests
 		Assert.True(Solid("Restaurant/Oven/Plate") && Solid("Restaurant/Oven/Door"));
 	}
 
-	[Fact] // J44
+	[Fact]
 	public void KibbleBoxOverTheBowlTiltsAndPoursUntilLifted()
 	{
 		Play();
@@ -300,7 +300,7 @@ public class RoomTests
 		Assert.False(On("Hallway/Interactables/Kibbles/View/KibbleParticles"));
 	}
 
-	[Fact] // J45
+	[Fact]
 	public void HeightMeterMeasuresTheCapturedCharacter()
 	{
 		Play();
@@ -316,7 +316,7 @@ public class RoomTests
 		Assert.Equal(0f, Local("KidsRoom/HeightMeter/Measure").y, 2);
 	}
 
-	[Fact] // J46
+	[Fact]
 	public void KidsBedReceiverDoesNothingButTheCaptorSeatsTheKid()
 	{
 		Play();
@@ -326,7 +326,7 @@ public class RoomTests
 		Near(Vector3.zero, Local("KidsRoom/Bed/Kid"));
 	}
 
-	[Fact] // J47
+	[Fact]
 	public void AFlaskOverTheBeakerPoursItsColourAndTheStoredBeakerSteams()
 	{
 		Play();
@@ -345,7 +345,7 @@ public class RoomTests
 		Assert.False(steam.isPlaying);
 	}
 
-	[Fact] // J48
+	[Fact]
 	public void CentrifugeSpinsAStoredTubeAndOpensAgain()
 	{
 		Play();
@@ -362,7 +362,7 @@ public class RoomTests
 		Assert.NotNull(Engine.Find("Lab/Centrifuge/Slots/Slot/Tube1"));
 	}
 
-	[Fact] // J49
+	[Fact]
 	public void HealerCuresACapturedInfectedCharacter()
 	{
 		Play();
@@ -384,7 +384,7 @@ public class RoomTests
 		Assert.Contains("[sound] healerDoorOpen", output);
 	}
 
-	[Fact] // J50
+	[Fact]
 	public void EachHoloTapHidesOrShowsTheScreen()
 	{
 		Play();
@@ -397,7 +397,7 @@ public class RoomTests
 		Assert.Equal(0f, Local("Lab/Holo/Screen").y, 2);
 	}
 
-	[Fact] // J51
+	[Fact]
 	public void ScannerSlidesTheCapturedCharacterInScansAndUnlocks()
 	{
 		Play();
@@ -415,7 +415,7 @@ public class RoomTests
 		Assert.True(Solid("Lab/Scanner/Bed"));
 	}
 
-	[Fact] // J52
+	[Fact]
 	public void XRayIsOnWhileACharacterStandsInIt()
 	{
 		Play();
@@ -427,7 +427,7 @@ public class RoomTests
 		Assert.True(!On("Lab/XRay/On") && On("Lab/XRay/Neon"));
 	}
 
-	[Fact] // J53
+	[Fact]
 	public void LaptopLidOpensWhilePressed()
 	{
 		Play();
@@ -437,7 +437,7 @@ public class RoomTests
 		Near(Vector3.zero, Rot("Lobby/Laptop/View/Lid"));
 	}
 
-	[Fact] // J54
+	[Fact]
 	public void AHeldStrollerDrawsItsBabyOnTopAndUntouchable()
 	{
 		Play();
@@ -451,7 +451,7 @@ public class RoomTests
 		Assert.True(baby.touchDetector.activeSelf && Solid("Maternity/Interactables/Stroller/Basket"));
 	}
 
-	[Fact] // J55
+	[Fact]
 	public void MicroscopeShowsTheStoredPlatesScreen()
 	{
 		Play();
@@ -464,7 +464,7 @@ public class RoomTests
 		Assert.False(On("Lab/Microscope/Screen2"));
 	}
 
-	[Fact] // J56
+	[Fact]
 	public void DraggingFromAPoolTakesAnItemInTheSameDrag()
 	{
 		Play();
@@ -479,7 +479,7 @@ public class RoomTests
 		Assert.Equal(1, C<InteractablesPool>("Lobby/Glasses").GetPoolChildCount());
 	}
 
-	[Fact] // J57
+	[Fact]
 	public void TrashBinOpensForADisposableAndDisposesItOnTheDrop()
 	{
 		Play();
@@ -501,7 +501,7 @@ public class RoomTests
 		Assert.True(On("Lobby/Interactables/Laptop"));
 	}
 
-	[Fact] // J58
+	[Fact]
 	public void AnEmptyTrayDroppedOnTheReturnGoesBackToThePool()
 	{
 		Play();
@@ -517,7 +517,7 @@ public class RoomTests
 		Assert.Equal(0.12f, Local("Restaurant/TrayStack/View3").y, 2);
 	}
 
-	[Fact] // J59
+	[Fact]
 	public void UltrasoundShowsTheScanOfTheCapturedCharacter()
 	{
 		Play();
@@ -533,7 +533,7 @@ public class RoomTests
 		Assert.False(On("Maternity/Monitor/NoCharacter") || C<ParticleSystem>("Maternity/Monitor/Particles").isPlaying);
 	}
 
-	[Fact] // J60
+	[Fact]
 	public void WcSignIsBusyWhileSomeoneIsOnTheWcOrTheStandingSpot()
 	{
 		Play();
@@ -548,7 +548,7 @@ public class RoomTests
 		Assert.Equal(-0.18f, Local("Hallway/WCSign/Switch").x, 2);
 	}
 
-	[Fact] // J61
+	[Fact]
 	public void LogicLockersFollowStorageAndCaptorEvents()
 	{
 		Play();
@@ -566,7 +566,7 @@ public class RoomTests
 		Assert.False(Solid("KidsRoom/Bed/Monitor"));
 	}
 
-	[Fact] // J62
+	[Fact]
 	public void ClipsPlayOnTouchHoldCaptureAndDrag()
 	{
 		Play();
@@ -584,7 +584,7 @@ public class RoomTests
 		Assert.Contains("[sound] ChairStand", Put("Lobby/Chair/Dad", "Lobby/Background"));
 	}
 
-	[Fact] // J63
+	[Fact]
 	public void MainIsLoadedAdditivelyAndCharactersBelongToTheLocationTheyAreDroppedIn()
 	{
 		string output = Play();
