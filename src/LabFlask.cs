@@ -39,10 +39,10 @@ public class LabFlask : MonoBehaviour
         servingTweener = interactable.view.transform.DOLocalRotate (servingRotation, 0.2f);
         positionTweener = interactable.view.transform.DOLocalMove (servingPosition, 0.2f);
         if (endServingCall != null) endServingCall.Kill ();
-        endServingCall = DOVirtual.DelayedCall (0.6f, () => EndWateringTransition (), true);
+        endServingCall = DOVirtual.DelayedCall (0.6f, () => EndServingAnimation (), true);
     }
 
-    void EndWateringTransition ()
+    void EndServingAnimation ()
     {
         if (servingTweener != null)
         {
